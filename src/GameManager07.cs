@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using TextData;
 
 /// <summary>
 /// Stage manager for the staff room: the locker code, the time capsule dig and wiping the spilled

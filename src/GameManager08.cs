@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using TextData;
 
 /// <summary>
 /// Stage manager for the locked PC file at the drink bar; the right password opens the file and

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using TextData;
 
 /// <summary>
 /// Stage manager for finding the library book with the search terminal and handing it to Ienashi.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using TextData;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using TextData;
 
 /// <summary>
 /// Stage manager for the colour-switch lock: each of nine switches must rest on a set colour index

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Linq;
 using System.Collections.Generic;
-using TextData;
 
 /// <summary>
 /// Stage manager for stacking four containers under the stepladder, then reaching the target from

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Linq;
 using System.Collections.Generic;
-using TextData;
 
 /// <summary>
 /// Stage manager for the parking lot: fountain, tree, memo, three slide swipes revealing hints,

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -198,6 +199,19 @@ public class TextData
     public class Data
     {
         /// <summary>
+        /// 共通テキスト (Text/Common、ファイル名順) の番号
+        /// </summary>
+        public enum ORDER
+        {
+            /// <summary>共通 (0_共通.txt)</summary>
+            共通,
+            /// <summary>ヒント (1_ヒント.txt)</summary>
+            ヒント,
+            /// <summary>エンディング (2_エンディング.txt)</summary>
+            エンディング,
+        }
+
+        /// <summary>
         /// コンテンツクラス
         /// </summary>
         public class Content
@@ -218,10 +232,10 @@ public class TextData
                 public Line(string _platename, string _platetype, string _pointtype, string _text)
                 {
                     platename = _platename;
-                    // Only the exact strings "有" and "左" select Enable and LEFT. Anything else
-                    // gives Disable and RIGHT.
-                    platetype = _platetype == "有" ? TextPlate.PlateType.Enable : TextPlate.PlateType.Disable;
-                    pointtype = _pointtype == "左" ? TextPlate.PointType.LEFT : TextPlate.PointType.RIGHT;
+                    // Only the exact strings "有" (with icon) and "左" select Icon and Left. Anything
+                    // else gives Name and Right.
+                    platetype = _platetype == "有" ? TextPlate.PlateType.Icon : TextPlate.PlateType.Name;
+                    pointtype = _pointtype == "左" ? TextPlate.PointType.Left : TextPlate.PointType.Right;
                     text = _text;
                 }
 

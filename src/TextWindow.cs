@@ -160,8 +160,9 @@ public class TextWindow : Singleton<TextWindow>
 	/// テキストを送る
 	/// </summary>
 	//-----------------------------------
-	public IEnumerator TextSend( List<TextData.Data.Content.Line> textlist, float sendtime, bool iswindow = true, bool isobjcoll = false )
+	public IEnumerator TextSend( List<TextData.Data.Content.Line> textlist, float sendtime = 0.05f, bool iswindow = true, bool isobjcoll = false, bool isNextSkip = false )
 	{
+		if( isNextSkip ){ iswindow = false; }	// 次の処理へ続く: iswindow = false と同じく最後の行もクリックを待ち、ウィンドウを閉じる
 		// 無効化されていたら有効化
 		if( !(IsActive) ){
 			IsActive = true;

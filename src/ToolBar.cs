@@ -128,7 +128,7 @@ public class ToolBar : MonoBehaviour
 	/// 上下ツールバーの無効化
 	/// </summary>
 	//-------------------------------
-	public void IsToolBarInActive( Type type )
+	public void IsToolBarInActive( Type type = Type.Bottom )
 	{
 		if( type.HasFlag( Type.Top ) ){
 			top.IsActive = false;

@@ -135,7 +135,7 @@ namespace StageSelect
 		/// </summary>
 		public void OnScene()
 		{
-			// Unlike MapFrame there is no decrement: Number 5 loads "Stage05".
+			// As in MapFrame, Number 5 loads "Stage05".
 			if( Number >= 1 )
 			{
 				AudioController.Play("タップ");			//効果音を流す
