@@ -27,7 +27,7 @@ namespace Player
 			Session.AllDelete();
 			EngineHost.SceneBuilder = Scenes.Build;
 			EngineHost.BaseUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? EngineHost.BaseUrl;
-			Scenes.RegisterPrefabs();
+			if (!EngineHost.Prefabs.ContainsKey("BlueBird")) Scenes.RegisterPrefabs();
 		}
 
 		public string Start(string scene)
@@ -43,6 +43,11 @@ namespace Player
 		void Execute(string command)
 		{
 			string[] words = command.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length < 2 && words[0] != "pause")
+			{
+				Console.WriteLine("[Error] usage: <object> <method> [args] | wait <s> | tilt <x> <y> <z> | touch <phase> <x> <y> | pause | load <scene>");
+				return;
+			}
 			switch (words[0])
 			{
 				case "wait":
@@ -131,6 +136,8 @@ namespace Player
 			if (type == typeof(int)) return int.Parse(text, CultureInfo.InvariantCulture);
 			if (type == typeof(float)) return Number(text);
 			if (type.IsEnum) return Enum.Parse(type, text);
+			// A drag's delta, written x,y (UIEventTrigger.OnDrag).
+			if (type == typeof(Vector2)) return new Vector2(Number(text.Split(',')[0]), Number(text.Split(',')[1]));
 			GameObject go = Find(text);
 			if (go == null) throw new ArgumentException("no active object " + text);
 			if (type == typeof(GameObject)) return go;
@@ -150,7 +157,7 @@ namespace Player
 			{
 				Console.WriteLine("[Error] " + e.InnerException.Message);
 			}
-			catch (ArgumentException e)
+			catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
 			{
 				Console.WriteLine("[Error] " + e.Message);
 			}

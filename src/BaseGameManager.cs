@@ -394,8 +394,8 @@ public class BaseGameManager : Singleton<BaseGameManager> {
 	public void UpSoil () {
 		AudioController.Play ("タップ");
 		IEnumerator it;
-		// The affection check applies from scene ID 8, which is stage 9.
-		if (PlayerPrefs.GetInt ("まことの親密度", 0) == 1 && SceneManager.NowSceneID >= 8) {
+		// The affection check applies from scene ID 7, which is stage 8.
+		if (PlayerPrefs.GetInt ("まことの親密度", 0) == 1 && SceneManager.NowSceneID >= 7) {
 			it = GetCommonTextSend ("土St7フラグ回収後", 0.05f);
 		} else if (Session.GetBoolean ("タイムカプセル", false)) {
 			if (Session.GetBoolean("タイムカプセル回収",false)) {

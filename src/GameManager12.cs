@@ -162,12 +162,13 @@ public class GameManager12 : BaseGameManager
 				Session.SetBoolean ("アイテム(花桃)", false);
 				GetItem.ItemUsed ("アイテム(花桃)");
 			}
-			// The bed's collider is turned off so the same bed cannot be filled twice. FlowerClear
-			// turns it back on.
+			// The bed's collider is turned off so the same bed cannot be filled twice. The fourth
+			// placement turns all four back on for Answer, and FlowerClear keeps them on.
 			point.collider2D.enabled = false;
 			count++;
 			if (count == 4)
 			{
+				flowerpoint.ForEach (t => t.collider2D.enabled = true);
 				FlowerCheck ();
 			}
 			else
@@ -236,7 +237,8 @@ public class GameManager12 : BaseGameManager
 	}
 	/// <summary>
 	/// The required order across beds 1 to 4 is yellow, peach, red, violet. The check uses the
-	/// collider bounds, so a collider has to stay enabled for Contains to see valid bounds.
+	/// collider bounds, so the beds are enabled again before it runs (a disabled collider has
+	/// empty bounds).
 	/// </summary>
 	private bool Answer ()
 	{

@@ -94,8 +94,9 @@ public class GameManager16 : BaseGameManager
 		if (itembox.ItemName.Contains ("メモ"))
 		{
 			AudioController.Play ("ひらめき");
-			// The swipe area becomes active only after the memo has been viewed.
-			swypecoll.SetActive (true);
+			// The swipe area becomes active only after the memo has been viewed, and stays off once the
+			// three swipes are done.
+			swypecoll.SetActive (!Session.GetBoolean ("滑り台をスワイプ", false));
 			Session.SetBoolean ("メモを見た", true);
 			StartCoroutine (GetCommonTextSend ("メモアップ", 0.05f));
 		}

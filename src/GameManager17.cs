@@ -216,6 +216,7 @@ public class GameManager17 : BaseGameManager {
 	}
 
 	public override void OnStageMoveed () {
+		base.OnStageMoveed ();
 		// First pass: record each location visited; the flag is set only when all four park spots
 		// have been seen, and the hint stays locked until then.
 		if (!Session.GetBoolean ("全ステージ移動1", false)) {

@@ -212,7 +212,7 @@ public class ItemManager : Singleton<ItemManager>
     ItemBox previtem;
 
     /// <summary>
-    /// Keeps one selected slot. Tapping a different slot resets the old one if it had been tapped,
+    /// Keeps one selected slot. Tapping a different slot resets the old one,
     /// and clears every slot's highlight and Session flag. The caller re-highlights the new slot
     /// after this returns.
     /// </summary>
@@ -233,7 +233,7 @@ public class ItemManager : Singleton<ItemManager>
         for (int i = 0; i < itembox_list.Count; i++)
         {
             if (previtem != null && previtem == itembox_list[i] && 
-                previtem != nowitem && previtem.TapCount >= 1)
+                previtem != nowitem && nowitem.TapCount >= 1)
             {
                 previtem.Init();
                 previtem = nowitem;

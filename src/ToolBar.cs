@@ -85,7 +85,7 @@ public class ToolBar : MonoBehaviour
 	    top.StageLabel = StageGroup.StageTag( EventGroupID );
 
         // アンカー設定
-	    bottom.AnchorHeight += PlayerPrefs.GetFloat( "toolpos", 8.0f );
+	    bottom.AnchorHeight = PlayerPrefs.GetFloat( "toolpos", 8.0f );
     }
 
     // ボタン

@@ -115,7 +115,7 @@ namespace UnityEngine
 				Coroutine inner = co.waitfor as Coroutine;
 				if (inner != null && !inner.done) continue;
 				WWW www = co.waitfor as WWW;
-				if (www != null && !www.isDone) continue;
+				if (www != null && !www.Wait(FrameTime)) continue;
 				Step(co);
 			}
 			coroutines.RemoveAll(co => co.done);
@@ -127,18 +127,18 @@ namespace UnityEngine
 			for (float t = 0f; t < seconds; t += FrameTime) Frame();
 		}
 
-		/// <summary>Back to an empty world: no objects, prefs, prefabs or time.</summary>
+		/// <summary>Back to an empty world: no objects, prefs or time; the prefabs (assets) stay.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in objects)
 			{
+				if (Prefabs.ContainsValue(go.Root)) continue;
 				go.destroyed = true;
 				foreach (Component c in go.components) c.destroyed = true;
 			}
-			objects.Clear();
+			objects.RemoveAll(go => go.destroyed);
 			coroutines.Clear();
 			assets.Clear();
-			Prefabs.Clear();
 			PlayerPrefs.values.Clear();
 			Touches.Clear();
 			Acceleration = new Vector3(0f, -1f, 0f);

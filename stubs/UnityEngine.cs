@@ -832,6 +832,13 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return request.IsCompleted; } }
+
+		/// <summary>Whether it ended, waiting up to the given real time (frames here take none, in Unity a frame's worth).</summary>
+		internal bool Wait(float seconds)
+		{
+			return ((IAsyncResult)request).AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(seconds));
+		}
+
 		public string error { get { return request.IsFaulted ? request.Exception.GetBaseException().Message : null; } }
 		public string text { get { return request.IsCompletedSuccessfully ? request.Result : ""; } }
 		public void Dispose() { }

@@ -21,14 +21,18 @@ namespace Player
 	///   fields: TextWindow, UIManager, ToolBar, Menu, MapAppli, HintArrow, ItemManager, ItemAtlas,
 	///           UpScreenGroup, StageGroup, StageClear, Share, InputEventTrigger
 	/// Kit.StageObj / Kit.Trigger make stage objects (StageObjEvent) and close-up buttons (UIEventTrigger).
-	/// References into a close-up prefab point at the prefab, not at the copy the scene shows: the game
-	/// code finds the copies by name (UpScreenGroup.GetUpObject / GetUpScreenObj).
+	/// Stage objects are laid out in world units (the view is 10 high, about 5.6 wide); the NGUI parts,
+	/// close-ups included, in screen pixels (640 x 1136, origin at the centre). References into a close-up
+	/// prefab point at the prefab, not at the copy the scene shows: the game code finds the copies by name
+	/// (UpScreenGroup.GetUpObject / GetUpScreenObj).
 	///
 	/// Names commands use: TextWindow (OnNextText, OnTextWindowClose), ToolBar (OnArrow LeftArrow|RightArrow),
 	/// Menu (OnMenu, OnMenuClose, OnShiruAppearance, OnMapAppearance, OnHint, OnShare ...), MapAppli
 	/// (OnHome .. OnShrine, while the map is open), ItemBox1..ItemBox6 (OnItem), Dog / Cat (OnFellow),
 	/// UpScreenGroup (OnUpScreenName, OnUpScreenClose), StageClear (OnClear, OnNext, OnRetry, OnHome ...),
-	/// Share (OnScreenShot, OnSNS, OnClose), InputEventTrigger (taps come through `touch`).
+	/// Share (OnScreenShot, OnSNS, OnClose), InputEventTrigger (taps come through `touch`). A command finds the
+	/// first active object of a name, and the shared UI is made first: a stage object or close-up button named
+	/// Dog or Cat (as ItemManager.OnFellowGet needs) is reached through its GameManager handler instead.
 	/// </summary>
 	public class StageUI
 	{
@@ -65,6 +69,14 @@ namespace Player
 			ui.BuildStageClear();
 			ui.BuildInput();
 			return ui;
+		}
+
+		/// <summary>Just the text window, for a scene with no other stage UI (the ending).</summary>
+		public static TextWindow BuildTextWindowOnly()
+		{
+			StageUI ui = new StageUI();
+			ui.BuildTextWindow();
+			return ui.TextWindow;
 		}
 
 		/// <summary>A StageEventGroup (location, tag) under StageGroup; returns its Background to put the stage's objects under.</summary>
@@ -180,14 +192,13 @@ namespace Player
 			Kit.Set(UIManager, "hintarrow", HintArrow);
 		}
 
-		/// <summary>Top bar with the place label and the menu button; bottom bar (anchored) with the left and right arrows.</summary>
+		/// <summary>Top bar with the place label; bottom bar (anchored) with the left and right arrows.</summary>
 		ToolBar BuildToolBar(GameObject parent)
 		{
 			ToolBar toolbar = Kit.Add<ToolBar>("ToolBar", parent);
 			GameObject top = Kit.At(Kit.Sprite("ToolBarTop", toolbar.gameObject, "ツールバー上"), 0f, 520f).gameObject;
 			Kit.Set(toolbar.GetTop, "obj", top);
 			Kit.Set(toolbar.GetTop, "stage_label", Kit.Label("ToolBarLabel", top));
-			Kit.Sprite("MenuButton", top, "メニュー");
 			GameObject bottom = Kit.At(Kit.Sprite("ToolBarBottom", toolbar.gameObject, "ツールバー下"), 0f, -520f).gameObject;
 			bottom.AddComponent<UIAnchor>();
 			Kit.Set(toolbar.GetBottom, "obj", bottom);
@@ -212,8 +223,6 @@ namespace Player
 			Kit.Set(menu, "closebutton", Kit.Sprite("MenuCloseButton", panel, "閉じる").gameObject);
 			Kit.Set(menu, "applis", new[] { Kit.Obj("Applis1", panel), Kit.Obj("Applis2", panel, false) });
 			Kit.Set(menu, "stage_label", Kit.Label("MenuStageLabel", panel));
-			Kit.Sprite("ShiruIcon", panel, "アプリ(Shiru)");
-			Kit.Sprite("MapIcon", panel, "アプリ(マップ)");
 
 			GameObject shiru = Kit.Obj("Shiru", panel, false);
 			object shiruobj = Kit.Get(menu, "shiruobj");
@@ -301,7 +310,7 @@ namespace Player
 		{
 			StageGroup = Top<StageGroup>("StageGroup", 0f, false);
 			Blocker("StageObjColl", StageGroup.gameObject, -0.5f, "ObjColl");
-			// What the Unity editor kept in the scene: each group's list of stage objects (filled at load, before any Awake).
+			// What the Unity editor kept in the scene: each group's list of stage objects.
 			StageGroup.gameObject.AddComponent<EventLists>();
 		}
 
@@ -347,8 +356,9 @@ namespace Player
 		}
 
 		/// <summary>
-		/// Fills each StageEventGroup's list of stage objects, as the editor kept it in the scene; runs when the
-		/// scene wakes, after the stage has added its objects, before the game's scripts wake.
+		/// Fills each StageEventGroup's list of stage objects (and puts them on the tap layer), as the editor kept
+		/// them in the scene: runs as the scene wakes, after the stage builder added its objects and before the
+		/// first frame, in which the GameManager's Start looks them up.
 		/// </summary>
 		class EventLists : MonoBehaviour
 		{

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+namespace Player
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// Stage 04, the school: the dandelion at the gate (GameManager04.OnDandelion, touch 320 455); one arrow to
+		/// the right the hut, whose door's padlock (tapped: GameManager04.OnDoorKey and the padlock's close-up,
+		/// touch 320 568) has four wheels KeyNumber1..4 (each a button with its digit label, starting at 0:
+		/// OnKeyNumber1..4); 7-9-6-3 opens it and clears. The map's home and school icons lead to the living room
+		/// and the gate. Commands: KeyNumber1..4 `OnPress true`.
+		/// </summary>
+		static void Stage04(StageUI ui)
+		{
+			GameManager04 manager = ui.Manager<GameManager04>();
+			StageTap("Dandelion", ui.Location("学校", "校門前"), 0f, -1f, "オブジェ(たんぽぽ)", manager.OnDandelion);
+			StageTap("DoorKey", ui.Location("学校", "飼育小屋前"), 0f, 0f, "南京錠", manager.OnDoorKey,
+				() => UpScreenGroup.Instance.OnUpScreenName("Padlock"));
+			ui.Location("自宅", "リビング");
+
+			GameObject padlock = ui.UpScreen("Padlock");
+			EventDelegate.Callback[] wheels = { manager.OnKeyNumber1, manager.OnKeyNumber2, manager.OnKeyNumber3, manager.OnKeyNumber4 };
+			for (int i = 0; i < wheels.Length; i++)
+			{
+				CloseUpButton("KeyNumber" + (i + 1), padlock, -180f + 120f * i, 0f, wheels[i]).gameObject.AddComponent<UILabel>().text = "0";
+			}
+			FridgeView(ui);
+		}
+	}
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+
+namespace Player
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// Stage 07, the net cafe: the Uncle leaves the staff room for the drink bar; talked to, he lets the
+		/// LockerKey take taps, whose keypad close-up (UpLockerKey, code 1019) opens the Locker with the dust
+		/// cloth (picked up as アイテム(ぞうきん)); two strokes on DrinkDirt bring the Uncle back and clear.
+		/// Optional: UpSoil's SoilDig (`GameManager07 OnSoilDig`) with the Dog selected digs up the time capsule.
+		/// </summary>
+		static void Stage07(StageUI ui)
+		{
+			GameManager07 gm = ui.Manager<GameManager07>();
+			GameObject staff = ui.Location("ネットカフェ", "スタッフルーム");
+			GameObject drinkbar = ui.Location("ネットカフェ", "ドリンクバー");
+
+			// Leaves to the right and fades out; the tweens wait for the code to play them.
+			StageObjEvent uncle = Kit.At(Kit.StageObj("Uncle", staff), 1f, -1f);
+			TweenPosition walk = uncle.gameObject.AddComponent<TweenPosition>();
+			walk.from = new Vector3(1f, -1f, 0f);
+			walk.to = new Vector3(4f, -1f, 0f);
+			walk.enabled = false;
+			TweenColor fade = uncle.gameObject.AddComponent<TweenColor>();
+			fade.to = new Color(1f, 1f, 1f, 0f);
+			fade.enabled = false;
+			uncle.upevent.Add(new EventDelegate(gm.OnUncle));
+
+			StageObjEvent lockerkey = Kit.At(Kit.StageObj("LockerKey", staff), -1.5f, 0f);
+			lockerkey.collider2D.enabled = false;
+			lockerkey.upevent.Add(new EventDelegate(gm.OnLockerKey));
+			lockerkey.upevent.Add(new EventDelegate(() => UpScreenGroup.Instance.OnUpScreenName("LockerKey")));
+			GameObject locker = Kit.At(Kit.StageObj("Locker", staff, null, false), -1.5f, 0f).gameObject;
+			GameObject cloth = Kit.StageObj("DustCloth", locker, "オブジェ(ぞうきん)").gameObject;
+			cloth.GetComponent<StageObjEvent>().upevent.Add(new EventDelegate(() =>
+			{
+				ItemManager.Instance.OnItemGetToString(cloth, "DustCloth");
+				gm.OnDustCloth();
+			}));
+
+			StageObjEvent dirt = Kit.At(Kit.StageObj("DrinkDirt", drinkbar), 0f, -2f);
+			dirt.upevent.Add(new EventDelegate(gm.OnDrinkDirt));
+			dirt.moveevent.Add(new EventDelegate(gm.OnDragDrinkDirt));
+			dirt.movedevent.Add(new EventDelegate(gm.OnDragedDrinkDirt));
+
+			GameObject keypad = ui.UpScreen("LockerKey");
+			EventDelegate.Callback[] keys = { gm.OnKeyNumber1, gm.OnKeyNumber2, gm.OnKeyNumber3, gm.OnKeyNumber4 };
+			for (int i = 0; i < keys.Length; i++)
+			{
+				UIEventTrigger key = Kit.At(Kit.Trigger("KeyNumber" + (i + 1), keypad, keys[i]), -180f + 120f * i, 0f);
+				key.gameObject.AddComponent<UILabel>().text = "0";
+			}
+			// Named with a space, as scene objects may be: UpScreenEvent keys it as "SoilDig".
+			Kit.Box(Kit.Trigger("Soil Dig", ui.UpScreen("Soil"), gm.OnSoilDig).gameObject, 300f, 200f);
+			ui.UpScreen("DustCloth");
+			ui.UpScreen("TimeCapsule");
+			ui.ItemNames("アイテム(ぞうきん)");
+			// Where the 自宅 and 学校 map icons lead.
+			ui.Location("自宅", "リビング");
+			ui.Location("学校", "校門前");
+		}
+	}
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+namespace Player
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// Stage 08, the net cafe's drink bar: Ienashi walks off after the opening text; the monitor (its tap is
+		/// `GameManager08 OnPC`) opens UpPC with four file buttons, their images Ghost, Disease, War, Garden and
+		/// the locked file's Pass image holding the password input (PassInput) and its OK button (PassOK).
+		/// </summary>
+		static void Stage08(StageUI ui)
+		{
+			GameManager08 gm = ui.Manager<GameManager08>();
+			GameObject drinkbar = ui.Location("ネットカフェ", "ドリンクバー");
+			StageObjEvent ienashi = Kit.StageObj("Ienashi", drinkbar);
+			TweenPosition walk = ienashi.gameObject.AddComponent<TweenPosition>();
+			walk.to = new Vector3(4f, 0f, 0f);
+			walk.enabled = false;
+			TweenColor fade = ienashi.gameObject.AddComponent<TweenColor>();
+			fade.to = new Color(1f, 1f, 1f, 0f);
+			fade.enabled = false;
+
+			GameObject pc = ui.UpScreen("PC");
+			string[] files = { "Ghost", "Disease", "War", "Garden" };
+			EventDelegate.Callback[] taps = { gm.OnGhostFile, gm.OnDiseaseFile, gm.OnWarFile, gm.OnGardenFile };
+			for (int i = 0; i < files.Length; i++)
+			{
+				Kit.At(Kit.Trigger(files[i] + "File", pc, taps[i]), -240f + 160f * i, 300f);
+				Kit.Trigger(files[i], pc, null, false);
+			}
+			GameObject pass = Kit.Trigger("Pass", pc, null, false).gameObject;
+			UIInput input = Kit.Label("PassInput", pass).gameObject.AddComponent<UIInput>();
+			input.label = input.GetComponent<UILabel>();
+			Kit.At(Kit.Trigger("PassOK", pass, gm.OnInputPassOK), 0f, -120f);
+			// Where the 自宅 and 学校 map icons lead (ネットカフェ leads back here).
+			ui.Location("自宅", "リビング");
+			ui.Location("学校", "校門前");
+		}
+	}
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+namespace Player
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// Stage 10, the park entrance: the Uncle; the Broom (untappable until the tree is tapped after the
+		/// children, `GameManager10 OnChild` / `OnWood`); the Leave with three leaves, swept with the broom
+		/// (two strokes a leaf); the Balloon, taken with the Cat selected; ObjBalloon and ChildFace shown at
+		/// the clear.
+		/// </summary>
+		static void Stage10(StageUI ui)
+		{
+			GameManager10 gm = ui.Manager<GameManager10>();
+			GameObject entrance = ui.Location("公園", "入口");
+			Kit.At(Kit.StageObj("Uncle", entrance), 2f, -1f).upevent.Add(new EventDelegate(gm.OnUncle));
+			StageObjEvent leave = Kit.At(Kit.StageObj("Leave", entrance), 0f, -3f);
+			leave.moveevent.Add(new EventDelegate(gm.OnDragBroom));
+			leave.movedevent.Add(new EventDelegate(gm.OnDragOutBroom));
+			for (int i = 1; i <= 3; i++) Kit.At(Kit.Obj("Leaf" + i, leave.gameObject).AddComponent<SpriteRenderer>(), -1.2f + 0.6f * i, 0f);
+			StageObjEvent broom = Kit.At(Kit.StageObj("Broom", entrance, "オブジェ(ほうき)"), -2f, -1f);
+			broom.collider2D.enabled = false;
+			broom.upevent.Add(new EventDelegate(gm.OnBroom));
+			Kit.At(Kit.StageObj("Balloon", entrance, "オブジェ(風船)"), 1f, 2f).upevent.Add(new EventDelegate(gm.OnBalloon));
+			Kit.At(Kit.StageObj("ObjBalloon", entrance), -1f, 1f).renderer.enabled = false;
+			Kit.At(Kit.StageObj("ChildFace", entrance), -1f, 0f).renderer.enabled = false;
+			ui.UpScreen("Broom");
+			ui.UpScreen("Balloon");
+			ui.ItemNames("アイテム(ほうき)", "アイテム(風船)");
+			// Where the 自宅, 学校 and ネットカフェ map icons lead (公園 leads back here).
+			ui.Location("自宅", "リビング");
+			ui.Location("学校", "校門前");
+			ui.Location("ネットカフェ", "ドリンクバー");
+		}
+	}
+}

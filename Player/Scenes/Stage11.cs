@@ -1,0 +1,28 @@
+using UnityEngine;
+
+namespace Player
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// Stage 11, the park's flower bed: the aunt, the dust box and the water tap; the watering can's
+		/// close-up and the bottle's, whose dirt, liquid and mask sprites the tap and the tilt change.
+		/// </summary>
+		static void Stage11(StageUI ui)
+		{
+			GameManager11 manager = ui.Manager<GameManager11>();
+			GameObject bed = ui.Location("公園", "花壇前");
+			Kit.At(Kit.StageObj("Aunt", bed), -1.5f, 0f).upevent.Add(new EventDelegate(manager.OnAunt));
+			Kit.At(Kit.StageObj("DustBox", bed), 0f, -1.5f).upevent.Add(new EventDelegate(manager.OnDustBox));
+			Kit.At(Kit.StageObj("Water", bed), 1.5f, 0f).upevent.Add(new EventDelegate(manager.OnWater));
+
+			ui.UpScreen("WateringCan");
+			GameObject bottle = ui.UpScreen("PetBottle");
+			Kit.Trigger("PetBottleDirt", bottle).gameObject.AddComponent<UI2DSprite>();
+			Kit.Trigger("LiquidDirt", bottle, null, false).gameObject.AddComponent<UI2DSprite>();
+			Kit.Trigger("LiquidMask", bottle).gameObject.AddComponent<UI2DSprite>();
+
+			ui.ItemNames("アイテム(じょうろ)", "アイテム(ペットボトル汚れ)", "アイテム(ペットボトル汚水)", "アイテム(ペットボトル空)", "アイテム(ペットボトル浄水)");
+		}
+	}
+}

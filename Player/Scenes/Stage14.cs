@@ -1,0 +1,37 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Player
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// Stage 14, inside the convenience store: the refrigerator door, the electronic lock and Terado (hidden
+		/// until the lock opens); the lock's close-up with nine switches (object LockSwitchK calls LockSwitchK+1)
+		/// and the lamp; each switch cycles through four colours (red, yellow, blue, white).
+		/// </summary>
+		static void Stage14(StageUI ui)
+		{
+			GameManager14 manager = ui.Manager<GameManager14>();
+			GameObject inside = ui.Location("コンビニ", "店内");
+			Kit.At(Kit.StageObj("StoreRefrigerator", inside), -1.5f, 0f).upevent.Add(new EventDelegate(manager.OnStoreRefrigerator));
+			Kit.At(Kit.StageObj("ElectronicLock", inside), 1.5f, 0f).upevent.Add(new EventDelegate(manager.OnElectronicLock));
+			Kit.At(Kit.StageObj("Terado", inside, null, false), 0f, -2f);
+
+			GameObject lockscreen = ui.UpScreen("ElectronicLock");
+			IList switchcolor = (IList)Kit.Get(manager, "switchcolor");
+			Type entry = switchcolor.GetType().GetGenericArguments()[0];
+			for (int i = 0; i < 9; i++)
+			{
+				EventDelegate.Callback press = (EventDelegate.Callback)Delegate.CreateDelegate(typeof(EventDelegate.Callback), manager, "LockSwitch" + (i + 1));
+				Kit.At(Kit.Trigger("LockSwitch" + i, lockscreen, press), -150f + 150f * (i % 3), 150f - 150f * (i / 3)).gameObject.AddComponent<UI2DSprite>();
+				object colours = Activator.CreateInstance(entry);
+				entry.GetField("colorlist").SetValue(colours, new List<Color> { new Color(1f, 0f, 0f, 1f), new Color(1f, 1f, 0f, 1f), new Color(0f, 0f, 1f, 1f), Color.white });
+				switchcolor.Add(colours);
+			}
+			Kit.At(Kit.Trigger("LockLamp", lockscreen, null, false), 0f, 300f);
+		}
+	}
+}

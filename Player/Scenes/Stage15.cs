@@ -1,0 +1,44 @@
+using UnityEngine;
+
+namespace Player
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// Stage 15, the convenience store: at the front the stepladder with the four stacked containers
+		/// (hidden until placed), the nest, Kiyonaga and Terado; in the parking lot a container (gives three),
+		/// in the backyard one behind the cardboard, which slides aside when tapped; their close-ups and the
+		/// key ring's ("UpkeyRing", as the code spells it).
+		/// </summary>
+		static void Stage15(StageUI ui)
+		{
+			GameManager15 manager = ui.Manager<GameManager15>();
+			GameObject front = ui.Location("コンビニ", "店頭");
+			Kit.At(Kit.StageObj("Stepladder", front), -1f, -1f).upevent.Add(new EventDelegate(manager.OnCheckContainer));
+			for (int i = 1; i <= 4; i++) Kit.At(Kit.StageObj("SetContainer" + i, front, null, false), 0f, -2.5f + 0.5f * i);
+			Kit.At(Kit.StageObj("BirdNest", front), 0f, 3f).upevent.Add(new EventDelegate(manager.OnBirdNest));
+			Kit.At(Kit.StageObj("Kiyonaga", front), 1.5f, -1f).upevent.Add(new EventDelegate(manager.OnKiyonaga));
+			Kit.At(Kit.StageObj("Terado", front), 2.5f, -1f).upevent.Add(new EventDelegate(manager.OnTerado));
+
+			GameObject parking = ui.Location("コンビニ", "駐車場");
+			StageObjEvent stack = Kit.At(Kit.StageObj("ParkingContainer", parking), 1f, -2f);
+			stack.upevent.Add(new EventDelegate(() => manager.OnContainerToParking(stack.gameObject)));
+
+			GameObject backyard = ui.Location("コンビニ", "バックヤード");
+			StageObjEvent rest = Kit.At(Kit.StageObj("RestContainer", backyard), 0f, -2f);
+			rest.upevent.Add(new EventDelegate(() => manager.OnContainerToRest(rest.gameObject)));
+			StageObjEvent cardboard = Kit.At(Kit.StageObj("Cardboard", backyard), 0f, -2f, -0.1f);
+			cardboard.upevent.Add(new EventDelegate(manager.OnCardboard));
+			TweenPosition slide = cardboard.gameObject.AddComponent<TweenPosition>();
+			slide.from = cardboard.transform.localPosition;
+			slide.to = slide.from + new Vector3(1.5f, 0f, 0f);
+			slide.duration = 0.5f;
+			slide.enabled = false;
+
+			ui.UpScreen("ParkingContainer");
+			ui.UpScreen("RestContainer");
+			ui.UpScreen("keyRing");
+			ui.ItemNames("アイテム(コンテナ1)", "アイテム(コンテナ2)", "アイテム(コンテナ3)", "アイテム(コンテナ4)");
+		}
+	}
+}

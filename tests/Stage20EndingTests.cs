@@ -1,0 +1,79 @@
+using Player;
+using UnityEngine;
+using Xunit;
+
+public class Stage20EndingTests
+{
+	static readonly string[] Characters = { "まこと", "伊江梨", "おばさん", "なおくんママ", "清呂", "彩花" };
+
+	[Fact]
+	public void J22_Stage20()
+	{
+		Host host = new Host();
+		foreach (string name in Characters) PlayerPrefs.SetInt(name + "の親密度", 1);
+		host.Start("Stage20");
+		host.Script("TextWindow OnNextText\nTextWindow OnNextText");
+		// Befriended characters each say their stage line, which the ending counts.
+		foreach (string talk in new[] { "Makoto", "Ienashi", "Aunt", "ParentAndChild", "Kiyonaga", "Ayaka" })
+		{
+			Assert.Contains("に話しかける", host.Script("GameManager20 On" + talk + "\nTextWindow OnTextWindowClose"));
+		}
+		string items = host.Script(
+			"Menu OnMenu\nMenu OnMapAppearance\nMapAppli OnHome\nToolBar OnArrow RightArrow\nGameManager20 OnDrawerLeft\nMedal OnPress true\n" +
+			"TextWindow OnTextWindowClose\nUpScreenGroup OnUpScreenClose\n" +
+			"Menu OnMenu\nMenu OnMapAppearance\nMapAppli OnNetCafe\nToolBar OnArrow RightArrow\nGameManager20 OnPocketTissue\nPocketTissue OnPress true\n" +
+			"TextWindow OnTextWindowClose\nUpScreenGroup OnUpScreenClose\n" +
+			"Menu OnMenu\nMenu OnMapAppearance\nMapAppli OnStore\nToolBar OnArrow RightArrow\nGameManager20 OnFreePaper\nFreePaper OnPress true\n" +
+			"TextWindow OnNextText\nwait 1");
+		Assert.Contains("[Label] TextLabel: メダルをタップ", items);
+		Assert.Contains("[Label] TextLabel: ポケットティッシュをタップ", items);
+		Assert.Contains("[Label] TextLabel: QRコードが3つ揃った", items);
+		host.Run("TextWindow OnNextText");
+		Assert.True(host.Find("QRInput"));
+		Assert.Contains("[SE] 不正解", host.Script("QRInput set_value 有償の愛\nGameManager20 OnInputQRCordSubmit\nGameManager20 OnInputQRCordOK"));
+		string clear = host.Script("TextWindow OnNextText\nQRInput set_value むしょうのあい\nGameManager20 OnInputQRCordSubmit\nGameManager20 OnInputQRCordOK\nwait 3");
+		Assert.Contains("[Post] clearstage=20", clear);
+		Assert.Contains("[Scene] Ending", clear);
+		Assert.Contains("[Post] ending=2", clear);
+		Assert.Equal(1, PlayerPrefs.GetInt("ステージ20_クリア"));
+	}
+
+	/// <summary>From the ending's start to the tap after the end logo (text clicks at each step of the chain).</summary>
+	static string PlayEnding(Host host)
+	{
+		return host.Script("wait 1\nTextWindow OnNextText\nwait 2\nTextWindow OnNextText\nTextWindow OnNextText\nwait 4\n" +
+			"TextWindow OnNextText\nwait 1\nTextWindow OnNextText\nwait 6\nTextWindow OnNextText\nwait 2\nTextWindow OnNextText\n" +
+			"wait 2\nTextWindow OnNextText\nwait 30\nEndingTap OnPress true\nwait 1\nTextWindow OnNextText\nwait 2");
+	}
+
+	[Fact]
+	public void J23_Ending()
+	{
+		Host host = new Host();
+		Assert.Contains("[Post] ending=1", host.Start("Ending"));
+		string normal = PlayEnding(host);
+		Assert.Contains("[Label] FriendLabel: ともだち（ 1 ）", normal);
+		Assert.Contains("[SE] クリア", normal);
+		Assert.Contains("[Label] TextLabel: ノーマルエンド", normal);
+		Assert.Contains("[Scene] Title", normal);
+
+		host = new Host();
+		PlayerPrefs.SetString("reviewurl", "https://store.example/review");
+		foreach (string name in Characters)
+		{
+			PlayerPrefs.SetInt(name + "の親密度", 1);
+			Ending.TalkFlags[name + "に話しかける"] = true;
+		}
+		Assert.Contains("[Post] ending=2", host.Start("Ending"));
+		string best = PlayEnding(host);
+		Assert.Contains("[Label] FriendLabel: ともだち（ 7 ）", best);
+		Assert.False(host.Find("Approval1"));
+		Assert.Contains("[Label] TextLabel: ベストエンド", best);
+		Assert.DoesNotContain("[Scene]", best);
+		string review = host.Script("ReviewOK OnPress true\nwait 1");
+		Assert.Contains("[Post] ending=3", review);
+		Assert.Contains("[Scene] Title", review);
+		Assert.Contains("[URL] https://store.example/review", review);
+		Assert.Equal(1, PlayerPrefs.GetInt("レビューOK"));
+	}
+}

@@ -1,0 +1,372 @@
+using System.Linq;
+using System.Text;
+using Player;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// J3-J7: stages 01-05, each played in the Player from the scene's start to its clear screen and on to the next
+/// stage; J24: the clear screen's buttons; J28: moving around with the map app and the toolbar arrows.
+/// </summary>
+public class Stages01To05Tests
+{
+	/// <summary>Types the commands one by one and returns all they printed.</summary>
+	static string Play(Host host, params string[] commands)
+	{
+		StringBuilder output = new StringBuilder();
+		foreach (string command in commands) output.Append(host.Run(command));
+		return output.ToString();
+	}
+
+	/// <summary>Taps the active stage object of that name with a finger on its screen point (touch began, ended).</summary>
+	static string Tap(Host host, string name)
+	{
+		GameObject obj = EngineHost.SceneObjects().First(go => go.activeInHierarchy && go.name == name && go.GetComponent<StageObjEvent>() != null);
+		Vector3 p = Camera.main.WorldToScreenPoint(obj.transform.position);
+		return Play(host, $"touch began {p.x} {p.y}", $"touch ended {p.x} {p.y}");
+	}
+
+	/// <summary>That many clicks on the text window.</summary>
+	static string[] Clicks(int clicks)
+	{
+		return Enumerable.Repeat("TextWindow OnNextText", clicks).ToArray();
+	}
+
+	static string Sprite(Host host, string name)
+	{
+		return host.Find(name).GetComponent<UISprite>().spriteName;
+	}
+
+	/// <summary>From a stage's clear screen: the clear button, then the joint panel's next button loads the next stage.</summary>
+	static void ClearAndNext(Host host, int stage)
+	{
+		string next = "Stage" + (stage + 1).ToString("d2");
+		host.Settle = 1f;
+		Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + (stage + 1) + "_クリア", 0));
+		Assert.Equal("STAGE " + stage.ToString("d2"), host.Find("ClearStageLabel").GetComponent<UILabel>().text);
+		Play(host, "wait 1", "StageClear OnClear", "wait 1");
+		Assert.NotNull(host.Find("ClearJoint"));
+		string output = host.Run("StageClear OnNext");
+		Assert.Contains("[Scene] " + next, output);
+		Assert.DoesNotContain("[Error]", output);
+		Assert.Equal(next, Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J3_Stage01()
+	{
+		Host host = new Host();
+		host.Start("Stage01");
+		Assert.Equal(1, PlayerPrefs.GetInt("ステージ1_クリア", 0));
+		Assert.Null(host.Find("Smartphone"));
+		Assert.Null(host.Find("Window"));
+
+		string opening = Play(host, "Opening OnPress true", "wait 1");
+		Assert.Null(host.Find("Opening"));
+		Assert.Contains("[Label] TextLabel: ステージ開始イベント 1", opening);
+		Assert.Contains("[SE] 通知", Play(host, Clicks(3)));
+		Play(host, "TextWindow OnNextText", "wait 1");
+		Assert.NotNull(host.Find("MailUp"));
+		Assert.NotNull(host.Find("Window"));
+
+		Play(host, Clicks(3));
+		Assert.Null(host.Find("Window"));
+		Play(host, "URL OnPress true");
+		Assert.Null(host.Find("MailUp"));
+		Assert.NotNull(host.Find("AppDLPage"));
+		Assert.NotNull(host.Find("Window"));
+
+		Play(host, Clicks(3));
+		Assert.Null(host.Find("Window"));
+		Play(host, "Install OnPress true");
+		Assert.NotNull(host.Find("DLGaugeBar"));
+		Assert.Contains("[SE] ゲット", host.Run("wait 2"));
+		Assert.Null(host.Find("DLGauge"));
+		string back = host.Run("CloseDLPage OnPress true");
+		Assert.NotNull(host.Find("AppPage"));
+		Assert.Contains("[Label] TextLabel: ステージ開始イベント 11", back);
+		Assert.Contains("[Label] TextLabel: ステージ開始イベント 12", host.Run("TextWindow OnNextText"));
+		Assert.NotNull(host.Find("TextCloseButton"));
+		Assert.Null(host.Find("UICollBG"));
+
+		string clear = host.Run("App OnPress true");
+		Assert.Contains("[SE] クリア", clear);
+		ClearAndNext(host, 1);
+		Assert.NotNull(host.Find("GameManager02"));
+	}
+
+	[Fact]
+	public void J4_Stage02()
+	{
+		Host host = new Host();
+		host.Start("Stage02");
+		Assert.NotNull(host.Find("Shiru"));
+		// Object taps are blocked until the tutorial ends.
+		Assert.DoesNotContain("チロをタップ", Tap(host, "Dog"));
+
+		Play(host, "wait 1", "TextWindow OnNextText", "wait 1");
+		Assert.Null(host.Find("Shiru"));
+		Transform arrow = (Transform)Kit.Get(host.Find("HintArrow").GetComponent<HintArrow>(), "hintarrow");
+		Assert.Equal("HintPoint1", arrow.parent.name);
+		Play(host, "TextWindow OnNextText");
+		Assert.False(arrow.gameObject.activeSelf);
+		// Line 3 moves the arrow to the map icon; the last line hides it once typed.
+		Play(host, Clicks(3).Append("wait 1").ToArray());
+		Assert.Equal("HintPoint2", arrow.parent.name);
+		Assert.False(arrow.gameObject.activeSelf);
+		Assert.NotNull(host.Find("ToolBarBottom"));
+
+		Assert.Contains("[Label] TextLabel: チロをタップ", Tap(host, "Dog"));
+		host.Run("TextWindow OnNextText");
+		Assert.Equal("アイコン(チロ)", Sprite(host, "DogIcon"));
+		Assert.False(StageGroup.GetStageObject("Dog").activeSelf);
+		Assert.Equal("HintPoint3", arrow.parent.name);
+		Assert.True(arrow.gameObject.activeSelf);
+		Play(host, "TextWindow OnNextText", "wait 1", "TextWindow OnTextWindowClose");
+		Assert.False(arrow.gameObject.activeSelf);
+
+		Assert.Contains("[Label] ToolBarLabel: ベランダ", host.Run("ToolBar OnArrow RightArrow"));
+		Assert.Contains("[Label] TextLabel: ベランダSt2フラグ後", Tap(host, "Veranda"));
+		Assert.NotNull(host.Find("UpVeranda"));
+		Assert.Contains("[SE] 猫", host.Run("GameManager02 OnCat"));
+		host.Run("TextWindow OnNextText");
+		Assert.Equal("枠(基本)", Sprite(host, "CatIcon"));
+		Assert.Contains("[SE] クリア", host.Run("TextWindow OnNextText"));
+		Assert.Equal("アイコン(チレット)", Sprite(host, "CatIcon"));
+		Assert.Null(host.Find("UpVeranda"));
+		ClearAndNext(host, 2);
+		Assert.NotNull(host.Find("GameManager03"));
+	}
+
+	[Fact]
+	public void J5_Stage03()
+	{
+		Host host = new Host();
+		host.Start("Stage03");
+		Play(host, "wait 1", "TextWindow OnNextText");
+		Assert.Contains("[Label] TextLabel: クッキー缶をタップ", Tap(host, "CookieCan"));
+		Assert.NotNull(host.Find("UpOpenCookieCan"));
+		// The can opens only after the dog's icon was tapped.
+		Assert.DoesNotContain("チロのアイコンをタップ", host.Run("Can OnPress true"));
+		host.Run("Dog OnFellow");
+		Assert.NotNull(host.Find("DogFrame"));
+		Assert.Contains("[SE] ゲット", host.Run("Can OnPress true"));
+		Assert.Null(host.Find("DogFrame"));
+		Assert.Equal("アイテム(クッキー缶)", Sprite(host, "Item1"));
+		Assert.NotNull(host.Find("UpCookieCan"));
+		Assert.Null(host.Find("CookieCan"));
+		Play(host, "TextWindow OnTextWindowClose", "UpScreenGroup OnUpScreenClose", "ToolBar OnArrow RightArrow");
+
+		Assert.Contains("[Label] TextLabel: ネットSt3", Tap(host, "Net"));
+		Assert.Contains("[Label] TextLabel: ワイヤー部分をタップ", host.Run("Wire OnPress true"));
+		Assert.Equal("アイテム(ネット)", Sprite(host, "Item2"));
+		Play(host, "TextWindow OnTextWindowClose", "UpScreenGroup OnUpScreenClose");
+
+		Assert.Contains("[Label] TextLabel: クッキー缶アップ", Play(host, "ItemBox1 OnItem", "ItemBox1 OnItem"));
+		Play(host, "ItemBox2 OnItem", "Synthesis OnPress true");
+		Assert.NotNull(host.Find("UpBirdCage"));
+		Assert.Equal("枠(基本)", Sprite(host, "Item1"));
+		Assert.Equal("枠(基本)", Sprite(host, "Item2"));
+		host.Run("TextWindow OnNextText");
+		Assert.NotNull(host.Find("MapAppli"));
+		Assert.Equal(Color.white, host.Find("マップ(学校)").GetComponent<UISprite>().color);
+		Assert.False(host.Find("マップ(自宅)").collider2D.enabled);
+		Assert.Contains("[SE] クリア", host.Run("MapAppli OnSchool"));
+		ClearAndNext(host, 3);
+		Assert.NotNull(host.Find("GameManager04"));
+	}
+
+	[Fact]
+	public void J6_Stage04()
+	{
+		Host host = new Host();
+		host.Start("Stage04");
+		Play(host, "wait 1", "TextWindow OnNextText");
+		Assert.Contains("[Label] TextLabel: たんぽぽ通常", Tap(host, "Dandelion"));
+		Play(host, "TextWindow OnTextWindowClose", "ToolBar OnArrow RightArrow");
+		Assert.Contains("[Label] TextLabel: 小屋の扉をタップ", Tap(host, "DoorKey"));
+		Assert.NotNull(host.Find("UpPadlock"));
+
+		host.Settle = 0.1f;
+		int[] code = { 7, 9, 6, 3 };
+		string open = "";
+		for (int wheel = 1; wheel <= 4; wheel++)
+		{
+			for (int i = 0; i < code[wheel - 1]; i++) open = host.Run("KeyNumber" + wheel + " OnPress true");
+			Assert.Equal(code[wheel - 1].ToString(), host.Find("KeyNumber" + wheel).GetComponent<UILabel>().text);
+		}
+		open += host.Run("wait 3");
+		Assert.Contains("[SE] 正解", open);
+		Assert.Contains("[SE] クリア", open);
+		Assert.Null(host.Find("UpPadlock"));
+		ClearAndNext(host, 4);
+		Assert.NotNull(host.Find("GameManager05"));
+	}
+
+	[Fact]
+	public void J7_Stage05()
+	{
+		Host host = new Host();
+		host.Start("Stage05");
+		Play(host, "wait 1", "TextWindow OnNextText");
+		Assert.Contains("[Label] TextLabel: ウサギをタップ", Tap(host, "Rabbit"));
+		host.Run("TextWindow OnNextText");
+
+		Assert.Contains("[Label] ToolBarLabel: リビング", Play(host, "Menu OnMenu", "Menu OnMapAppearance", "MapAppli OnHome", "wait 1"));
+		// The apple takes no tap before the picture book was read.
+		Assert.Contains("[Label] TextLabel: 冷蔵庫通常", Tap(host, "Refrigerator"));
+		Assert.Contains("does not take taps", host.Run("Apple OnPress true"));
+		Play(host, "TextWindow OnTextWindowClose", "UpScreenGroup OnUpScreenClose");
+		Assert.Contains("[Label] TextLabel: 図鑑St5フラグ後", Tap(host, "PictureBook"));
+		Assert.Contains("[Label] TextLabel: 動物図鑑をタップ", host.Run("Book OnPress true"));
+		Assert.NotNull(host.Find("UpRabbitPicture"));
+		Play(host, "TextWindow OnTextWindowClose", "UpScreenGroup OnUpScreenClose");
+		Assert.Contains("[Label] TextLabel: 冷蔵庫St5フラグ後", Tap(host, "Refrigerator"));
+		Assert.Contains("[Label] TextLabel: りんごをタップ", host.Run("Apple OnPress true"));
+		Assert.Equal("アイテム(りんご)", Sprite(host, "Item1"));
+		Play(host, "TextWindow OnTextWindowClose", "UpScreenGroup OnUpScreenClose");
+
+		Play(host, "Menu OnMenu", "Menu OnMapAppearance", "MapAppli OnSchool", "wait 1");
+		Assert.Contains("[Label] TextLabel: たんぽぽSt5フラグ後", Tap(host, "Dandelion"));
+		Assert.Contains("[Label] TextLabel: たんぽぽをタップ", host.Run("ItemDandelion OnPress true"));
+		Assert.Equal("アイテム(たんぽぽ)", Sprite(host, "Item2"));
+		Play(host, "TextWindow OnTextWindowClose", "UpScreenGroup OnUpScreenClose");
+		Assert.Null(host.Find("Dandelion"));
+
+		Play(host, "ToolBar OnArrow LeftArrow", "ItemBox1 OnItem");
+		Assert.Contains("[Label] TextLabel: ウサギに渡す(1回目)", Tap(host, "Rabbit"));
+		Assert.Equal("枠(基本)", Sprite(host, "Item1"));
+		Play(host, "TextWindow OnTextWindowClose", "ItemBox2 OnItem");
+		Assert.Contains("[Label] TextLabel: ウサギに渡す(2回目)", Tap(host, "Rabbit"));
+		Assert.Contains("[SE] クリア", host.Run("TextWindow OnNextText"));
+		ClearAndNext(host, 5);
+	}
+
+	[Fact]
+	public void J24_StageClear()
+	{
+		Host host = new Host();
+		host.Start("Stage03");
+		Assert.Null(host.Find("ClearPanel"));
+		host.Settle = 0.1f;
+		string start = host.Run("StageClear EventStart");
+		Assert.Contains("[Post] clearstage=3", start);
+		Assert.Contains("[SE] クリア", start);
+		Assert.Contains("[Ad] BannerHide", start);
+		Assert.Contains("[Label] ClearStageLabel: STAGE 03", start);
+		Assert.Equal(1, PlayerPrefs.GetInt("ステージ4_クリア", 0));
+		Assert.NotNull(host.Find("ClearObjCollBG"));
+		// The clear button takes taps once the clear animation has played.
+		Assert.False(host.Find("ClearButton").collider2D.enabled);
+		host.Run("wait 1");
+		Assert.True(host.Find("ClearButton").collider2D.enabled);
+
+		Assert.Contains("[SE] タップ", host.Run("StageClear OnClear"));
+		Assert.DoesNotContain("[SE] タップ", host.Run("StageClear OnClear"));
+		Assert.Contains("[Ad] RectangleShow クリア時レクタングル", host.Run("wait 1"));
+		Assert.InRange(host.Find("ClearUICollBG").GetComponent<AnimatedAlpha>().alpha, 0.29f, 0.51f);
+		Assert.Null(host.Find("ClearButton"));
+		Assert.NotNull(host.Find("ClearApplis1"));
+		Assert.Null(host.Find("ClearApplis2"));
+
+		host.Settle = 1f;
+		Assert.Contains("[SE] タップ", host.Run("StageClear OnShare"));
+		Assert.NotNull(host.Find("SharePanel"));
+		Assert.Contains("[SE] 閉じる", host.Run("StageClear OnShareClose"));
+		Assert.Null(host.Find("SharePanel"));
+		string report = host.Run("StageClear OnReport");
+		Assert.Contains("[URL] mailto:support@mail.example?subject=", report);
+		Assert.Contains("ver100\n", report);
+		Assert.True(AdManager.IsExclusion);
+		Assert.Contains("[Ad] MoreAppShow", host.Run("StageClear OnMoreApp"));
+
+		Assert.Contains("[Scene] Stage03", host.Run("StageClear OnRetry"));
+		Assert.Null(host.Find("ClearPanel"));
+		Assert.Contains("[Scene] StageSelect", host.Run("StageClear OnStageSelect"));
+		Assert.Equal("StageSelect", Application.loadedLevelName);
+		host.Run("load Stage03");
+		Assert.Contains("[Scene] Title", host.Run("StageClear OnHome"));
+		host.Run("load Stage03");
+		Assert.Contains("[Scene] Stage04", host.Run("StageClear OnNext"));
+		Assert.NotNull(host.Find("GameManager04"));
+	}
+
+	/// <summary>The toolbar's place label, its arrows, and where the bottom bar sits (its anchor offset).</summary>
+	static void ToolBarShows(Host host, string place, bool left, bool right)
+	{
+		Assert.Equal(place, host.Find("ToolBarLabel").GetComponent<UILabel>().text);
+		Assert.Equal(left, host.Find("LeftArrow") != null);
+		Assert.Equal(right, host.Find("RightArrow") != null);
+		Assert.Equal(8f, host.Find("ToolBar").GetComponent<ToolBar>().GetBottom.AnchorHeight);
+		Assert.Equal(-512f, host.Find("ToolBarBottom").transform.localPosition.y, 3);
+	}
+
+	[Fact]
+	public void J28_MovingAround()
+	{
+		Host host = new Host();
+		host.Start("Stage05");
+		Play(host, "wait 1", "TextWindow OnNextText");
+		ToolBarShows(host, "飼育小屋内", false, true);
+
+		// The arrows step through the school's views; a move away from the bird's view re-places the bird.
+		BlueBird bird = EngineHost.SceneObjects().Select(go => go.GetComponent<BlueBird>()).First(b => b != null);
+		int replaced = 0;
+		foreach (string arrow in new[] { "RightArrow", "LeftArrow" })
+		{
+			int birdview = bird.NowStageID;
+			float since = (float)Kit.Get(bird, "time");
+			host.Run("ToolBar OnArrow " + arrow);
+			if (birdview == StageGroup.Instance.NowStageID()) continue;
+			replaced++;
+			Assert.True((float)Kit.Get(bird, "time") > since);
+			Assert.Same(StageGroup.Instance.GroupList[bird.NowStageID].BackGround, bird.transform.parent);
+		}
+		Assert.True(replaced > 0);
+		host.Run("ToolBar OnArrow RightArrow");
+		ToolBarShows(host, "校門前", true, false);
+		Assert.NotNull(host.Find("学校の校門前"));
+		Assert.Null(host.Find("学校の飼育小屋内"));
+
+		// The map: only home and school take taps on stage 5; a move switches the view at once, under the fade.
+		Play(host, "Menu OnMenu", "Menu OnMapAppearance");
+		Assert.True(host.Find("マップ(自宅)").collider2D.enabled);
+		Assert.False(host.Find("マップ(公園)").collider2D.enabled);
+		host.Settle = 0.1f;
+		Assert.Contains("[SE] 移動", host.Run("MapAppli OnHome"));
+		Assert.NotNull(host.Find("自宅のリビング"));
+		Assert.Null(host.Find("学校の校門前"));
+		Assert.NotNull(host.Find("FadeOverlay"));
+		Assert.NotNull(host.Find("MenuPanel"));
+		Assert.NotNull(host.Find("ObjCollBG"));
+		host.Run("wait 1.5");
+		Assert.Null(host.Find("FadeOverlay"));
+		Assert.Null(host.Find("MenuPanel"));
+		Assert.Null(host.Find("ObjCollBG"));
+		ToolBarShows(host, "リビング", false, false);
+
+		// Loop: both arrows always, wrapping around the location's views.
+		Kit.Set(host.Find("ToolBar").GetComponent<ToolBar>(), "behaviortype", ToolBar.BehaviorType.Loop);
+		host.Settle = 1f;
+		Play(host, "Menu OnMenu", "Menu OnMapAppearance", "MapAppli OnSchool", "wait 1");
+		ToolBarShows(host, "校門前", true, true);
+		host.Run("ToolBar OnArrow RightArrow");
+		ToolBarShows(host, "飼育小屋内", true, true);
+		host.Run("ToolBar OnArrow LeftArrow");
+		ToolBarShows(host, "校門前", true, true);
+
+		// Stage 19's map takes all six places.
+		host = new Host();
+		host.Start("Stage19");
+		string[] moves = { "OnHome", "OnSchool", "OnNetCafe", "OnPark", "OnStore", "OnShrine" };
+		string[] views = { "リビング", "校門前", "ドリンクバー", "入口", "駐車場", "境内" };
+		for (int i = 0; i < moves.Length; i++)
+		{
+			Play(host, "Menu OnMenu", "Menu OnMapAppearance");
+			Assert.True(host.Find("マップ(" + StageUI.Places[i] + ")").collider2D.enabled);
+			Assert.Contains("[Label] ToolBarLabel: " + views[i], Play(host, "MapAppli " + moves[i], "wait 1"));
+			Assert.NotNull(host.Find(StageUI.Places[i] + "の" + views[i]));
+			Assert.Null(host.Find("MenuPanel"));
+		}
+	}
+}

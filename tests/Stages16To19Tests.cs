@@ -1,0 +1,139 @@
+using System.Linq;
+using Player;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Stages 16 to 19 played from their start to the clear screen, with their friendship side quests; the blue bird.</summary>
+public class Stages16To19Tests
+{
+	const string Close = "TextWindow OnTextWindowClose\nUpScreenGroup OnUpScreenClose\n";
+	const string Click = "TextWindow OnNextText\n";
+
+	/// <summary>Starts the scene and clicks through its opening line; each command then runs long enough for a line to be typed.</summary>
+	static Host Stage(string scene)
+	{
+		Host host = new Host();
+		host.Start(scene);
+		host.Settle = 2f;
+		host.Script("wait 1\n" + Click);
+		return host;
+	}
+
+	static void Cleared(Host host, string output, int next)
+	{
+		Assert.Contains("[SE] クリア", output);
+		Assert.True(host.Find("ClearPanel"));
+		Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + next + "_クリア"));
+	}
+
+	[Fact]
+	public void J18_Stage16()
+	{
+		Host host = Stage("Stage16");
+		string aunt = host.Script("GameManager16 OnYoshioka\n" + Click + Close + "ItemBox1 OnItem\nGameManager16 OnAunt\n" + Click);
+		Assert.Contains("[SE] 親密", aunt);
+		Assert.Equal(1, PlayerPrefs.GetInt("おばさんの親密度"));
+		host.Script("TextWindow OnTextWindowClose\nMenu OnMenu\nMenu OnMapAppearance\nMapAppli OnPark\nToolBar OnArrow RightArrow\n" +
+			"ToolBar OnArrow RightArrow\nGameManager16 OnFountain\n" + Close + "ToolBar OnArrow LeftArrow\nToolBar OnArrow LeftArrow\n" +
+			"GameManager16 OnWood\n" + Click + Close + "ItemBox1 OnItem\nItemBox1 OnItem\n" + Close + "ToolBar OnArrow RightArrow\n" +
+			"GameManager16 UpSlide\nGameManager16 OnSlide\nSwypeColl OnDrag 0,40\nSwypeColl OnDragEnd\nSwypeColl OnDrag 0,40\nSwypeColl OnDragEnd");
+		Assert.True(host.Find("SlideHint2"));
+		Assert.False(host.Find("SlideHint1"));
+		string swiped = host.Script("SwypeColl OnDrag 0,40\nSwypeColl OnDragEnd");
+		Assert.Contains("[Label] TextLabel: 滑り台をスワイプ", swiped);
+		Assert.False(host.Find("SwypeColl"));
+		// The memo seen again leaves the swipe area off.
+		Assert.Contains("メモアップ", host.Script(Close + "ItemBox1 OnItem\nItemBox1 OnItem\nItemBox1 OnItem\n" + Close + "GameManager16 UpSlide"));
+		Assert.False(host.Find("SwypeColl"));
+		Cleared(host, host.Script(Close + "GameManager16 OnTire\n" + Click), 17);
+	}
+
+	[Fact]
+	public void J19_Stage17()
+	{
+		Host host = Stage("Stage17");
+		string back = host.Script("ToolBar OnArrow LeftArrow\nToolBar OnArrow RightArrow\nToolBar OnArrow RightArrow\n" +
+			"ToolBar OnArrow RightArrow\nToolBar OnArrow LeftArrow\nToolBar OnArrow LeftArrow");
+		Assert.Contains("[Label] TextLabel: 遊具前に戻ってきた", back);
+		string toilet = host.Script(Click + "Dog OnFellow\nGameManager17 OnNaokun\n" + Click + "ToolBar OnArrow RightArrow\nToolBar OnArrow RightArrow");
+		Assert.Contains("[Label] TextLabel: 花壇前に移動", toilet);
+		string shoes = host.Script("TextWindow OnTextWindowClose\nGameManager17 OnBush\nCat OnFellow\nBushShoes OnPress true\n" + Click);
+		Assert.Contains("[Label] TextLabel: 靴ゲット", shoes);
+		host.Script(Close + "ToolBar OnArrow LeftArrow\nToolBar OnArrow LeftArrow\nItemBox1 OnItem\nGameManager17 OnNaokun\n" + Click + Click + Click + Click + Click);
+		Assert.True(host.Find("Shoes"));
+		Assert.Equal(Color.white, host.Find("マップ(神社)").GetComponent<UISprite>().color);
+		Assert.Equal(Color.gray, host.Find("マップ(公園)").GetComponent<UISprite>().color);
+		Cleared(host, host.Run("MapAppli OnShrine"), 18);
+	}
+
+	[Fact]
+	public void J20_Stage18()
+	{
+		Host host = Stage("Stage18");
+		Assert.Contains("does not take taps", host.Script("Menu OnMenu\nMenu OnMapAppearance\nMapAppli OnHome\nToolBar OnArrow RightArrow\n" +
+			"GameManager18 OnDrawerRight\nAlbum OnPress true"));
+		host.Script(Close + "Menu OnMenu\nMenu OnMapAppearance\nMapAppli OnShrine\nGameManager18 OnAyaka\n" + Click + Click +
+			"GameManager18 OnParentAndChild\nTextWindow OnTextWindowClose\nMenu OnMenu\nMenu OnMapAppearance\nMapAppli OnHome\n" +
+			"GameManager18 OnPamphlet Pamphlet\n" + Click + Close + "ToolBar OnArrow RightArrow\nGameManager18 OnDrawerRight\nAlbum OnPress true\n" +
+			Close + "Menu OnMenu\nMenu OnMapAppearance\nMapAppli OnShrine\nItemBox1 OnItem\nGameManager18 OnParentAndChild\n" + Click);
+		Assert.Equal(1, PlayerPrefs.GetInt("なおくんママの親密度"));
+		string clear = host.Script("TextWindow OnTextWindowClose\nItemBox2 OnItem\nGameManager18 OnAyaka\n" + Click + "wait 3\n" + Click + Click + Click + Click);
+		Assert.True(host.Find("UpPressedFlower"));
+		clear += host.Script(Click + Click + Click + Click);
+		Assert.False(host.Find("UpPressedFlower"));
+		Cleared(host, clear, 19);
+	}
+
+	[Fact]
+	public void J21_Stage19()
+	{
+		Host host = Stage("Stage19");
+		Assert.Contains("[Label] TextLabel: 彩花St19", host.Run("GameManager19 OnAyaka"));
+		string ayaka = host.Script("TextWindow OnTextWindowClose\nGameManager19 OnAunt\n" + Click + "GameManager19 OnAyaka\n" + Click);
+		Assert.Contains("[SE] 親密", ayaka);
+		Assert.Equal(1, PlayerPrefs.GetInt("彩花の親密度"));
+		Assert.Null(host.Find("Uncle"));
+		host.Script("TextWindow OnTextWindowClose\nGameManager19 OnYoshioka\n" + Click + "GameManager19 OnUncle\n" + Click + "GameManager19 OnParentAndChild\n" + Click);
+		Assert.True(host.Find("Boyfriend"));
+		host.Script("GameManager19 OnAyaka\n" + Click + Click);
+		Assert.True(host.Find("UpEarphonejack"));
+		Cleared(host, host.Run("TextWindow OnNextText"), 20);
+	}
+
+	/// <summary>J33: placed in a view at Init, hidden until the interval, then flies left or right with sparkle and sound; an arrow move re-places it.</summary>
+	[Fact]
+	public void J33_BlueBird()
+	{
+		Host host = new Host();
+		PlayerPrefs.SetFloat("birdupdate", 4f);
+		Random.seed = 11;
+		host.Start("Stage17");
+		BlueBird bird = EngineHost.SceneObjects().Select(go => go.GetComponent<BlueBird>()).First(b => b != null);
+		Animator anima = bird.GetComponent<Animator>();
+		StageGroup stage = host.Find("StageGroup").GetComponent<StageGroup>();
+		Assert.Equal(stage.GroupList[stage.NowStageID()].BackGround, bird.transform.parent);
+		Assert.DoesNotContain("[SE] 鳥", host.Script("wait 1\nTextWindow OnNextText"));
+		Assert.False(bird.renderer.enabled);
+		Assert.False(host.Find("Kirakira"));
+		Assert.Contains("[SE] 鳥", host.Run("wait 2"));
+		Assert.True(bird.renderer.enabled);
+		Assert.True(host.Find("Kirakira"));
+		Assert.Equal("左方向アニメーション", anima.state);
+		Assert.Equal(180f, bird.transform.localRotation.eulerAngles.y, 3);
+
+		host.Run("ToolBar OnArrow LeftArrow");
+		Assert.Equal("待機", anima.state);
+		Assert.False(bird.renderer.enabled);
+		Assert.False(host.Find("Kirakira"));
+		Assert.Equal(stage.GroupList[stage.NowStageID()].BackGround, bird.transform.parent);
+		Assert.Contains("[SE] 鳥", host.Run("wait 4"));
+		Assert.Equal("右方向アニメーション", anima.state);
+		Assert.Equal(0f, bird.transform.localRotation.eulerAngles.y, 3);
+
+		host = new Host();
+		PlayerPrefs.SetInt("birdrate", 0);
+		Random.seed = 11;
+		host.Start("Stage17");
+		Assert.DoesNotContain("[SE] 鳥", host.Run("wait 10"));
+	}
+}
