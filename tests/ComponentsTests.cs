@@ -162,6 +162,7 @@ public class ComponentsTests
 			Kit.Set(info, "infos", new BaseUIInfo[] { share });
 		});
 		host.Run("InfoObject Init");
+		host.Run("wait 5");
 		Assert.Null(host.Find("InfoClose"));
 		Assert.Null(host.Find("SharePanel"));
 		Assert.Equal(true, host.Call("ShareInfo", "OnMenu"));
