@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Text;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -13,9 +12,7 @@ public class Stages01To05Tests
 	/// <summary>Types the commands one by one and returns all they printed.</summary>
 	static string Play(Host host, params string[] commands)
 	{
-		StringBuilder output = new StringBuilder();
-		foreach (string command in commands) output.Append(host.Run(command));
-		return output.ToString();
+		return host.Script(string.Join("\n", commands));
 	}
 
 	/// <summary>Taps the active stage object of that name with a finger on its screen point (touch began, ended).</summary>
