@@ -27,7 +27,7 @@ public class Stages06To10Tests
 	}
 
 	[Fact]
-	public void J08_Stage06()
+	public void J8_Stage06()
 	{
 		Host host = Start("Stage06", "TextWindow OnNextText\nTextWindow OnNextText");
 		Assert.Equal("アイテム(黄亀)", Box(host, 3).ItemName);
@@ -40,7 +40,7 @@ public class Stages06To10Tests
 	}
 
 	[Fact]
-	public void J09_Stage07()
+	public void J9_Stage07()
 	{
 		Host host = Start("Stage07", "TextWindow OnNextText\nTextWindow OnNextText\nwait 1\nTextWindow OnNextText\n" +
 			"ToolBar OnArrow RightArrow\nGameManager07 OnUncle\nTextWindow OnNextText\nwait 1\nToolBar OnArrow LeftArrow\n" +
