@@ -104,16 +104,22 @@ namespace Player
 			return EngineHost.SceneObjects().FirstOrDefault(go => go.activeInHierarchy && go.name == name);
 		}
 
-		/// <summary>Calls a public method on a component of the named active object, as a wired button does.</summary>
+		/// <summary>
+		/// Calls a public method on a component of the named active object, as a wired button does: a tap, given to
+		/// the first object of that name a finger reaches; typing into an input box goes to it as it is.
+		/// </summary>
 		public object Call(string objname, string method, params string[] args)
 		{
 			GameObject go = Find(objname);
 			if (go == null) throw new ArgumentException("no active object " + objname);
-			// A button whose collider is off gets no tap.
-			if (go.collider2D != null && !go.collider2D.enabled)
+			if (!(method == "set_value" && go.GetComponent<UIInput>() != null))
 			{
-				Console.WriteLine("[Tap] " + objname + " does not take taps now");
-				return null;
+				go = EngineHost.SceneObjects().FirstOrDefault(x => x.activeInHierarchy && x.name == objname && Unreachable(x) == null);
+				if (go == null)
+				{
+					Console.WriteLine("[Tap] " + objname + Unreachable(Find(objname)));
+					return null;
+				}
 			}
 			foreach (Component c in go.GetComponents<Component>())
 			{
@@ -127,6 +133,21 @@ namespace Player
 				return result;
 			}
 			throw new ArgumentException(objname + " has no method " + method);
+		}
+
+		/// <summary>
+		/// Null when a finger reaches the object: its collider is on and is the nearest one under its point (its own
+		/// or a child's), as Unity's raycast picks the collider in front; else why not.
+		/// </summary>
+		static string Unreachable(GameObject go)
+		{
+			Collider2D own = go.collider2D;
+			if (own == null) return " takes no taps";
+			if (!own.enabled) return " does not take taps now";
+			Collider2D hit = Physics2D.OverlapPoint(own.bounds.center);
+			Transform t = hit.transform;
+			while (t != null && t != go.transform) t = t.parent;
+			return t == null ? " is covered by " + hit.name : null;
 		}
 
 		object Argument(string text, Type type)
@@ -144,7 +165,8 @@ namespace Player
 			return go.GetComponents<Component>().First(c => type.IsInstanceOfType(c));
 		}
 
-		string Capture(Action action)
+		/// <summary>Runs the action (a call the game's own code makes, where no button does) and returns what it printed.</summary>
+		public string Capture(Action action)
 		{
 			TextWriter old = Console.Out;
 			StringWriter output = new StringWriter();

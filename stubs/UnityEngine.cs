@@ -427,8 +427,11 @@ namespace UnityEngine
 		public void AddEvent(AnimationEvent evt) { events.Add(evt); }
 	}
 
-	/// <summary>Plays one clip at a time over its length; its events are sent to the object as the time passes them.</summary>
-	public sealed class Animation : Behaviour
+	/// <summary>
+	/// Not Unity's: what Animation and Animator share here. Plays one clip (or state) at a time over its length;
+	/// its events are sent to the object as the time passes them.
+	/// </summary>
+	public abstract class AnimationPlayer : Behaviour
 	{
 		List<KeyValuePair<string, AnimationClip>> clips = new List<KeyValuePair<string, AnimationClip>>();
 		AnimationClip playing;
@@ -443,11 +446,6 @@ namespace UnityEngine
 			clip.name = newName;
 			clips.Add(new KeyValuePair<string, AnimationClip>(newName, clip));
 			if (this.clip == null) this.clip = clip;
-		}
-
-		public bool Play()
-		{
-			return clip != null && Play(clip.name);
 		}
 
 		public bool Play(string animation)
@@ -476,10 +474,18 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class Animator : Behaviour
+	public sealed class Animation : AnimationPlayer
 	{
-		public string state { get; private set; }
-		public void Play(string stateName) { state = stateName; }
+		public bool Play()
+		{
+			return clip != null && Play(clip.name);
+		}
+	}
+
+	/// <summary>Its states are clips the scene gives it (AddClip), played by name.</summary>
+	public sealed class Animator : AnimationPlayer
+	{
+		public new void Play(string stateName) { base.Play(stateName); }
 	}
 
 	/// <summary>Plays for its duration from the moment its object becomes active.</summary>

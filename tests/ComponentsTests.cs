@@ -28,24 +28,24 @@ public class ComponentsTests
 	{
 		Host host = new Host();
 		host.Start(Stage);
-		host.Run("StageClear EventStart");
-		string shot = host.Run("Share OnScreenShot");
+		host.Capture(() => StageClear.Instance.EventStart());
+		string shot = host.Run("ScreenShotButton OnPress true");
 		Assert.Contains("[Ad] BannerHide", shot);
 		Assert.Contains("[SE] 撮影", shot);
 		Assert.NotNull(host.Find("ShareUICollBG"));
 		UI2DSprite image = host.Find("ScreenShotImage").GetComponent<UI2DSprite>();
 		Assert.Equal(new[] { 326, 580 }, new[] { image.width, image.height });
 		Assert.Null(host.Find("ClipBoard"));
-		string close = host.Run("Share OnClose");
+		string close = host.Run("ScreenShotCloseButton OnPress true");
 		Assert.Contains("[Ad] BannerShow 下段バナー", close);
 		Assert.Null(host.Find("ScreenShot"));
 
-		Assert.Contains("[Ad] RectangleHide", host.Run("StageClear OnShare"));
+		Assert.Contains("[Ad] RectangleHide", host.Run("ClearShareButton OnPress true"));
 		Assert.NotNull(host.Find("SharePanel"));
 		Assert.False(host.Find("Menu").GetComponent<Menu>().IsCloseButton);
-		Assert.Contains("[Ad] RectangleShow", host.Run("StageClear OnShareClose"));
+		Assert.Contains("[Ad] RectangleShow", host.Run("ShareCloseButton OnPress true"));
 		Assert.Null(host.Find("SharePanel"));
-		Assert.Contains("[Clipboard] テスト1", host.Run("Share OnClipBoardCopy"));
+		Assert.Contains("[Clipboard] テスト1", host.Run("ClipBoardCopyButton OnPress true"));
 
 		host = Scene(name =>
 		{
@@ -67,7 +67,7 @@ public class ComponentsTests
 	{
 		Host host = new Host();
 		host.Start(Stage);
-		host.Run("TextWindow OnTextWindowClose");
+		host.Run("TextCloseButton OnPress true");
 		StringBuilder log = new StringBuilder();
 		StageObjEvent probe = Kit.StageObj("Probe", host.Find("StageGroup"));
 		probe.transform.position = new Vector3(0f, 3f, -1f);
@@ -212,7 +212,7 @@ public class ComponentsTests
 		Assert.False(send.IsActive);
 
 		GUITextWindow gui = new GUITextWindow();
-		Animation anima = Kit.Clip(Kit.Obj("GUIWindow"), "送り", 1f);
+		Animation anima = (Animation)Kit.Clip(Kit.Obj("GUIWindow"), "送り", 1f);
 		Kit.Set(gui, "anima", anima);
 		Kit.Set(gui, "send_label", Kit.Label("SendLabel", anima.gameObject));
 		gui.SendLabel = "";
@@ -284,7 +284,7 @@ public class ComponentsTests
 	{
 		Host host = new Host();
 		host.Start(Stage);
-		host.Run("StageClear OnReport");
+		host.Run("ClearReportButton OnPress true");
 		Assert.Contains("[Ad] GoodAdShow skipped", host.Run("pause"));
 		string resumed = host.Run("pause");
 		Assert.Single(resumed.Split('\n'), line => line.Contains("[Ad] GoodAdShow"));

@@ -12,26 +12,26 @@ public class Stage20EndingTests
 		Host host = new Host();
 		foreach (string name in Characters) PlayerPrefs.SetInt(name + "の親密度", 1);
 		host.Start("Stage20");
-		host.Script("TextWindow OnNextText\nTextWindow OnNextText");
+		host.Script("Window OnPress true\nWindow OnPress true");
 		// Befriended characters each say their stage line, which the ending counts.
 		foreach (string talk in new[] { "Makoto", "Ienashi", "Aunt", "ParentAndChild", "Kiyonaga", "Ayaka" })
 		{
-			Assert.Contains("に話しかける", host.Script("GameManager20 On" + talk + "\nTextWindow OnTextWindowClose"));
+			Assert.Contains("に話しかける", host.Script("GameManager20 On" + talk + "\nTextCloseButton OnPress true"));
 		}
 		string items = host.Script(
-			"Menu OnMenu\nMenu OnMapAppearance\nMapAppli OnHome\nToolBar OnArrow RightArrow\nGameManager20 OnDrawerLeft\nMedal OnPress true\n" +
-			"TextWindow OnTextWindowClose\nUpScreenGroup OnUpScreenClose\n" +
-			"Menu OnMenu\nMenu OnMapAppearance\nMapAppli OnNetCafe\nToolBar OnArrow RightArrow\nGameManager20 OnPocketTissue\nPocketTissue OnPress true\n" +
-			"TextWindow OnTextWindowClose\nUpScreenGroup OnUpScreenClose\n" +
-			"Menu OnMenu\nMenu OnMapAppearance\nMapAppli OnStore\nToolBar OnArrow RightArrow\nGameManager20 OnFreePaper\nFreePaper OnPress true\n" +
-			"TextWindow OnNextText\nwait 1");
+			"MenuButton OnPress true\nMapButton OnPress true\nマップ(自宅) OnPress true\nRightArrow OnPress true\nGameManager20 OnDrawerLeft\nMedal OnPress true\n" +
+			"TextCloseButton OnPress true\nUpScreenCloseButton OnPress true\n" +
+			"MenuButton OnPress true\nMapButton OnPress true\nマップ(ネットカフェ) OnPress true\nRightArrow OnPress true\nGameManager20 OnPocketTissue\nPocketTissue OnPress true\n" +
+			"TextCloseButton OnPress true\nUpScreenCloseButton OnPress true\n" +
+			"MenuButton OnPress true\nMapButton OnPress true\nマップ(コンビニ) OnPress true\nRightArrow OnPress true\nGameManager20 OnFreePaper\nFreePaper OnPress true\n" +
+			"Window OnPress true\nwait 1");
 		Assert.Contains("[Label] TextLabel: メダルをタップ", items);
 		Assert.Contains("[Label] TextLabel: ポケットティッシュをタップ", items);
 		Assert.Contains("[Label] TextLabel: QRコードが3つ揃った", items);
-		host.Run("TextWindow OnNextText");
+		host.Run("Window OnPress true");
 		Assert.True(host.Find("QRInput"));
 		Assert.Contains("[SE] 不正解", host.Script("QRInput set_value 有償の愛\nGameManager20 OnInputQRCordSubmit\nGameManager20 OnInputQRCordOK"));
-		string clear = host.Script("TextWindow OnNextText\nQRInput set_value むしょうのあい\nGameManager20 OnInputQRCordSubmit\nGameManager20 OnInputQRCordOK\nwait 3");
+		string clear = host.Script("Window OnPress true\nQRInput set_value むしょうのあい\nGameManager20 OnInputQRCordSubmit\nGameManager20 OnInputQRCordOK\nwait 3");
 		Assert.Contains("[Post] clearstage=20", clear);
 		Assert.Contains("[Scene] Ending", clear);
 		Assert.Contains("[Post] ending=2", clear);
@@ -41,9 +41,9 @@ public class Stage20EndingTests
 	/// <summary>From the ending's start to the tap after the end logo (text clicks at each step of the chain).</summary>
 	static string PlayEnding(Host host)
 	{
-		return host.Script("wait 1\nTextWindow OnNextText\nwait 2\nTextWindow OnNextText\nTextWindow OnNextText\nwait 4\n" +
-			"TextWindow OnNextText\nwait 1\nTextWindow OnNextText\nwait 6\nTextWindow OnNextText\nwait 2\nTextWindow OnNextText\n" +
-			"wait 2\nTextWindow OnNextText\nwait 30\nEndingTap OnPress true\nwait 1\nTextWindow OnNextText\nwait 2");
+		return host.Script("wait 1\nWindow OnPress true\nwait 2\nWindow OnPress true\nWindow OnPress true\nwait 4\n" +
+			"Window OnPress true\nwait 1\nWindow OnPress true\nwait 6\nWindow OnPress true\nwait 2\nWindow OnPress true\n" +
+			"wait 2\nWindow OnPress true\nwait 30\nEndingTap OnPress true\nwait 1\nWindow OnPress true\nwait 2");
 	}
 
 	[Fact]

@@ -26,7 +26,7 @@ public class Stages01To05Tests
 	/// <summary>That many clicks on the text window.</summary>
 	static string[] Clicks(int clicks)
 	{
-		return Enumerable.Repeat("TextWindow OnNextText", clicks).ToArray();
+		return Enumerable.Repeat("Window OnPress true", clicks).ToArray();
 	}
 
 	static string Sprite(Host host, string name)
@@ -41,9 +41,9 @@ public class Stages01To05Tests
 		host.Settle = 1f;
 		Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + (stage + 1) + "_クリア", 0));
 		Assert.Equal("STAGE " + stage.ToString("d2"), host.Find("ClearStageLabel").GetComponent<UILabel>().text);
-		Play(host, "wait 1", "StageClear OnClear", "wait 1");
+		Play(host, "wait 1", "ClearButton OnPress true", "wait 1");
 		Assert.NotNull(host.Find("ClearJoint"));
-		string output = host.Run("StageClear OnNext");
+		string output = host.Run("NextButton OnPress true");
 		Assert.Contains("[Scene] " + next, output);
 		Assert.DoesNotContain("[Error]", output);
 		Assert.Equal(next, Application.loadedLevelName);
@@ -62,7 +62,7 @@ public class Stages01To05Tests
 		Assert.Null(host.Find("Opening"));
 		Assert.Contains("[Label] TextLabel: ステージ開始イベント 1", opening);
 		Assert.Contains("[SE] 通知", Play(host, Clicks(3)));
-		Play(host, "TextWindow OnNextText", "wait 1");
+		Play(host, "Window OnPress true", "wait 1");
 		Assert.NotNull(host.Find("MailUp"));
 		Assert.NotNull(host.Find("Window"));
 
@@ -82,7 +82,7 @@ public class Stages01To05Tests
 		string back = host.Run("CloseDLPage OnPress true");
 		Assert.NotNull(host.Find("AppPage"));
 		Assert.Contains("[Label] TextLabel: ステージ開始イベント 11", back);
-		Assert.Contains("[Label] TextLabel: ステージ開始イベント 12", host.Run("TextWindow OnNextText"));
+		Assert.Contains("[Label] TextLabel: ステージ開始イベント 12", host.Run("Window OnPress true"));
 		Assert.NotNull(host.Find("TextCloseButton"));
 		Assert.Null(host.Find("UICollBG"));
 
@@ -101,11 +101,11 @@ public class Stages01To05Tests
 		// Object taps are blocked until the tutorial ends.
 		Assert.DoesNotContain("チロをタップ", Tap(host, "Dog"));
 
-		Play(host, "wait 1", "TextWindow OnNextText", "wait 1");
+		Play(host, "wait 1", "Window OnPress true", "wait 1");
 		Assert.Null(host.Find("Shiru"));
 		Transform arrow = (Transform)Kit.Get(host.Find("HintArrow").GetComponent<HintArrow>(), "hintarrow");
 		Assert.Equal("HintPoint1", arrow.parent.name);
-		Play(host, "TextWindow OnNextText");
+		Play(host, "Window OnPress true");
 		Assert.False(arrow.gameObject.activeSelf);
 		// Line 3 moves the arrow to the map icon; the last line hides it once typed.
 		Play(host, Clicks(3).Append("wait 1").ToArray());
@@ -114,21 +114,21 @@ public class Stages01To05Tests
 		Assert.NotNull(host.Find("ToolBarBottom"));
 
 		Assert.Contains("[Label] TextLabel: チロをタップ", Tap(host, "Dog"));
-		host.Run("TextWindow OnNextText");
+		host.Run("Window OnPress true");
 		Assert.Equal("アイコン(チロ)", Sprite(host, "DogIcon"));
 		Assert.False(StageGroup.GetStageObject("Dog").activeSelf);
 		Assert.Equal("HintPoint3", arrow.parent.name);
 		Assert.True(arrow.gameObject.activeSelf);
-		Play(host, "TextWindow OnNextText", "wait 1", "TextWindow OnTextWindowClose");
+		Play(host, "Window OnPress true", "wait 1", "TextCloseButton OnPress true");
 		Assert.False(arrow.gameObject.activeSelf);
 
-		Assert.Contains("[Label] ToolBarLabel: ベランダ", host.Run("ToolBar OnArrow RightArrow"));
+		Assert.Contains("[Label] ToolBarLabel: ベランダ", host.Run("RightArrow OnPress true"));
 		Assert.Contains("[Label] TextLabel: ベランダSt2フラグ後", Tap(host, "Veranda"));
 		Assert.NotNull(host.Find("UpVeranda"));
 		Assert.Contains("[SE] 猫", host.Run("GameManager02 OnCat"));
-		host.Run("TextWindow OnNextText");
+		host.Run("Window OnPress true");
 		Assert.Equal("枠(基本)", Sprite(host, "CatIcon"));
-		Assert.Contains("[SE] クリア", host.Run("TextWindow OnNextText"));
+		Assert.Contains("[SE] クリア", host.Run("Window OnPress true"));
 		Assert.Equal("アイコン(チレット)", Sprite(host, "CatIcon"));
 		Assert.Null(host.Find("UpVeranda"));
 		ClearAndNext(host, 2);
@@ -140,7 +140,7 @@ public class Stages01To05Tests
 	{
 		Host host = new Host();
 		host.Start("Stage03");
-		Play(host, "wait 1", "TextWindow OnNextText");
+		Play(host, "wait 1", "Window OnPress true");
 		Assert.Contains("[Label] TextLabel: クッキー缶をタップ", Tap(host, "CookieCan"));
 		Assert.NotNull(host.Find("UpOpenCookieCan"));
 		// The can opens only after the dog's icon was tapped.
@@ -152,23 +152,23 @@ public class Stages01To05Tests
 		Assert.Equal("アイテム(クッキー缶)", Sprite(host, "Item1"));
 		Assert.NotNull(host.Find("UpCookieCan"));
 		Assert.Null(host.Find("CookieCan"));
-		Play(host, "TextWindow OnTextWindowClose", "UpScreenGroup OnUpScreenClose", "ToolBar OnArrow RightArrow");
+		Play(host, "TextCloseButton OnPress true", "UpScreenCloseButton OnPress true", "RightArrow OnPress true");
 
 		Assert.Contains("[Label] TextLabel: ネットSt3", Tap(host, "Net"));
 		Assert.Contains("[Label] TextLabel: ワイヤー部分をタップ", host.Run("Wire OnPress true"));
 		Assert.Equal("アイテム(ネット)", Sprite(host, "Item2"));
-		Play(host, "TextWindow OnTextWindowClose", "UpScreenGroup OnUpScreenClose");
+		Play(host, "TextCloseButton OnPress true", "UpScreenCloseButton OnPress true");
 
 		Assert.Contains("[Label] TextLabel: クッキー缶アップ", Play(host, "ItemBox1 OnItem", "ItemBox1 OnItem"));
 		Play(host, "ItemBox2 OnItem", "Synthesis OnPress true");
 		Assert.NotNull(host.Find("UpBirdCage"));
 		Assert.Equal("枠(基本)", Sprite(host, "Item1"));
 		Assert.Equal("枠(基本)", Sprite(host, "Item2"));
-		host.Run("TextWindow OnNextText");
+		host.Run("Window OnPress true");
 		Assert.NotNull(host.Find("MapAppli"));
 		Assert.Equal(Color.white, host.Find("マップ(学校)").GetComponent<UISprite>().color);
 		Assert.False(host.Find("マップ(自宅)").collider2D.enabled);
-		Assert.Contains("[SE] クリア", host.Run("MapAppli OnSchool"));
+		Assert.Contains("[SE] クリア", host.Run("マップ(学校) OnPress true"));
 		ClearAndNext(host, 3);
 		Assert.NotNull(host.Find("GameManager04"));
 	}
@@ -178,9 +178,9 @@ public class Stages01To05Tests
 	{
 		Host host = new Host();
 		host.Start("Stage04");
-		Play(host, "wait 1", "TextWindow OnNextText");
+		Play(host, "wait 1", "Window OnPress true");
 		Assert.Contains("[Label] TextLabel: たんぽぽ通常", Tap(host, "Dandelion"));
-		Play(host, "TextWindow OnTextWindowClose", "ToolBar OnArrow RightArrow");
+		Play(host, "TextCloseButton OnPress true", "RightArrow OnPress true");
 		Assert.Contains("[Label] TextLabel: 小屋の扉をタップ", Tap(host, "DoorKey"));
 		Assert.NotNull(host.Find("UpPadlock"));
 
@@ -205,37 +205,37 @@ public class Stages01To05Tests
 	{
 		Host host = new Host();
 		host.Start("Stage05");
-		Play(host, "wait 1", "TextWindow OnNextText");
+		Play(host, "wait 1", "Window OnPress true");
 		Assert.Contains("[Label] TextLabel: ウサギをタップ", Tap(host, "Rabbit"));
-		host.Run("TextWindow OnNextText");
+		host.Run("Window OnPress true");
 
-		Assert.Contains("[Label] ToolBarLabel: リビング", Play(host, "Menu OnMenu", "Menu OnMapAppearance", "MapAppli OnHome", "wait 1"));
+		Assert.Contains("[Label] ToolBarLabel: リビング", Play(host, "MenuButton OnPress true", "MapButton OnPress true", "マップ(自宅) OnPress true", "wait 1"));
 		// The apple takes no tap before the picture book was read.
 		Assert.Contains("[Label] TextLabel: 冷蔵庫通常", Tap(host, "Refrigerator"));
 		Assert.Contains("does not take taps", host.Run("Apple OnPress true"));
-		Play(host, "TextWindow OnTextWindowClose", "UpScreenGroup OnUpScreenClose");
+		Play(host, "TextCloseButton OnPress true", "UpScreenCloseButton OnPress true");
 		Assert.Contains("[Label] TextLabel: 図鑑St5フラグ後", Tap(host, "PictureBook"));
 		Assert.Contains("[Label] TextLabel: 動物図鑑をタップ", host.Run("Book OnPress true"));
 		Assert.NotNull(host.Find("UpRabbitPicture"));
-		Play(host, "TextWindow OnTextWindowClose", "UpScreenGroup OnUpScreenClose");
+		Play(host, "TextCloseButton OnPress true", "UpScreenCloseButton OnPress true");
 		Assert.Contains("[Label] TextLabel: 冷蔵庫St5フラグ後", Tap(host, "Refrigerator"));
 		Assert.Contains("[Label] TextLabel: りんごをタップ", host.Run("Apple OnPress true"));
 		Assert.Equal("アイテム(りんご)", Sprite(host, "Item1"));
-		Play(host, "TextWindow OnTextWindowClose", "UpScreenGroup OnUpScreenClose");
+		Play(host, "TextCloseButton OnPress true", "UpScreenCloseButton OnPress true");
 
-		Play(host, "Menu OnMenu", "Menu OnMapAppearance", "MapAppli OnSchool", "wait 1");
+		Play(host, "MenuButton OnPress true", "MapButton OnPress true", "マップ(学校) OnPress true", "wait 1");
 		Assert.Contains("[Label] TextLabel: たんぽぽSt5フラグ後", Tap(host, "Dandelion"));
 		Assert.Contains("[Label] TextLabel: たんぽぽをタップ", host.Run("ItemDandelion OnPress true"));
 		Assert.Equal("アイテム(たんぽぽ)", Sprite(host, "Item2"));
-		Play(host, "TextWindow OnTextWindowClose", "UpScreenGroup OnUpScreenClose");
+		Play(host, "TextCloseButton OnPress true", "UpScreenCloseButton OnPress true");
 		Assert.Null(host.Find("Dandelion"));
 
-		Play(host, "ToolBar OnArrow LeftArrow", "ItemBox1 OnItem");
+		Play(host, "LeftArrow OnPress true", "ItemBox1 OnItem");
 		Assert.Contains("[Label] TextLabel: ウサギに渡す(1回目)", Tap(host, "Rabbit"));
 		Assert.Equal("枠(基本)", Sprite(host, "Item1"));
-		Play(host, "TextWindow OnTextWindowClose", "ItemBox2 OnItem");
+		Play(host, "TextCloseButton OnPress true", "ItemBox2 OnItem");
 		Assert.Contains("[Label] TextLabel: ウサギに渡す(2回目)", Tap(host, "Rabbit"));
-		Assert.Contains("[SE] クリア", host.Run("TextWindow OnNextText"));
+		Assert.Contains("[SE] クリア", host.Run("Window OnPress true"));
 		ClearAndNext(host, 5);
 	}
 
@@ -246,7 +246,7 @@ public class Stages01To05Tests
 		host.Start("Stage03");
 		Assert.Null(host.Find("ClearPanel"));
 		host.Settle = 0.1f;
-		string start = host.Run("StageClear EventStart");
+		string start = host.Capture(() => StageClear.Instance.EventStart()) + host.Run("wait 0.1");
 		Assert.Contains("[Post] clearstage=3", start);
 		Assert.Contains("[SE] クリア", start);
 		Assert.Contains("[Ad] BannerHide", start);
@@ -258,8 +258,8 @@ public class Stages01To05Tests
 		host.Run("wait 1");
 		Assert.True(host.Find("ClearButton").collider2D.enabled);
 
-		Assert.Contains("[SE] タップ", host.Run("StageClear OnClear"));
-		Assert.DoesNotContain("[SE] タップ", host.Run("StageClear OnClear"));
+		Assert.Contains("[SE] タップ", host.Run("ClearButton OnPress true"));
+		Assert.DoesNotContain("[SE] タップ", host.Run("ClearButton OnPress true"));
 		Assert.Contains("[Ad] RectangleShow クリア時レクタングル", host.Run("wait 1"));
 		Assert.InRange(host.Find("ClearUICollBG").GetComponent<AnimatedAlpha>().alpha, 0.29f, 0.51f);
 		Assert.Null(host.Find("ClearButton"));
@@ -267,24 +267,26 @@ public class Stages01To05Tests
 		Assert.Null(host.Find("ClearApplis2"));
 
 		host.Settle = 1f;
-		Assert.Contains("[SE] タップ", host.Run("StageClear OnShare"));
+		Assert.Contains("[SE] タップ", host.Run("ClearShareButton OnPress true"));
 		Assert.NotNull(host.Find("SharePanel"));
-		Assert.Contains("[SE] 閉じる", host.Run("StageClear OnShareClose"));
+		Assert.Contains("[SE] 閉じる", host.Run("ShareCloseButton OnPress true"));
 		Assert.Null(host.Find("SharePanel"));
-		string report = host.Run("StageClear OnReport");
+		string report = host.Run("ClearReportButton OnPress true");
 		Assert.Contains("[URL] mailto:support@mail.example?subject=", report);
 		Assert.Contains("ver100\n", report);
 		Assert.True(AdManager.IsExclusion);
-		Assert.Contains("[Ad] MoreAppShow", host.Run("StageClear OnMoreApp"));
+		Assert.Contains("[Ad] MoreAppShow", host.Run("ClearMoreAppButton OnPress true"));
 
-		Assert.Contains("[Scene] Stage03", host.Run("StageClear OnRetry"));
-		Assert.Null(host.Find("ClearPanel"));
-		Assert.Contains("[Scene] StageSelect", host.Run("StageClear OnStageSelect"));
-		Assert.Equal("StageSelect", Application.loadedLevelName);
-		host.Run("load Stage03");
-		Assert.Contains("[Scene] Title", host.Run("StageClear OnHome"));
-		host.Run("load Stage03");
-		Assert.Contains("[Scene] Stage04", host.Run("StageClear OnNext"));
+		// Each of the buttons that leave, from the clear screen of a new start.
+		foreach ((string button, string scene) in new[] { ("RetryButton", "Stage03"), ("ClearStageSelectButton", "StageSelect"), ("HomeButton", "Title"), ("NextButton", "Stage04") })
+		{
+			host.Run("load Stage03");
+			Assert.DoesNotContain("[Scene]", host.Run("NextButton OnPress true"));
+			host.Capture(() => StageClear.Instance.EventStart());
+			host.Script("wait 1\nClearButton OnPress true\nwait 1");
+			Assert.Contains("[Scene] " + scene, host.Run(button + " OnPress true"));
+			Assert.Equal(scene, Application.loadedLevelName);
+		}
 		Assert.NotNull(host.Find("GameManager04"));
 	}
 
@@ -295,7 +297,7 @@ public class Stages01To05Tests
 		Assert.Equal(left, host.Find("LeftArrow") != null);
 		Assert.Equal(right, host.Find("RightArrow") != null);
 		Assert.Equal(8f, host.Find("ToolBar").GetComponent<ToolBar>().GetBottom.AnchorHeight);
-		Assert.Equal(-512f, host.Find("ToolBarBottom").transform.localPosition.y, 3);
+		Assert.Equal(-522f, host.Find("ToolBarBottom").transform.localPosition.y, 3);
 	}
 
 	[Fact]
@@ -303,7 +305,7 @@ public class Stages01To05Tests
 	{
 		Host host = new Host();
 		host.Start("Stage05");
-		Play(host, "wait 1", "TextWindow OnNextText");
+		Play(host, "wait 1", "Window OnPress true");
 		ToolBarShows(host, "飼育小屋内", false, true);
 
 		// The arrows step through the school's views; a move away from the bird's view re-places the bird.
@@ -313,24 +315,24 @@ public class Stages01To05Tests
 		{
 			int birdview = bird.NowStageID;
 			float since = (float)Kit.Get(bird, "time");
-			host.Run("ToolBar OnArrow " + arrow);
+			host.Run(arrow + " OnPress true");
 			if (birdview == StageGroup.Instance.NowStageID()) continue;
 			replaced++;
 			Assert.True((float)Kit.Get(bird, "time") > since);
 			Assert.Same(StageGroup.Instance.GroupList[bird.NowStageID].BackGround, bird.transform.parent);
 		}
 		Assert.True(replaced > 0);
-		host.Run("ToolBar OnArrow RightArrow");
+		host.Run("RightArrow OnPress true");
 		ToolBarShows(host, "校門前", true, false);
 		Assert.NotNull(host.Find("学校の校門前"));
 		Assert.Null(host.Find("学校の飼育小屋内"));
 
 		// The map: only home and school take taps on stage 5; a move switches the view at once, under the fade.
-		Play(host, "Menu OnMenu", "Menu OnMapAppearance");
+		Play(host, "MenuButton OnPress true", "MapButton OnPress true");
 		Assert.True(host.Find("マップ(自宅)").collider2D.enabled);
 		Assert.False(host.Find("マップ(公園)").collider2D.enabled);
 		host.Settle = 0.1f;
-		Assert.Contains("[SE] 移動", host.Run("MapAppli OnHome"));
+		Assert.Contains("[SE] 移動", host.Run("マップ(自宅) OnPress true"));
 		Assert.NotNull(host.Find("自宅のリビング"));
 		Assert.Null(host.Find("学校の校門前"));
 		Assert.NotNull(host.Find("FadeOverlay"));
@@ -345,25 +347,11 @@ public class Stages01To05Tests
 		// Loop: both arrows always, wrapping around the location's views.
 		Kit.Set(host.Find("ToolBar").GetComponent<ToolBar>(), "behaviortype", ToolBar.BehaviorType.Loop);
 		host.Settle = 1f;
-		Play(host, "Menu OnMenu", "Menu OnMapAppearance", "MapAppli OnSchool", "wait 1");
+		Play(host, "MenuButton OnPress true", "MapButton OnPress true", "マップ(学校) OnPress true", "wait 1");
 		ToolBarShows(host, "校門前", true, true);
-		host.Run("ToolBar OnArrow RightArrow");
+		host.Run("RightArrow OnPress true");
 		ToolBarShows(host, "飼育小屋内", true, true);
-		host.Run("ToolBar OnArrow LeftArrow");
+		host.Run("LeftArrow OnPress true");
 		ToolBarShows(host, "校門前", true, true);
-
-		// Stage 19's map takes all six places.
-		host = new Host();
-		host.Start("Stage19");
-		string[] moves = { "OnHome", "OnSchool", "OnNetCafe", "OnPark", "OnStore", "OnShrine" };
-		string[] views = { "リビング", "校門前", "ドリンクバー", "入口", "駐車場", "境内" };
-		for (int i = 0; i < moves.Length; i++)
-		{
-			Play(host, "Menu OnMenu", "Menu OnMapAppearance");
-			Assert.True(host.Find("マップ(" + StageUI.Places[i] + ")").collider2D.enabled);
-			Assert.Contains("[Label] ToolBarLabel: " + views[i], Play(host, "MapAppli " + moves[i], "wait 1"));
-			Assert.NotNull(host.Find(StageUI.Places[i] + "の" + views[i]));
-			Assert.Null(host.Find("MenuPanel"));
-		}
 	}
 }

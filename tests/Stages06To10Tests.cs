@@ -29,42 +29,42 @@ public class Stages06To10Tests
 	[Fact]
 	public void J8_Stage06()
 	{
-		Host host = Start("Stage06", "TextWindow OnNextText\nTextWindow OnNextText");
+		Host host = Start("Stage06", "Window OnPress true\nWindow OnPress true");
 		Assert.Equal("アイテム(黄亀)", Box(host, 3).ItemName);
 		string stack = host.Script("ItemBox3 OnItem\nGameManager06 OnTurtle\nItemBox1 OnItem\nGameManager06 OnTurtle\nItemBox2 OnItem\nGameManager06 OnTurtle\nwait 1");
 		Assert.Contains("[SE] 正解", stack);
 		Assert.Equal(host.Find("Point3").transform.position, host.Find("TurtleRed").transform.position);
-		Assert.Contains("[Ad] BannerShow アップ画面下段バナー", host.Run("TextWindow OnNextText"));
+		Assert.Contains("[Ad] BannerShow アップ画面下段バナー", host.Run("Window OnPress true"));
 		Assert.True(host.Find("UpWing"));
-		Cleared(host.Script("TextWindow OnNextText\nTextWindow OnNextText\nwait 1\nMapAppli OnNetCafe"), 6);
+		Cleared(host.Script("Window OnPress true\nWindow OnPress true\nwait 1\nマップ(ネットカフェ) OnPress true"), 6);
 	}
 
 	[Fact]
 	public void J9_Stage07()
 	{
-		Host host = Start("Stage07", "TextWindow OnNextText\nTextWindow OnNextText\nwait 1\nTextWindow OnNextText\n" +
-			"ToolBar OnArrow RightArrow\nGameManager07 OnUncle\nTextWindow OnNextText\nwait 1\nToolBar OnArrow LeftArrow\n" +
+		Host host = Start("Stage07", "Window OnPress true\nWindow OnPress true\nwait 1\nWindow OnPress true\n" +
+			"RightArrow OnPress true\nGameManager07 OnUncle\nWindow OnPress true\nwait 1\nLeftArrow OnPress true\n" +
 			"GameManager07 OnLockerKey\nUpScreenGroup OnUpScreenName LockerKey\nKeyNumber1 OnPress true\nKeyNumber3 OnPress true");
 		Assert.False(host.Find("Locker"));
 		for (int i = 0; i < 9; i++) host.Run("KeyNumber4 OnPress true");
 		Assert.True(host.Find("Locker"));
-		host.Script("TextWindow OnTextWindowClose\nItemManager OnItemGetToString DustCloth DustCloth\nGameManager07 OnDustCloth\n" +
-			"TextWindow OnTextWindowClose\nUpScreenGroup OnUpScreenClose\nItemBox1 OnItem\nToolBar OnArrow RightArrow");
+		host.Script("TextCloseButton OnPress true\nItemManager OnItemGetToString DustCloth DustCloth\nGameManager07 OnDustCloth\n" +
+			"TextCloseButton OnPress true\nUpScreenCloseButton OnPress true\nItemBox1 OnItem\nRightArrow OnPress true");
 		Assert.Equal("アイテム(ぞうきん)", Box(host, 1).ItemName);
 		string wipe = host.Script("GameManager07 OnDragDrinkDirt\nGameManager07 OnDragedDrinkDirt\nGameManager07 OnDragDrinkDirt\nGameManager07 OnDragedDrinkDirt");
 		Assert.False(host.Find("DrinkDirt"));
 		Assert.True(host.Find("Uncle"));
-		Cleared(wipe + host.Script("TextWindow OnNextText\nTextWindow OnNextText"), 7);
+		Cleared(wipe + host.Script("Window OnPress true\nWindow OnPress true"), 7);
 	}
 
 	[Fact]
 	public void J10_Stage08()
 	{
-		Host host = Start("Stage08", "TextWindow OnNextText\nTextWindow OnNextText\nwait 1\nGameManager08 OnPC\nGardenFile OnPress true");
+		Host host = Start("Stage08", "Window OnPress true\nWindow OnPress true\nwait 1\nGameManager08 OnPC\nGardenFile OnPress true");
 		Assert.True(host.Find("Pass"));
 		Assert.Contains("パスワードが間違ってる", host.Script("PassInput set_value 4832\nPassOK OnPress true"));
 		Assert.Contains("[SE] 解錠", host.Script("PassInput set_value 4823\nPassOK OnPress true"));
-		string clear = host.Run("TextWindow OnNextText");
+		string clear = host.Run("Window OnPress true");
 		Assert.True(host.Find("Garden"));
 		Assert.False(host.Find("Pass"));
 		Cleared(clear, 8);
@@ -73,30 +73,30 @@ public class Stages06To10Tests
 	[Fact]
 	public void J11_Stage09()
 	{
-		Host host = Start("Stage09", "wait 1\nTextWindow OnNextText\nTextWindow OnNextText\nGameManager09 OnSearchMachine\n" +
-			"SearchStart OnPress true\nTextWindow OnNextText\nwait 1\nInputAnswer set_value P341\nSearchOK OnPress true\n" +
-			"TextWindow OnTextWindowClose\nUpScreenGroup OnUpScreenClose");
+		Host host = Start("Stage09", "wait 1\nWindow OnPress true\nWindow OnPress true\nGameManager09 OnSearchMachine\n" +
+			"SearchStart OnPress true\nWindow OnPress true\nwait 1\nInputAnswer set_value P341\nSearchOK OnPress true\n" +
+			"TextCloseButton OnPress true\nUpScreenCloseButton OnPress true");
 		Assert.Contains("[Label] TextLabel: Pの棚をタップ", host.Run("GameManager09 OnShelf"));
 		Assert.Equal("アイテム(本)", Box(host, 1).ItemName);
-		host.Script("TextWindow OnNextText\nTextWindow OnTextWindowClose\nUpScreenGroup OnUpScreenClose\nItemBox1 OnItem\n" +
-			"GameManager09 OnIenashi\nTextWindow OnNextText\nwait 1");
+		host.Script("Window OnPress true\nTextCloseButton OnPress true\nUpScreenCloseButton OnPress true\nItemBox1 OnItem\n" +
+			"GameManager09 OnIenashi\nWindow OnPress true\nwait 1");
 		Assert.True(host.Find("MapAppli"));
-		Cleared(host.Run("MapAppli OnPark"), 9);
+		Cleared(host.Run("マップ(公園) OnPress true"), 9);
 	}
 
 	[Fact]
 	public void J12_Stage10()
 	{
-		Host host = Start("Stage10", "TextWindow OnNextText\nTextWindow OnNextText");
+		Host host = Start("Stage10", "Window OnPress true\nWindow OnPress true");
 		Assert.Contains("does not take taps", host.Run("Broom ButtonUp"));
-		host.Script("GameManager10 OnChild\nTextWindow OnNextText\nGameManager10 OnWood\nTextWindow OnNextText\nBroom ButtonUp\n" +
-			"TextWindow OnTextWindowClose\nUpScreenGroup OnUpScreenClose\nItemBox1 OnItem");
+		host.Script("GameManager10 OnChild\nWindow OnPress true\nGameManager10 OnWood\nWindow OnPress true\nBroom ButtonUp\n" +
+			"TextCloseButton OnPress true\nUpScreenCloseButton OnPress true\nItemBox1 OnItem");
 		for (int i = 0; i < 6; i++) host.Script("GameManager10 OnDragBroom\nGameManager10 OnDragOutBroom");
 		Assert.False(host.Find("Leave"));
 		Assert.False(Box(host, 1).IsItem);
-		host.Script("TextWindow OnNextText\nTextWindow OnNextText\nCat OnFellow\nGameManager10 OnBalloon\nTextWindow OnNextText\n" +
-			"TextWindow OnNextText\nTextWindow OnTextWindowClose\nUpScreenGroup OnUpScreenClose\nItemBox1 OnItem");
-		string clear = host.Script("GameManager10 OnChild\nTextWindow OnNextText\nTextWindow OnNextText");
+		host.Script("Window OnPress true\nWindow OnPress true\nCat OnFellow\nGameManager10 OnBalloon\nWindow OnPress true\n" +
+			"Window OnPress true\nTextCloseButton OnPress true\nUpScreenCloseButton OnPress true\nItemBox1 OnItem");
+		string clear = host.Script("GameManager10 OnChild\nWindow OnPress true\nWindow OnPress true");
 		Assert.True(host.Find("ChildFace").renderer.enabled);
 		Cleared(clear, 10);
 	}
@@ -104,7 +104,7 @@ public class Stages06To10Tests
 	[Fact]
 	public void J29_ItemsAndCompanions()
 	{
-		Host host = Start("Stage06", "TextWindow OnNextText\nTextWindow OnNextText\nItemBox3 OnItem\nGameManager06 OnTurtle");
+		Host host = Start("Stage06", "Window OnPress true\nWindow OnPress true\nItemBox3 OnItem\nGameManager06 OnTurtle");
 		Assert.False(Box(host, 3).IsItem);
 		Assert.Equal("枠(基本)", Box(host, 3).ItemName);
 		host.Script("ItemBox1 OnItem\nItemBox2 OnItem");
@@ -140,7 +140,7 @@ public class Stages06To10Tests
 	[Fact]
 	public void J30_CloseUps()
 	{
-		Host host = Start("Stage07", "TextWindow OnNextText\nTextWindow OnNextText\nwait 1\nTextWindow OnNextText");
+		Host host = Start("Stage07", "Window OnPress true\nWindow OnPress true\nwait 1\nWindow OnPress true");
 		Assert.Contains("[Ad] BannerShow アップ画面下段バナー", host.Run("UpScreenGroup OnUpScreenName LockerKey"));
 		Assert.True(host.Find("UpLockerKey"));
 		Assert.True(host.Find("UpScreenBg"));
@@ -148,13 +148,13 @@ public class Stages06To10Tests
 		host.Run("UpScreenGroup OnUpScreenName Soil");
 		Assert.False(host.Find("UpLockerKey"));
 		Assert.Equal("Soil Dig", UpScreenGroup.GetUpObject("SoilDig").name);
-		Assert.Contains("[Ad] BannerShow 下段バナー", host.Run("UpScreenGroup OnUpScreenClose"));
+		Assert.Contains("[Ad] BannerShow 下段バナー", host.Run("UpScreenCloseButton OnPress true"));
 		Assert.False(host.Find("UpSoil"));
 		Assert.False(host.Find("UpScreenBg"));
 		Assert.True(host.Find("ToolBarBottom"));
 		UpScreenGroup group = UpScreenGroup.Instance;
 		group.OnUpScreen(Kit.Obj("UpTV", group.gameObject, false));
 		Assert.True(host.Find("UpTV"));
-		Assert.Contains("[WebView] hide", host.Run("UpScreenGroup OnUpScreenClose"));
+		Assert.Contains("[WebView] hide", host.Run("UpScreenCloseButton OnPress true"));
 	}
 }

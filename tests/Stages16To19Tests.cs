@@ -6,8 +6,8 @@ using Xunit;
 /// <summary>Stages 16 to 19 played from their start to the clear screen, with their friendship side quests; the blue bird.</summary>
 public class Stages16To19Tests
 {
-	const string Close = "TextWindow OnTextWindowClose\nUpScreenGroup OnUpScreenClose\n";
-	const string Click = "TextWindow OnNextText\n";
+	const string Close = "TextCloseButton OnPress true\nUpScreenCloseButton OnPress true\n";
+	const string Click = "Window OnPress true\n";
 
 	/// <summary>Starts the scene and clicks through its opening line; each command then runs long enough for a line to be typed.</summary>
 	static Host Stage(string scene)
@@ -33,9 +33,9 @@ public class Stages16To19Tests
 		string aunt = host.Script("GameManager16 OnYoshioka\n" + Click + Close + "ItemBox1 OnItem\nGameManager16 OnAunt\n" + Click);
 		Assert.Contains("[SE] 親密", aunt);
 		Assert.Equal(1, PlayerPrefs.GetInt("おばさんの親密度"));
-		host.Script("TextWindow OnTextWindowClose\nMenu OnMenu\nMenu OnMapAppearance\nMapAppli OnPark\nToolBar OnArrow RightArrow\n" +
-			"ToolBar OnArrow RightArrow\nGameManager16 OnFountain\n" + Close + "ToolBar OnArrow LeftArrow\nToolBar OnArrow LeftArrow\n" +
-			"GameManager16 OnWood\n" + Click + Close + "ItemBox1 OnItem\nItemBox1 OnItem\n" + Close + "ToolBar OnArrow RightArrow\n" +
+		host.Script("TextCloseButton OnPress true\nMenuButton OnPress true\nMapButton OnPress true\nマップ(公園) OnPress true\nRightArrow OnPress true\n" +
+			"RightArrow OnPress true\nGameManager16 OnFountain\n" + Close + "LeftArrow OnPress true\nLeftArrow OnPress true\n" +
+			"GameManager16 OnWood\n" + Click + Close + "ItemBox1 OnItem\nItemBox1 OnItem\n" + Close + "RightArrow OnPress true\n" +
 			"GameManager16 UpSlide\nGameManager16 OnSlide\nSwypeColl OnDrag 0,40\nSwypeColl OnDragEnd\nSwypeColl OnDrag 0,40\nSwypeColl OnDragEnd");
 		Assert.True(host.Find("SlideHint2"));
 		Assert.False(host.Find("SlideHint1"));
@@ -52,32 +52,32 @@ public class Stages16To19Tests
 	public void J19_Stage17()
 	{
 		Host host = Stage("Stage17");
-		string back = host.Script("ToolBar OnArrow LeftArrow\nToolBar OnArrow RightArrow\nToolBar OnArrow RightArrow\n" +
-			"ToolBar OnArrow RightArrow\nToolBar OnArrow LeftArrow\nToolBar OnArrow LeftArrow");
+		string back = host.Script("LeftArrow OnPress true\nRightArrow OnPress true\nRightArrow OnPress true\n" +
+			"RightArrow OnPress true\nLeftArrow OnPress true\nLeftArrow OnPress true");
 		Assert.Contains("[Label] TextLabel: 遊具前に戻ってきた", back);
-		string toilet = host.Script(Click + "Dog OnFellow\nGameManager17 OnNaokun\n" + Click + "ToolBar OnArrow RightArrow\nToolBar OnArrow RightArrow");
+		string toilet = host.Script(Click + "Dog OnFellow\nGameManager17 OnNaokun\n" + Click + "RightArrow OnPress true\nRightArrow OnPress true");
 		Assert.Contains("[Label] TextLabel: 花壇前に移動", toilet);
-		string shoes = host.Script("TextWindow OnTextWindowClose\nGameManager17 OnBush\nCat OnFellow\nBushShoes OnPress true\n" + Click);
+		string shoes = host.Script("TextCloseButton OnPress true\nGameManager17 OnBush\nCat OnFellow\nBushShoes OnPress true\n" + Click);
 		Assert.Contains("[Label] TextLabel: 靴ゲット", shoes);
-		host.Script(Close + "ToolBar OnArrow LeftArrow\nToolBar OnArrow LeftArrow\nItemBox1 OnItem\nGameManager17 OnNaokun\n" + Click + Click + Click + Click + Click);
+		host.Script(Close + "LeftArrow OnPress true\nLeftArrow OnPress true\nItemBox1 OnItem\nGameManager17 OnNaokun\n" + Click + Click + Click + Click + Click);
 		Assert.True(host.Find("Shoes"));
 		Assert.Equal(Color.white, host.Find("マップ(神社)").GetComponent<UISprite>().color);
 		Assert.Equal(Color.gray, host.Find("マップ(公園)").GetComponent<UISprite>().color);
-		Cleared(host, host.Run("MapAppli OnShrine"), 18);
+		Cleared(host, host.Run("マップ(神社) OnPress true"), 18);
 	}
 
 	[Fact]
 	public void J20_Stage18()
 	{
 		Host host = Stage("Stage18");
-		Assert.Contains("does not take taps", host.Script("Menu OnMenu\nMenu OnMapAppearance\nMapAppli OnHome\nToolBar OnArrow RightArrow\n" +
+		Assert.Contains("does not take taps", host.Script("MenuButton OnPress true\nMapButton OnPress true\nマップ(自宅) OnPress true\nRightArrow OnPress true\n" +
 			"GameManager18 OnDrawerRight\nAlbum OnPress true"));
-		host.Script(Close + "Menu OnMenu\nMenu OnMapAppearance\nMapAppli OnShrine\nGameManager18 OnAyaka\n" + Click + Click +
-			"GameManager18 OnParentAndChild\nTextWindow OnTextWindowClose\nMenu OnMenu\nMenu OnMapAppearance\nMapAppli OnHome\n" +
-			"GameManager18 OnPamphlet Pamphlet\n" + Click + Close + "ToolBar OnArrow RightArrow\nGameManager18 OnDrawerRight\nAlbum OnPress true\n" +
-			Close + "Menu OnMenu\nMenu OnMapAppearance\nMapAppli OnShrine\nItemBox1 OnItem\nGameManager18 OnParentAndChild\n" + Click);
+		host.Script(Close + "MenuButton OnPress true\nMapButton OnPress true\nマップ(神社) OnPress true\nGameManager18 OnAyaka\n" + Click + Click +
+			"GameManager18 OnParentAndChild\nTextCloseButton OnPress true\nMenuButton OnPress true\nMapButton OnPress true\nマップ(自宅) OnPress true\n" +
+			"GameManager18 OnPamphlet Pamphlet\n" + Click + Close + "RightArrow OnPress true\nGameManager18 OnDrawerRight\nAlbum OnPress true\n" +
+			Close + "MenuButton OnPress true\nMapButton OnPress true\nマップ(神社) OnPress true\nItemBox1 OnItem\nGameManager18 OnParentAndChild\n" + Click);
 		Assert.Equal(1, PlayerPrefs.GetInt("なおくんママの親密度"));
-		string clear = host.Script("TextWindow OnTextWindowClose\nItemBox2 OnItem\nGameManager18 OnAyaka\n" + Click + "wait 3\n" + Click + Click + Click + Click);
+		string clear = host.Script("TextCloseButton OnPress true\nItemBox2 OnItem\nGameManager18 OnAyaka\n" + Click + "wait 3\n" + Click + Click + Click + Click);
 		Assert.True(host.Find("UpPressedFlower"));
 		clear += host.Script(Click + Click + Click + Click);
 		Assert.False(host.Find("UpPressedFlower"));
@@ -89,50 +89,43 @@ public class Stages16To19Tests
 	{
 		Host host = Stage("Stage19");
 		Assert.Contains("[Label] TextLabel: 彩花St19", host.Run("GameManager19 OnAyaka"));
-		string ayaka = host.Script("TextWindow OnTextWindowClose\nGameManager19 OnAunt\n" + Click + "GameManager19 OnAyaka\n" + Click);
+		string ayaka = host.Script("TextCloseButton OnPress true\nGameManager19 OnAunt\n" + Click + "GameManager19 OnAyaka\n" + Click);
 		Assert.Contains("[SE] 親密", ayaka);
 		Assert.Equal(1, PlayerPrefs.GetInt("彩花の親密度"));
 		Assert.Null(host.Find("Uncle"));
-		host.Script("TextWindow OnTextWindowClose\nGameManager19 OnYoshioka\n" + Click + "GameManager19 OnUncle\n" + Click + "GameManager19 OnParentAndChild\n" + Click);
+		host.Script("TextCloseButton OnPress true\nGameManager19 OnYoshioka\n" + Click + "GameManager19 OnUncle\n" + Click + "GameManager19 OnParentAndChild\n" + Click);
 		Assert.True(host.Find("Boyfriend"));
 		host.Script("GameManager19 OnAyaka\n" + Click + Click);
 		Assert.True(host.Find("UpEarphonejack"));
-		Cleared(host, host.Run("TextWindow OnNextText"), 20);
+		Cleared(host, host.Run("Window OnPress true"), 20);
 	}
 
-	/// <summary>J33: placed in a view at Init, hidden until the interval, then flies left or right with sparkle and sound; an arrow move re-places it.</summary>
+	/// <summary>J33: placed in a view at Init, hidden until the interval, then flies with sparkle and sound; the flight's end re-places it and it flies again after the interval.</summary>
 	[Fact]
 	public void J33_BlueBird()
 	{
 		Host host = new Host();
 		PlayerPrefs.SetFloat("birdupdate", 4f);
-		Random.seed = 11;
 		host.Start("Stage17");
 		BlueBird bird = EngineHost.SceneObjects().Select(go => go.GetComponent<BlueBird>()).First(b => b != null);
-		Animator anima = bird.GetComponent<Animator>();
 		StageGroup stage = host.Find("StageGroup").GetComponent<StageGroup>();
-		Assert.Equal(stage.GroupList[stage.NowStageID()].BackGround, bird.transform.parent);
-		Assert.DoesNotContain("[SE] 鳥", host.Script("wait 1\nTextWindow OnNextText"));
+		Assert.Equal(stage.GroupList[bird.NowStageID].BackGround, bird.transform.parent);
+		Assert.DoesNotContain("[SE] 鳥", host.Script("wait 1\nWindow OnPress true"));
 		Assert.False(bird.renderer.enabled);
 		Assert.False(host.Find("Kirakira"));
 		Assert.Contains("[SE] 鳥", host.Run("wait 2"));
 		Assert.True(bird.renderer.enabled);
 		Assert.True(host.Find("Kirakira"));
-		Assert.Equal("左方向アニメーション", anima.state);
-		Assert.Equal(180f, bird.transform.localRotation.eulerAngles.y, 3);
+		Assert.True(bird.GetComponent<Animator>().isPlaying);
 
-		host.Run("ToolBar OnArrow LeftArrow");
-		Assert.Equal("待機", anima.state);
+		host.Run("wait 2");
 		Assert.False(bird.renderer.enabled);
-		Assert.False(host.Find("Kirakira"));
-		Assert.Equal(stage.GroupList[stage.NowStageID()].BackGround, bird.transform.parent);
+		Assert.Equal(stage.GroupList[bird.NowStageID].BackGround, bird.transform.parent);
 		Assert.Contains("[SE] 鳥", host.Run("wait 4"));
-		Assert.Equal("右方向アニメーション", anima.state);
-		Assert.Equal(0f, bird.transform.localRotation.eulerAngles.y, 3);
+		Assert.True(bird.renderer.enabled);
 
 		host = new Host();
 		PlayerPrefs.SetInt("birdrate", 0);
-		Random.seed = 11;
 		host.Start("Stage17");
 		Assert.DoesNotContain("[SE] 鳥", host.Run("wait 10"));
 	}

@@ -14,7 +14,7 @@ public class TextWindowTests
 		Host host = new Host();
 		host.Start("Stage01");
 		host.Settle = 0.1f;
-		host.Run("TextWindow OnTextWindowClose");
+		host.Run("TextCloseButton OnPress true");
 		TextWindow window = host.Find("TextWindow").GetComponent<TextWindow>();
 		bool clicked = false;
 		IEnumerator Clicked() { clicked = true; yield break; }
@@ -25,11 +25,11 @@ public class TextWindowTests
 		string typing = host.Run("wait 0.1");
 		Assert.Contains("[Label] LeftName: チロ", typing);
 		Assert.InRange(window.TextLabel.Length, 1, 9);
-		Assert.Contains("[Label] TextLabel: ABCDEFGHIJ", host.Run("TextWindow OnNextText"));
+		Assert.Contains("[Label] TextLabel: ABCDEFGHIJ", host.Run("Window OnPress true"));
 		Assert.NotNull(host.Find("Next"));
 		Assert.False(clicked);
 
-		string next = host.Run("TextWindow OnNextText") + host.Run("wait 1");
+		string next = host.Run("Window OnPress true") + host.Run("wait 1");
 		Assert.True(clicked);
 		Assert.Contains("[SE] 通知", next);
 		Assert.Contains("[Label] TextLabel: XYZ", next);
@@ -38,7 +38,7 @@ public class TextWindowTests
 		Assert.Equal(Color.gray, host.Find("LeftNamePlate").GetComponent<UISprite>().color);
 		Assert.NotNull(host.Find("TextCloseButton"));
 
-		Assert.Contains("[SE] 閉じる", host.Run("TextWindow OnTextWindowClose"));
+		Assert.Contains("[SE] 閉じる", host.Run("TextCloseButton OnPress true"));
 		Assert.Null(host.Find("Window"));
 		Assert.Equal("", window.TextLabel);
 

@@ -12,14 +12,16 @@ public class TitleTests
 		Assert.Contains("[Ad] Display ActPackage", start);
 		Assert.Contains("[BGM] タイトル", start);
 		Assert.False(host.Find("FadeOverlay"));
-		Assert.Contains("[Ad] Close ActPackage", host.Run("TitleManager OnActPackageClose"));
-		string started = host.Run("TitleManager OnStart");
+		Assert.Contains("[Ad] Close ActPackage", host.Run("ActPackageCloseButton OnPress true"));
+		string started = host.Run("StartButton OnPress true");
 		Assert.Contains("[Label] NowLoadingLabel: Now Loading...", started);
 		Assert.Contains("[Scene] Stage01", started);
 
 		host = new Host();
 		host.Start("Title");
-		Assert.Contains("[Scene] StageSelect", host.Run("TitleManager OnSelect"));
+		Assert.Contains("covered by ActPackage", host.Run("SelectButton OnPress true"));
+		host.Run("ActPackageCloseButton OnPress true");
+		Assert.Contains("[Scene] StageSelect", host.Run("SelectButton OnPress true"));
 		Assert.Equal("StageSelect", Application.loadedLevelName);
 	}
 
@@ -30,7 +32,7 @@ public class TitleTests
 		PlayerPrefs.SetInt("ステージ2_クリア", 1);
 		host.Start("StageSelect");
 		Assert.False(host.Find("Scene01"));
-		host.Run("StageSelect OnMapIcon MapIcon1");
+		host.Run("MapIcon1 OnPress true");
 		Assert.Equal(Vector3.one, host.Find("Frame").transform.localScale);
 		Assert.Equal(Color.gray, host.Find("Title03").GetComponent<UILabel>().color);
 		Assert.Equal(Color.white, host.Find("Title02").GetComponent<UILabel>().color);
@@ -38,16 +40,17 @@ public class TitleTests
 		Assert.Contains("[Scene] Stage02", host.Run("Scene02 OnScene"));
 
 		host = new Host();
+		PlayerPrefs.SetInt("ステージ5_クリア", 1);
 		host.Start("StageSelect");
-		host.Run("StageSelect OnMapIcon MapIcon2");
-		Assert.Contains("[Scene] Stage05", host.Run("MapFrame OnScene Title05"));
+		host.Run("MapIcon2 OnPress true");
+		Assert.Contains("[Scene] Stage05", host.Run("Scene05 OnPress true"));
 		host = new Host();
 		host.Start("StageSelect");
-		host.Run("StageSelect OnMapIcon MapIcon2");
-		host.Run("StageSelect OnClose");
+		host.Run("MapIcon2 OnPress true");
+		host.Run("FrameCloseButton OnPress true");
 		Assert.False(host.Find("Frame"));
 		host = new Host();
 		host.Start("StageSelect");
-		Assert.Contains("[Scene] Title", host.Run("StageSelect OnTitle"));
+		Assert.Contains("[Scene] Title", host.Run("TitleButton OnPress true"));
 	}
 }

@@ -14,6 +14,8 @@ namespace Player
 		static void Stage01(StageUI ui)
 		{
 			GameManager01 manager = ui.Manager<GameManager01>();
+			// No menu button yet: the menu comes with stage 02's tutorial (Menu.Init loads hint text from stage 2).
+			ui.Find("MenuButton").SetActive(false);
 			ui.Location("自宅", "子供部屋");
 
 			// The phone over the room (shown at load: GameManager01.Init hides it, Event1 brings it back).

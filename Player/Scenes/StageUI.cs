@@ -26,13 +26,17 @@ namespace Player
 	/// prefab point at the prefab, not at the copy the scene shows: the game code finds the copies by name
 	/// (UpScreenGroup.GetUpObject / GetUpScreenObj).
 	///
-	/// Names commands use: TextWindow (OnNextText, OnTextWindowClose), ToolBar (OnArrow LeftArrow|RightArrow),
-	/// Menu (OnMenu, OnMenuClose, OnShiruAppearance, OnMapAppearance, OnHint, OnShare ...), MapAppli
-	/// (OnHome .. OnShrine, while the map is open), ItemBox1..ItemBox6 (OnItem), Dog / Cat (OnFellow),
-	/// UpScreenGroup (OnUpScreenName, OnUpScreenClose), StageClear (OnClear, OnNext, OnRetry, OnHome ...),
-	/// Share (OnScreenShot, OnSNS, OnClose), InputEventTrigger (taps come through `touch`). A command finds the
-	/// first active object of a name, and the shared UI is made first: a stage object or close-up button named
-	/// Dog or Cat (as ItemManager.OnFellowGet needs) is reached through its GameManager handler instead.
+	/// Buttons a player taps (command `name OnPress true`): Window (the text window frame: next line),
+	/// TextCloseButton, MenuButton, MenuCloseButton, ShiruButton, MapButton, StageSelectButton, ShareButton,
+	/// ReportButton, MoreAppButton, HintButton, ShiruCloseButton, MapCloseButton, the map icons マップ(自宅) ..
+	/// マップ(神社), LeftArrow / RightArrow, UpScreenCloseButton, ClearButton, then NextButton, RetryButton,
+	/// HomeButton, ClearStageSelectButton, ClearShareButton, ScreenShotButton, ClearReportButton,
+	/// ClearMoreAppButton, and Share's SNSButton, ScreenShotCloseButton, ClipBoardCopyButton, ShareCloseButton.
+	/// ItemBox1..ItemBox6 (OnItem) and Dog / Cat (OnFellow) take taps on their own objects; stage objects take
+	/// `name ButtonUp` (their StageObjEvent) or touches. Depth (world z, nearer is lower) orders what a tap
+	/// reaches: the clear screen and Share (-9), the text window frame (-8), UICollBG (-7.5), the open menu
+	/// (-7), UIManager and ItemManager (-6), ObjCollBG (-4), close-ups (-2, their background -1.9), the stage's
+	/// ObjColl blocker (-0.5), stage objects (0).
 	/// </summary>
 	public class StageUI
 	{
@@ -139,11 +143,10 @@ namespace Player
 			return component;
 		}
 
-		/// <summary>A collider over the whole view that keeps taps off what lies behind (starts off).</summary>
+		/// <summary>A collider over the whole view at that world depth that keeps taps off what lies behind (starts off).</summary>
 		static GameObject Blocker(string name, GameObject parent, float z, string tag = null)
 		{
-			GameObject go = Kit.Obj(name, parent, false);
-			go.transform.localPosition = new Vector3(0f, 0f, z);
+			GameObject go = Kit.Depth(Kit.Obj(name, parent, false), z);
 			if (tag != null) go.tag = tag;
 			Kit.Box(go, 20f / parent.transform.lossyScale.x, 20f / parent.transform.lossyScale.y);
 			return go;
@@ -152,19 +155,22 @@ namespace Player
 		/// <summary>Text window at the bottom: frame (clicked to advance), two plates, label, close button, next marker, blockers.</summary>
 		void BuildTextWindow()
 		{
-			TextWindow = Top<TextWindow>("TextWindow", -5f);
+			TextWindow = Top<TextWindow>("TextWindow", -7.5f);
 			GameObject window = Kit.Sprite("Window", TextWindow.gameObject, "テキストウィンドウ", false).gameObject;
-			window.transform.localPosition = new Vector3(0f, -360f, 0f);
-			Kit.Box(window, 620f, 270f);
+			window.transform.localPosition = new Vector3(0f, -300f, 0f);
+			Kit.Depth(window, -8f);
+			Kit.Button(window, 620f, 240f, TextWindow.OnNextText);
 			TextPlate left = Plate("Left", window, -200f);
 			TextPlate right = Plate("Right", window, 200f);
 			Kit.Set(TextWindow, "textwindow", window);
 			Kit.Set(TextWindow, "textplate", new[] { left, right });
 			Kit.Set(TextWindow, "textlabel", Kit.Label("TextLabel", window));
-			Kit.Set(TextWindow, "closebtn", Kit.Sprite("TextCloseButton", window, "閉じる", false).gameObject);
+			GameObject close = Kit.At(Kit.Sprite("TextCloseButton", window, "閉じる", false), 270f, 90f).gameObject;
+			Kit.Button(close, 60f, 60f, TextWindow.OnTextWindowClose);
+			Kit.Set(TextWindow, "closebtn", close);
 			Kit.Set(TextWindow, "next", Kit.Sprite("Next", window, "送り", false).gameObject);
-			Kit.Set(TextWindow, "obj_collbg", Blocker("ObjCollBG", TextWindow.gameObject, 1f));
-			Kit.Set(TextWindow, "ui_collbg", Blocker("UICollBG", TextWindow.gameObject, -0.5f));
+			Kit.Set(TextWindow, "obj_collbg", Blocker("ObjCollBG", TextWindow.gameObject, -4f));
+			Kit.Set(TextWindow, "ui_collbg", Blocker("UICollBG", TextWindow.gameObject, -7.5f));
 		}
 
 		/// <summary>A speaker plate: a name plate (sprite, label as child 0) and an icon plate (face, then name plate, then label).</summary>
@@ -183,7 +189,7 @@ namespace Player
 		/// <summary>UIManager with the ToolBar, the Menu and the HintArrow.</summary>
 		void BuildUIManager()
 		{
-			UIManager = Top<UIManager>("UIManager", -5f);
+			UIManager = Top<UIManager>("UIManager", -6f);
 			ToolBar = BuildToolBar(UIManager.gameObject);
 			Menu = BuildMenu(UIManager.gameObject);
 			HintArrow = BuildHintArrow(UIManager.gameObject);
@@ -199,11 +205,17 @@ namespace Player
 			GameObject top = Kit.At(Kit.Sprite("ToolBarTop", toolbar.gameObject, "ツールバー上"), 0f, 520f).gameObject;
 			Kit.Set(toolbar.GetTop, "obj", top);
 			Kit.Set(toolbar.GetTop, "stage_label", Kit.Label("ToolBarLabel", top));
-			GameObject bottom = Kit.At(Kit.Sprite("ToolBarBottom", toolbar.gameObject, "ツールバー下"), 0f, -520f).gameObject;
+			GameObject bottom = Kit.At(Kit.Sprite("ToolBarBottom", toolbar.gameObject, "ツールバー下"), 0f, -530f).gameObject;
 			bottom.AddComponent<UIAnchor>();
 			Kit.Set(toolbar.GetBottom, "obj", bottom);
-			Kit.Set(toolbar.GetBottom, "leftarrow", Kit.At(Kit.Sprite("LeftArrow", bottom, "矢印左"), -270f, 0f));
-			Kit.Set(toolbar.GetBottom, "rightarrow", Kit.At(Kit.Sprite("RightArrow", bottom, "矢印右"), 270f, 0f));
+			UISprite left = Kit.At(Kit.Sprite("LeftArrow", bottom, "矢印左"), -270f, 0f);
+			UISprite right = Kit.At(Kit.Sprite("RightArrow", bottom, "矢印右"), 270f, 0f);
+			Kit.Button(left.gameObject, 60f, 60f, () => toolbar.OnArrow(left.transform));
+			Kit.Button(right.gameObject, 60f, 60f, () => toolbar.OnArrow(right.transform));
+			Kit.Set(toolbar.GetBottom, "leftarrow", left);
+			Kit.Set(toolbar.GetBottom, "rightarrow", right);
+			// The menu button at the top right.
+			Kit.Button(Kit.At(Kit.Sprite("MenuButton", parent, "メニュー"), 270f, 480f).gameObject, 80f, 80f, () => Menu.OnMenu());
 			return toolbar;
 		}
 
@@ -218,35 +230,56 @@ namespace Player
 			Kit.Clip(menu.gameObject, "Shiru終了", 0.5f, "AnimaDisappearanceComp");
 			Kit.Clip(menu.gameObject, "Map起動", 0.5f, "AnimaAppearanceComp");
 			Kit.Clip(menu.gameObject, "Map終了", 0.5f, "AnimaDisappearanceComp");
-			GameObject panel = Kit.Sprite("MenuPanel", menu.gameObject, "メニュー背景", false).gameObject;
+			// The open panel covers the screen in front of the rest of the UI (its background takes the taps).
+			GameObject panel = Kit.Depth(Kit.Sprite("MenuPanel", menu.gameObject, "メニュー背景", false).gameObject, -7f);
+			Kit.Box(panel, 640f, 1136f);
 			Kit.Set(menu, "menuobj", panel);
-			Kit.Set(menu, "closebutton", Kit.Sprite("MenuCloseButton", panel, "閉じる").gameObject);
-			Kit.Set(menu, "applis", new[] { Kit.Obj("Applis1", panel), Kit.Obj("Applis2", panel, false) });
+			Kit.Set(menu, "closebutton", Button("MenuCloseButton", panel, 250f, 450f, "閉じる", menu.OnMenuClose));
+			GameObject applis = Kit.Obj("Applis1", panel);
+			Kit.Set(menu, "applis", new[] { applis, Kit.Obj("Applis2", panel, false) });
 			Kit.Set(menu, "stage_label", Kit.Label("MenuStageLabel", panel));
+			Button("ShiruButton", applis, -180f, 250f, "アプリ(Shiru)", menu.OnShiruAppearance);
+			Button("MapButton", applis, 0f, 250f, "アプリ(マップ)", menu.OnMapAppearance);
+			Button("StageSelectButton", applis, 180f, 250f, "アプリ(ステージセレクト)", menu.OnStageSelect);
+			Button("ShareButton", applis, -180f, 70f, "アプリ(シェア)", menu.OnShare);
+			Button("ReportButton", applis, 0f, 70f, "アプリ(不具合報告)", menu.OnReport);
+			Button("MoreAppButton", applis, 180f, 70f, "アプリ(その他)", menu.OnMoreApp);
 
+			// Shiru and the map app each cover the menu's apps while open.
 			GameObject shiru = Kit.Obj("Shiru", panel, false);
+			Kit.Box(shiru, 640f, 1136f);
 			object shiruobj = Kit.Get(menu, "shiruobj");
 			Kit.Set(shiruobj, "shiruobj", shiru);
 			Kit.Set(shiruobj, "bg", Kit.Sprite("ShiruBG", shiru, "Shiru背景").transform);
 			Kit.Set(shiruobj, "mike", Kit.Sprite("ShiruMike", shiru, "マイク", false).gameObject);
-			Kit.Set(shiruobj, "hintbutton", Kit.Sprite("HintButton", shiru, "ヒント", false).gameObject);
-			Kit.Set(shiruobj, "closebutton", Kit.Sprite("ShiruCloseButton", shiru, "戻る", false).gameObject);
+			Kit.Set(shiruobj, "hintbutton", Button("HintButton", shiru, 0f, 100f, "ヒント", menu.OnHint, false));
+			Kit.Set(shiruobj, "closebutton", Button("ShiruCloseButton", shiru, 250f, 450f, "戻る", menu.OnMenuClose, false));
 			Kit.Set(Kit.Get(menu, "shareobj"), "shareobj", Kit.Obj("MenuShare", panel, false));
 
 			MapAppli = Kit.Add<MapAppli>("MapAppli", panel, false);
 			GameObject map = MapAppli.gameObject;
 			Kit.Set(MapAppli, "obj", map);
 			Kit.Set(MapAppli, "bg", Kit.Sprite("MapBG", map, "マップ背景").transform);
-			Kit.Set(MapAppli, "closebutton", Kit.Sprite("MapCloseButton", map, "戻る", false).gameObject);
 			GameObject icons = Kit.Obj("MapIcons", map);
+			Kit.Box(icons, 640f, 1136f);
+			EventDelegate.Callback[] moves = { MapAppli.OnHome, MapAppli.OnSchool, MapAppli.OnNetCafe, MapAppli.OnPark, MapAppli.OnStore, MapAppli.OnShrine };
 			for (int i = 0; i < Places.Length; i++)
 			{
 				UISprite icon = Kit.At(Kit.Sprite("マップ(" + Places[i] + ")", icons), -180f + 180f * (i % 3), 110f - 180f * (i / 3));
-				Kit.Box(icon.gameObject, 140f, 140f);
+				Kit.Button(icon.gameObject, 140f, 140f, moves[i]);
 			}
 			Kit.Set(MapAppli, "mapicon", icons.transform);
+			Kit.Set(MapAppli, "closebutton", Button("MapCloseButton", map, 250f, 450f, "戻る", menu.OnMenuClose, false));
 			Kit.Set(menu, "mapappli", MapAppli);
 			return menu;
+		}
+
+		/// <summary>A button sprite at (x, y) in pixels whose press runs the call (command `name OnPress true`).</summary>
+		static GameObject Button(string name, GameObject parent, float x, float y, string sprite, EventDelegate.Callback press, bool active = true)
+		{
+			GameObject go = Kit.At(Kit.Sprite(name, parent, sprite, active), x, y).gameObject;
+			Kit.Button(go, 120f, 120f, press);
+			return go;
 		}
 
 		/// <summary>The hint arrow (starts hidden) and the points it moves to: the menu button, the map icon, the Dog box.</summary>
@@ -267,14 +300,15 @@ namespace Player
 		/// <summary>The item bar: boxes ItemBox1..n (frame sprite, selection frame) and the companions Dog and Cat, sharing one atlas.</summary>
 		void BuildItemManager()
 		{
-			ItemManager = Top<ItemManager>("ItemManager", -5f);
+			ItemManager = Top<ItemManager>("ItemManager", -6f);
 			Kit.Set(ItemManager, "item_upscreen", ItemManager.ItemUpScreen.ON);
 			ItemAtlas = Kit.Add<UIAtlas>("ItemAtlas", ItemManager.gameObject);
 			ItemNames("枠(基本)", "アイコン(チロ)", "アイコン(チレット)");
 			GameObject boxes = Kit.Obj("ItemBoxes", ItemManager.gameObject);
 			for (int i = 1; i <= ItemBoxCount; i++)
 			{
-				ItemBox box = Kit.At(Kit.Add<ItemBox>("ItemBox" + i, boxes), -300f + 62f * i, -440f);
+				ItemBox box = Kit.At(Kit.Add<ItemBox>("ItemBox" + i, boxes), -300f + 62f * i, -460f);
+				Kit.Box(box.gameObject, 56f, 56f);
 				UISprite item = Kit.Sprite("Item" + i, box.gameObject, "枠(基本)");
 				item.atlas = ItemAtlas;
 				Kit.Set(box, "item", item);
@@ -290,7 +324,7 @@ namespace Player
 		/// <summary>A companion box named as ItemManager matches it (Dog, Cat); tappable once it shows the companion's icon.</summary>
 		void Fellow<T>(string name, GameObject parent, float x) where T : FellowBox
 		{
-			T box = Kit.At(Kit.Add<T>(name, parent), x, -440f);
+			T box = Kit.At(Kit.Add<T>(name, parent), x, -460f);
 			Kit.Box(box.gameObject, 56f, 56f);
 			UISprite icon = Kit.Sprite(name + "Icon", box.gameObject, "枠(基本)");
 			icon.atlas = ItemAtlas;
@@ -302,7 +336,9 @@ namespace Player
 		void BuildUpScreenGroup()
 		{
 			UpScreenGroup = Top<UpScreenGroup>("UpScreenGroup", -2f);
-			Blocker("UpScreenBg", UpScreenGroup.gameObject, 0.5f, "ObjColl");
+			// The close-up's close button sits on its background, in front of the close-up itself.
+			GameObject bg = Blocker("UpScreenBg", UpScreenGroup.gameObject, -1.9f, "ObjColl");
+			Kit.Depth(Button("UpScreenCloseButton", bg, 250f, 380f, "閉じる", UpScreenGroup.OnUpScreenClose), -2.1f);
 		}
 
 		/// <summary>The stage's location groups (added by Location) and the blocker StageGroup knows as ObjColl.</summary>
@@ -317,9 +353,9 @@ namespace Player
 		/// <summary>The clear screen (panel, fading backdrop, clear button, the buttons after it) and Share, with the clear clip.</summary>
 		void BuildStageClear()
 		{
-			StageClear = Top<StageClear>("StageClear", -6f);
+			StageClear = Top<StageClear>("StageClear", -9f);
 			Kit.Clip(StageClear.gameObject, "クリア画面", 1f, "AnimationCompleted");
-			Kit.Set(StageClear, "obj_collbg", Blocker("ClearObjCollBG", StageClear.gameObject, 1f));
+			Kit.Set(StageClear, "obj_collbg", Blocker("ClearObjCollBG", StageClear.gameObject, -8.9f));
 			GameObject panel = Kit.Obj("ClearPanel", StageClear.gameObject, false);
 			Kit.Set(StageClear, "obj", panel);
 			UISprite backdrop = Kit.Sprite("ClearUICollBG", panel, "黒");
@@ -329,22 +365,40 @@ namespace Player
 			Kit.Set(StageClear, "stagenumber", Kit.At(Kit.Label("ClearStageLabel", panel), 0f, 230f));
 			UISprite button = Kit.Sprite("ClearButton", panel, "クリア");
 			button.gameObject.AddComponent<AnimatedAlpha>();
-			Kit.Box(button.gameObject, 340f, 170f);
+			Kit.Button(button.gameObject, 340f, 170f, StageClear.OnClear);
 			Kit.Set(StageClear, "clearbutton", button.gameObject);
 			GameObject joint = Kit.Obj("ClearJoint", panel, false);
 			Kit.Set(StageClear, "jointobj", joint);
-			Kit.Set(StageClear, "applis", new[] { Kit.Obj("ClearApplis1", joint), Kit.Obj("ClearApplis2", joint, false) });
+			GameObject applis = Kit.Obj("ClearApplis1", joint);
+			Kit.Set(StageClear, "applis", new[] { applis, Kit.Obj("ClearApplis2", joint, false) });
 
+			// Share in front of the clear screen and the menu: its blocker, then the screenshot and share panels.
 			Share = Kit.Add<Share>("Share", StageClear.gameObject);
+			Kit.Depth(Share.gameObject, -9.1f);
 			Kit.Set(Share, "menu", Menu);
-			Kit.Set(Share, "uicoll", Blocker("ShareUICollBG", Share.gameObject, 0.5f));
+			Kit.Set(Share, "uicoll", Blocker("ShareUICollBG", Share.gameObject, -9.05f));
 			GameObject shot = Kit.Obj("ScreenShot", Share.gameObject, false);
 			object screenshot = Kit.Get(Share, "screenshot");
 			Kit.Set(screenshot, "obj", shot);
 			Kit.Set(screenshot, "screenshot", Kit.Add<UI2DSprite>("ScreenShotImage", shot));
 			Kit.Obj("ClipBoard", Kit.Obj("Frame", shot));
-			Kit.Set(Kit.Get(Share, "shareobj"), "shareobj", Kit.Sprite("SharePanel", Share.gameObject, "シェア", false).gameObject);
+			Button("SNSButton", shot, 0f, -300f, "シェア", Share.OnSNS);
+			Button("ScreenShotCloseButton", shot, 250f, 400f, "閉じる", Share.OnClose);
+			GameObject sharepanel = Kit.Sprite("SharePanel", Share.gameObject, "シェア", false).gameObject;
+			Button("ClipBoardCopyButton", sharepanel, -150f, 0f, "コピー", Share.OnClipBoardCopy);
+			Button("ShareCloseButton", sharepanel, 250f, 250f, "閉じる", StageClear.OnShareClose);
+			Kit.Set(Kit.Get(Share, "shareobj"), "shareobj", sharepanel);
 			Kit.Set(StageClear, "share", Share);
+
+			// The buttons after the clear button.
+			Button("NextButton", applis, 0f, -100f, "次へ", StageClear.OnNext);
+			Button("RetryButton", applis, -200f, -250f, "リトライ", StageClear.OnRetry);
+			Button("HomeButton", applis, 0f, -250f, "ホーム", StageClear.OnHome);
+			Button("ClearStageSelectButton", applis, 200f, -250f, "ステージセレクト", StageClear.OnStageSelect);
+			Button("ClearShareButton", applis, -200f, -400f, "シェア", StageClear.OnShare);
+			Button("ScreenShotButton", applis, 0f, -400f, "スクリーンショット", Share.OnScreenShot);
+			Button("ClearReportButton", applis, 200f, -400f, "不具合報告", StageClear.OnReport);
+			Button("ClearMoreAppButton", applis, 200f, -100f, "その他", StageClear.OnMoreApp);
 		}
 
 		/// <summary>Touches on stage objects (the StageObj layer, set by StageObjEvent.Init) through the main camera.</summary>
