@@ -185,16 +185,6 @@ public class UIButtonColor : MonoBehaviour
 			if (w != null) w.color = value;
 		}
 	}
-
-	/// <summary>NGUI's press message: the pressed colour while held, the default colour after.</summary>
-	public void OnPress(bool isPressed)
-	{
-		Color rest = defaultColor;
-		hasDefault = true;
-		mDefaultColor = rest;
-		UIWidget w = GetComponent<UIWidget>();
-		if (w != null) w.color = isPressed ? pressed : rest;
-	}
 }
 
 public class UIButton : UIButtonColor
@@ -206,32 +196,6 @@ public class UIButtonScale : MonoBehaviour
 	public Vector3 hover = new Vector3(1.1f, 1.1f, 1.1f);
 	public Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
 	public float duration = 0.2f;
-
-	bool hasBase;
-	Vector3 baseScale;
-
-	/// <summary>NGUI's press message: scales to pressed while held, back to hover on release.</summary>
-	public void OnPress(bool isPressed)
-	{
-		if (!enabled) return;
-		if (!hasBase)
-		{
-			hasBase = true;
-			baseScale = transform.localScale;
-		}
-		Vector3 target = Vector3.Scale(baseScale, isPressed ? pressed : hover);
-		if (duration <= 0f)
-		{
-			transform.localScale = target;
-			return;
-		}
-		TweenScale tween = GetComponent<TweenScale>();
-		if (tween == null) tween = gameObject.AddComponent<TweenScale>();
-		tween.from = transform.localScale;
-		tween.to = target;
-		tween.duration = duration;
-		tween.PlayForwardFromStart();
-	}
 }
 
 /// <summary>Runs its event lists when NGUI's press / drag messages reach the object.</summary>
@@ -325,13 +289,6 @@ public abstract class UITweener : MonoBehaviour
 	{
 		factor = direction < 0f ? 1f : 0f;
 		Sample(factor);
-	}
-
-	internal void PlayForwardFromStart()
-	{
-		direction = 1f;
-		ResetToBeginning();
-		enabled = true;
 	}
 
 	void Update()

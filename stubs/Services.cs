@@ -9,10 +9,7 @@ using UnityEngine;
 /// <summary>Banners, rectangles, icons and interstitials of the ad networks, by name.</summary>
 public class AdManager : Singleton<AdManager>
 {
-	/// <summary>
-	/// Set while leaving the app is expected (map or hint panel open, mail app opened): the next return
-	/// from pause then shows no resume ad.
-	/// </summary>
+	/// <summary>Set by the game while leaving the app is expected (map or hint panel open, mail app opened).</summary>
 	public static bool IsExclusion { get; set; }
 
 	static void Log(string method, string name = "")
@@ -29,17 +26,7 @@ public class AdManager : Singleton<AdManager>
 	public void MoreAppShow() { Log("MoreAppShow"); }
 	public void NendInterstitialShow() { Log("NendInterstitialShow"); }
 
-	/// <summary>The resume ad, unless this return was expected (IsExclusion), which it uses up.</summary>
-	public void GoodAdShow()
-	{
-		if (IsExclusion)
-		{
-			IsExclusion = false;
-			Log("GoodAdShow", "skipped (IsExclusion)");
-			return;
-		}
-		Log("GoodAdShow");
-	}
+	public void GoodAdShow() { Log("GoodAdShow"); }
 }
 
 /// <summary>The title screen's system back-button banner.</summary>
@@ -99,13 +86,9 @@ namespace ActTransmission
 
 	public static class DataTransmission
 	{
-		/// <summary>Every record posted, in order.</summary>
-		public static readonly List<PostData> Posts = new List<PostData>();
-
-		/// <summary>Posts the record when the coroutine starts: records it and logs "[Post] key=value".</summary>
+			/// <summary>Posts the record when the coroutine starts: logs "[Post] key=value".</summary>
 		public static IEnumerator LogToServer(bool flag, PostData data)
 		{
-			Posts.Add(data);
 			Debug.Log("[Post] " + data.key + "=" + data.value);
 			yield break;
 		}
@@ -117,18 +100,13 @@ public static class CommonWebView
 {
 	public static bool onimage;
 
-	/// <summary>Whether the overlay is shown.</summary>
-	public static bool IsShown { get; private set; }
-
 	public static void Show()
 	{
-		IsShown = true;
 		Debug.Log("[WebView] show");
 	}
 
 	public static void Hide()
 	{
-		IsShown = false;
 		Debug.Log("[WebView] hide");
 	}
 
@@ -140,16 +118,9 @@ public static class CommonWebView
 
 public static class ClipBoardHelper
 {
-	static string text = "";
-
-	/// <summary>The text copied last.</summary>
+	/// <summary>Copies the text to the device's clipboard.</summary>
 	public static string ClipBoard
 	{
-		get { return text; }
-		set
-		{
-			text = value ?? "";
-			Debug.Log("[Clipboard] " + text);
-		}
+		set { Debug.Log("[Clipboard] " + value); }
 	}
 }

@@ -121,12 +121,6 @@ namespace UnityEngine
 			coroutines.RemoveAll(co => co.done);
 		}
 
-		/// <summary>Runs frames for the given game time.</summary>
-		public static void Run(float seconds)
-		{
-			for (float t = 0f; t < seconds; t += FrameTime) Frame();
-		}
-
 		/// <summary>Back to an empty world: no objects, prefs or time; the prefabs (assets) stay.</summary>
 		public static void Reset()
 		{

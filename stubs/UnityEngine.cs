@@ -59,14 +59,10 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>Clones a GameObject (or the GameObject of a component) with its whole hierarchy.</summary>
+		/// <summary>Clones a GameObject with its whole hierarchy.</summary>
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			GameObject go = original as GameObject;
-			if (go != null) return (T)(object)EngineHost.Clone(go);
-			Component c = (Component)(object)original;
-			GameObject clone = EngineHost.Clone(c.gameObject);
-			return (T)(object)clone.components[c.gameObject.components.IndexOf(c)];
+			return (T)(object)EngineHost.Clone((GameObject)(object)original);
 		}
 	}
 
@@ -353,16 +349,14 @@ namespace UnityEngine
 
 	public sealed class Texture2D : Texture
 	{
-		public int applied { get; private set; }
-
 		public Texture2D(int width, int height)
 		{
 			this.width = width;
 			this.height = height;
 		}
 
-		/// <summary>Counts the uploads, as the only effect of Apply without a graphics device.</summary>
-		public void Apply() { applied++; }
+		/// <summary>Uploads the texture to the graphics device, which there is none of here.</summary>
+		public void Apply() { }
 	}
 
 	public enum FilterMode
@@ -404,13 +398,6 @@ namespace UnityEngine
 			float unit = orthographicSize * 2f / Screen.height;
 			Vector3 centre = transform.position;
 			return new Vector3(centre.x + (position.x - Screen.width / 2f) * unit, centre.y + (position.y - Screen.height / 2f) * unit, centre.z + position.z);
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			float unit = orthographicSize * 2f / Screen.height;
-			Vector3 centre = transform.position;
-			return new Vector3((position.x - centre.x) / unit + Screen.width / 2f, (position.y - centre.y) / unit + Screen.height / 2f, position.z - centre.z);
 		}
 	}
 
@@ -593,7 +580,6 @@ namespace UnityEngine
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public override string ToString() { return string.Format("({0:0.00}, {1:0.00})", x, y); }
 	}
 
 	public struct Vector3
@@ -609,7 +595,6 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public Vector3(float x, float y) : this(x, y, 0f) { }
 
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
@@ -627,7 +612,6 @@ namespace UnityEngine
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
-		public override string ToString() { return string.Format("({0:0.00}, {1:0.00}, {2:0.00})", x, y, z); }
 	}
 
 	public struct Color
@@ -660,7 +644,6 @@ namespace UnityEngine
 		public static bool operator !=(Color lhs, Color rhs) { return !(lhs == rhs); }
 		public override bool Equals(object other) { return other is Color && this == (Color)other; }
 		public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() << 2 ^ b.GetHashCode() >> 2 ^ a.GetHashCode() >> 1; }
-		public override string ToString() { return string.Format("RGBA({0:0.000}, {1:0.000}, {2:0.000}, {3:0.000})", r, g, b, a); }
 	}
 
 	public sealed class WaitForSeconds : YieldInstruction
@@ -702,7 +685,6 @@ namespace UnityEngine
 		}
 
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-		public static int GetInt(string key) { return Get(key, 0); }
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
 		public static void SetFloat(string key, float value) { values[key] = value; }
@@ -710,7 +692,6 @@ namespace UnityEngine
 		public static string GetString(string key) { return Get(key, ""); }
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteAll() { values.Clear(); }
 	}
 
 	public sealed class Screen
@@ -738,7 +719,6 @@ namespace UnityEngine
 	{
 		static System.Random random = new System.Random();
 
-		public static int seed { set { random = new System.Random(value); } }
 		/// <summary>A float between min and max, both included.</summary>
 		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 		/// <summary>An int from min up to max, max excluded.</summary>
