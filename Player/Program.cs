@@ -5,7 +5,10 @@ namespace Player
 {
 	/// <summary>
 	/// Starts at Title (or the scene named as the argument) and reads one command a line:
-	/// `&lt;object&gt; &lt;method&gt; [args]`, `wait &lt;seconds&gt;`, `tilt &lt;x&gt; &lt;y&gt; &lt;z&gt;`, `load &lt;scene&gt;`.
+	/// `&lt;object&gt; &lt;method&gt; [args]` (a tap on a button or stage object a finger can reach, e.g.
+	/// `Window OnPress true`, `Desk ButtonUp`; or typing, `&lt;input&gt; set_value &lt;text&gt;`), `wait &lt;seconds&gt;`,
+	/// `tilt &lt;x&gt; &lt;y&gt; &lt;z&gt;`, `touch &lt;began|moved|ended&gt; &lt;x&gt; &lt;y&gt;`, `pause`, `load &lt;scene&gt;`.
+	/// Empty lines and lines starting with # are skipped.
 	/// </summary>
 	public static class Program
 	{
