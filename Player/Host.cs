@@ -106,33 +106,43 @@ namespace Player
 
 		/// <summary>
 		/// Calls a public method on a component of the named active object, as a wired button does: a tap, given to
-		/// the first object of that name a finger reaches; typing into an input box goes to it as it is.
+		/// the first object of that name (and with that method) a finger reaches; typing into an input box goes to it
+		/// as it is.
 		/// </summary>
 		public object Call(string objname, string method, params string[] args)
 		{
-			GameObject go = Find(objname);
-			if (go == null) throw new ArgumentException("no active object " + objname);
+			List<GameObject> named = EngineHost.SceneObjects().Where(x => x.activeInHierarchy && x.name == objname).ToList();
+			if (named.Count == 0) throw new ArgumentException("no active object " + objname);
+			named = named.Where(x => Handler(x, method, args.Length) != null).ToList();
+			if (named.Count == 0) throw new ArgumentException(objname + " has no method " + method);
+			GameObject go = named[0];
 			if (!(method == "set_value" && go.GetComponent<UIInput>() != null))
 			{
-				go = EngineHost.SceneObjects().FirstOrDefault(x => x.activeInHierarchy && x.name == objname && Unreachable(x) == null);
+				go = named.FirstOrDefault(x => Unreachable(x) == null);
 				if (go == null)
 				{
-					Console.WriteLine("[Tap] " + objname + Unreachable(Find(objname)));
+					Console.WriteLine("[Tap] " + objname + Unreachable(named[0]));
 					return null;
 				}
 			}
-			foreach (Component c in go.GetComponents<Component>())
-			{
-				MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-					.FirstOrDefault(x => x.Name == method && x.GetParameters().Length >= args.Length && x.GetParameters().Skip(args.Length).All(p => p.IsOptional));
-				if (m == null) continue;
-				ParameterInfo[] ps = m.GetParameters();
-				object[] values = ps.Select((p, i) => i < args.Length ? Argument(args[i], p.ParameterType) : p.DefaultValue).ToArray();
-				object result = m.Invoke(c, values);
-				if (result is IEnumerator && c is MonoBehaviour) ((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
-				return result;
-			}
-			throw new ArgumentException(objname + " has no method " + method);
+			Component c = Handler(go, method, args.Length);
+			MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).First(x => Takes(x, method, args.Length));
+			ParameterInfo[] ps = m.GetParameters();
+			object[] values = ps.Select((p, i) => i < args.Length ? Argument(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+			object result = m.Invoke(c, values);
+			if (result is IEnumerator && c is MonoBehaviour) ((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
+			return result;
+		}
+
+		/// <summary>The object's first component with a public method of that name that takes that many arguments.</summary>
+		static Component Handler(GameObject go, string method, int argc)
+		{
+			return go.GetComponents<Component>().FirstOrDefault(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).Any(x => Takes(x, method, argc)));
+		}
+
+		static bool Takes(MethodInfo m, string method, int argc)
+		{
+			return m.Name == method && m.GetParameters().Length >= argc && m.GetParameters().Skip(argc).All(p => p.IsOptional);
 		}
 
 		/// <summary>

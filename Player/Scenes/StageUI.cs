@@ -35,7 +35,7 @@ namespace Player
 	/// ItemBox1..ItemBox6 (OnItem) and Dog / Cat (OnFellow) take taps on their own objects; stage objects take
 	/// `name ButtonUp` (their StageObjEvent) or touches. Depth (world z, nearer is lower) orders what a tap
 	/// reaches: the clear screen and Share (-9), the text window frame (-8), UICollBG (-7.5), the open menu
-	/// (-7), UIManager and ItemManager (-6), ObjCollBG (-4), close-ups (-2, their background -1.9), the stage's
+	/// (-7), UIManager and ItemManager (-6), close-ups (-2, their background -1.9), ObjCollBG (-1), the stage's
 	/// ObjColl blocker (-0.5), stage objects (0).
 	/// </summary>
 	public class StageUI
@@ -169,7 +169,8 @@ namespace Player
 			Kit.Button(close, 60f, 60f, TextWindow.OnTextWindowClose);
 			Kit.Set(TextWindow, "closebtn", close);
 			Kit.Set(TextWindow, "next", Kit.Sprite("Next", window, "送り", false).gameObject);
-			Kit.Set(TextWindow, "obj_collbg", Blocker("ObjCollBG", TextWindow.gameObject, -4f));
+			// ObjCollBG keeps taps off the stage's objects only: close-ups, like the rest of NGUI's UI, lie in front of it.
+			Kit.Set(TextWindow, "obj_collbg", Blocker("ObjCollBG", TextWindow.gameObject, -1f));
 			Kit.Set(TextWindow, "ui_collbg", Blocker("UICollBG", TextWindow.gameObject, -7.5f));
 		}
 
