@@ -9,24 +9,10 @@ using Xunit;
 /// </summary>
 public class Stages01To05Tests
 {
-	/// <summary>Types the commands one by one and returns all they printed.</summary>
-	static string Play(Host host, params string[] commands)
+	/// <summary>That many clicks on the text window, one command a line.</summary>
+	static string Clicks(int clicks)
 	{
-		return host.Script(string.Join("\n", commands));
-	}
-
-	/// <summary>Taps the active stage object of that name with a finger on its screen point (touch began, ended).</summary>
-	static string Tap(Host host, string name)
-	{
-		GameObject obj = EngineHost.SceneObjects().First(go => go.activeInHierarchy && go.name == name && go.GetComponent<StageObjEvent>() != null);
-		Vector3 p = Camera.main.WorldToScreenPoint(obj.transform.position);
-		return Play(host, $"touch began {p.x} {p.y}", $"touch ended {p.x} {p.y}");
-	}
-
-	/// <summary>That many clicks on the text window.</summary>
-	static string[] Clicks(int clicks)
-	{
-		return Enumerable.Repeat("Window OnPress true", clicks).ToArray();
+		return string.Join("\n", Enumerable.Repeat("Window OnPress true", clicks));
 	}
 
 	static string Sprite(Host host, string name)
@@ -41,7 +27,7 @@ public class Stages01To05Tests
 		host.Settle = 1f;
 		Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + (stage + 1) + "_クリア", 0));
 		Assert.Equal("STAGE " + stage.ToString("d2"), host.Find("ClearStageLabel").GetComponent<UILabel>().text);
-		Play(host, "wait 1", "ClearButton OnPress true", "wait 1");
+		host.Script("wait 1\nClearButton OnPress true\nwait 1");
 		Assert.NotNull(host.Find("ClearJoint"));
 		string output = host.Run("NextButton OnPress true");
 		Assert.Contains("[Scene] " + next, output);
@@ -58,24 +44,28 @@ public class Stages01To05Tests
 		Assert.Null(host.Find("Smartphone"));
 		Assert.Null(host.Find("Window"));
 
-		string opening = Play(host, "Opening OnPress true", "wait 1");
+		string opening = host.Script("Opening OnPress true\nwait 1");
 		Assert.Null(host.Find("Opening"));
 		Assert.Contains("[Label] TextLabel: ステージ開始イベント 1", opening);
-		Assert.Contains("[SE] 通知", Play(host, Clicks(3)));
-		Play(host, "Window OnPress true", "wait 1");
+		Assert.Contains("[SE] 通知", host.Script(Clicks(3)));
+		host.Script("Window OnPress true\nwait 1");
 		Assert.NotNull(host.Find("MailUp"));
 		Assert.NotNull(host.Find("Window"));
+		// The mail's URL takes no tap while the text types (UICollBG is up); the seventh line's click runs Event2,
+		// which lowers UICollBG and hides the window.
+		Assert.Contains("[Tap] URL is covered by UICollBG", host.Run("URL OnPress true"));
+		Assert.NotNull(host.Find("MailUp"));
 
-		Play(host, Clicks(3));
+		host.Script(Clicks(3));
 		Assert.Null(host.Find("Window"));
-		Play(host, "URL OnPress true");
+		Assert.Contains("[SE] タップ", host.Run("URL OnPress true"));
 		Assert.Null(host.Find("MailUp"));
 		Assert.NotNull(host.Find("AppDLPage"));
 		Assert.NotNull(host.Find("Window"));
 
-		Play(host, Clicks(3));
+		host.Script(Clicks(3));
 		Assert.Null(host.Find("Window"));
-		Play(host, "Install OnPress true");
+		host.Run("Install OnPress true");
 		Assert.NotNull(host.Find("DLGaugeBar"));
 		Assert.Contains("[SE] ゲット", host.Run("wait 2"));
 		Assert.Null(host.Find("DLGauge"));
@@ -99,33 +89,34 @@ public class Stages01To05Tests
 		host.Start("Stage02");
 		Assert.NotNull(host.Find("Shiru"));
 		// Object taps are blocked until the tutorial ends.
-		Assert.DoesNotContain("チロをタップ", Tap(host, "Dog"));
+		Assert.DoesNotContain("チロをタップ", host.Run("Dog ButtonUp"));
 
-		Play(host, "wait 1", "Window OnPress true", "wait 1");
+		host.Script("wait 1\nWindow OnPress true\nwait 1");
 		Assert.Null(host.Find("Shiru"));
 		Transform arrow = (Transform)Kit.Get(host.Find("HintArrow").GetComponent<HintArrow>(), "hintarrow");
 		Assert.Equal("HintPoint1", arrow.parent.name);
-		Play(host, "Window OnPress true");
+		host.Run("Window OnPress true");
 		Assert.False(arrow.gameObject.activeSelf);
 		// Line 3 moves the arrow to the map icon; the last line hides it once typed.
-		Play(host, Clicks(3).Append("wait 1").ToArray());
+		host.Script(Clicks(3) + "\nwait 1");
 		Assert.Equal("HintPoint2", arrow.parent.name);
 		Assert.False(arrow.gameObject.activeSelf);
 		Assert.NotNull(host.Find("ToolBarBottom"));
 
-		Assert.Contains("[Label] TextLabel: チロをタップ", Tap(host, "Dog"));
+		Assert.Contains("[Label] TextLabel: チロをタップ", host.Run("Dog ButtonUp"));
 		host.Run("Window OnPress true");
 		Assert.Equal("アイコン(チロ)", Sprite(host, "DogIcon"));
 		Assert.False(StageGroup.GetStageObject("Dog").activeSelf);
 		Assert.Equal("HintPoint3", arrow.parent.name);
 		Assert.True(arrow.gameObject.activeSelf);
-		Play(host, "Window OnPress true", "wait 1", "TextCloseButton OnPress true");
+		host.Script("Window OnPress true\nwait 1\nTextCloseButton OnPress true");
 		Assert.False(arrow.gameObject.activeSelf);
 
 		Assert.Contains("[Label] ToolBarLabel: ベランダ", host.Run("RightArrow OnPress true"));
-		Assert.Contains("[Label] TextLabel: ベランダSt2フラグ後", Tap(host, "Veranda"));
+		Assert.Contains("[Label] TextLabel: ベランダSt2フラグ後", host.Run("Veranda ButtonUp"));
 		Assert.NotNull(host.Find("UpVeranda"));
-		Assert.Contains("[SE] 猫", host.Run("GameManager02 OnCat"));
+		host.Run("TextCloseButton OnPress true");
+		Assert.Contains("[SE] 猫", host.Run("Cat OnPress true"));
 		host.Run("Window OnPress true");
 		Assert.Equal("枠(基本)", Sprite(host, "CatIcon"));
 		Assert.Contains("[SE] クリア", host.Run("Window OnPress true"));
@@ -140,10 +131,11 @@ public class Stages01To05Tests
 	{
 		Host host = new Host();
 		host.Start("Stage03");
-		Play(host, "wait 1", "Window OnPress true");
-		Assert.Contains("[Label] TextLabel: クッキー缶をタップ", Tap(host, "CookieCan"));
+		host.Script("wait 1\nWindow OnPress true");
+		Assert.Contains("[Label] TextLabel: クッキー缶をタップ", host.Run("CookieCan ButtonUp"));
 		Assert.NotNull(host.Find("UpOpenCookieCan"));
 		// The can opens only after the dog's icon was tapped.
+		host.Run("TextCloseButton OnPress true");
 		Assert.DoesNotContain("チロのアイコンをタップ", host.Run("Can OnPress true"));
 		host.Run("Dog OnFellow");
 		Assert.NotNull(host.Find("DogFrame"));
@@ -152,15 +144,16 @@ public class Stages01To05Tests
 		Assert.Equal("アイテム(クッキー缶)", Sprite(host, "Item1"));
 		Assert.NotNull(host.Find("UpCookieCan"));
 		Assert.Null(host.Find("CookieCan"));
-		Play(host, "TextCloseButton OnPress true", "UpScreenCloseButton OnPress true", "RightArrow OnPress true");
+		host.Script("TextCloseButton OnPress true\nUpScreenCloseButton OnPress true\nRightArrow OnPress true");
 
-		Assert.Contains("[Label] TextLabel: ネットSt3", Tap(host, "Net"));
+		Assert.Contains("[Label] TextLabel: ネットSt3", host.Run("Net ButtonUp"));
+		host.Run("TextCloseButton OnPress true");
 		Assert.Contains("[Label] TextLabel: ワイヤー部分をタップ", host.Run("Wire OnPress true"));
 		Assert.Equal("アイテム(ネット)", Sprite(host, "Item2"));
-		Play(host, "TextCloseButton OnPress true", "UpScreenCloseButton OnPress true");
+		host.Script("TextCloseButton OnPress true\nUpScreenCloseButton OnPress true");
 
-		Assert.Contains("[Label] TextLabel: クッキー缶アップ", Play(host, "ItemBox1 OnItem", "ItemBox1 OnItem"));
-		Play(host, "ItemBox2 OnItem", "Synthesis OnPress true");
+		Assert.Contains("[Label] TextLabel: クッキー缶アップ", host.Script("ItemBox1 OnItem\nItemBox1 OnItem"));
+		host.Script("TextCloseButton OnPress true\nItemBox2 OnItem\nSynthesis OnPress true");
 		Assert.NotNull(host.Find("UpBirdCage"));
 		Assert.Equal("枠(基本)", Sprite(host, "Item1"));
 		Assert.Equal("枠(基本)", Sprite(host, "Item2"));
@@ -178,11 +171,12 @@ public class Stages01To05Tests
 	{
 		Host host = new Host();
 		host.Start("Stage04");
-		Play(host, "wait 1", "Window OnPress true");
-		Assert.Contains("[Label] TextLabel: たんぽぽ通常", Tap(host, "Dandelion"));
-		Play(host, "TextCloseButton OnPress true", "RightArrow OnPress true");
-		Assert.Contains("[Label] TextLabel: 小屋の扉をタップ", Tap(host, "DoorKey"));
+		host.Script("wait 1\nWindow OnPress true");
+		Assert.Contains("[Label] TextLabel: たんぽぽ通常", host.Run("Dandelion ButtonUp"));
+		host.Script("TextCloseButton OnPress true\nRightArrow OnPress true");
+		Assert.Contains("[Label] TextLabel: 小屋の扉をタップ", host.Run("DoorKey ButtonUp"));
 		Assert.NotNull(host.Find("UpPadlock"));
+		host.Run("TextCloseButton OnPress true");
 
 		host.Settle = 0.1f;
 		int[] code = { 7, 9, 6, 3 };
@@ -205,36 +199,40 @@ public class Stages01To05Tests
 	{
 		Host host = new Host();
 		host.Start("Stage05");
-		Play(host, "wait 1", "Window OnPress true");
-		Assert.Contains("[Label] TextLabel: ウサギをタップ", Tap(host, "Rabbit"));
+		host.Script("wait 1\nWindow OnPress true");
+		Assert.Contains("[Label] TextLabel: ウサギをタップ", host.Run("Rabbit ButtonUp"));
 		host.Run("Window OnPress true");
 
-		Assert.Contains("[Label] ToolBarLabel: リビング", Play(host, "MenuButton OnPress true", "MapButton OnPress true", "マップ(自宅) OnPress true", "wait 1"));
+		Assert.Contains("[Label] ToolBarLabel: リビング", host.Script("MenuButton OnPress true\nMapButton OnPress true\nマップ(自宅) OnPress true\nwait 1"));
 		// The apple takes no tap before the picture book was read.
-		Assert.Contains("[Label] TextLabel: 冷蔵庫通常", Tap(host, "Refrigerator"));
-		Assert.Contains("does not take taps", host.Run("Apple OnPress true"));
-		Play(host, "TextCloseButton OnPress true", "UpScreenCloseButton OnPress true");
-		Assert.Contains("[Label] TextLabel: 図鑑St5フラグ後", Tap(host, "PictureBook"));
+		Assert.Contains("[Label] TextLabel: 冷蔵庫通常", host.Run("Refrigerator ButtonUp"));
+		host.Run("TextCloseButton OnPress true");
+		Assert.Contains("[Tap] Apple does not take taps now", host.Run("Apple OnPress true"));
+		host.Run("UpScreenCloseButton OnPress true");
+		Assert.Contains("[Label] TextLabel: 図鑑St5フラグ後", host.Run("PictureBook ButtonUp"));
+		host.Run("TextCloseButton OnPress true");
 		Assert.Contains("[Label] TextLabel: 動物図鑑をタップ", host.Run("Book OnPress true"));
 		Assert.NotNull(host.Find("UpRabbitPicture"));
-		Play(host, "TextCloseButton OnPress true", "UpScreenCloseButton OnPress true");
-		Assert.Contains("[Label] TextLabel: 冷蔵庫St5フラグ後", Tap(host, "Refrigerator"));
+		host.Script("TextCloseButton OnPress true\nUpScreenCloseButton OnPress true");
+		Assert.Contains("[Label] TextLabel: 冷蔵庫St5フラグ後", host.Run("Refrigerator ButtonUp"));
+		host.Run("TextCloseButton OnPress true");
 		Assert.Contains("[Label] TextLabel: りんごをタップ", host.Run("Apple OnPress true"));
 		Assert.Equal("アイテム(りんご)", Sprite(host, "Item1"));
-		Play(host, "TextCloseButton OnPress true", "UpScreenCloseButton OnPress true");
+		host.Script("TextCloseButton OnPress true\nUpScreenCloseButton OnPress true");
 
-		Play(host, "MenuButton OnPress true", "MapButton OnPress true", "マップ(学校) OnPress true", "wait 1");
-		Assert.Contains("[Label] TextLabel: たんぽぽSt5フラグ後", Tap(host, "Dandelion"));
+		host.Script("MenuButton OnPress true\nMapButton OnPress true\nマップ(学校) OnPress true\nwait 1");
+		Assert.Contains("[Label] TextLabel: たんぽぽSt5フラグ後", host.Run("Dandelion ButtonUp"));
+		host.Run("TextCloseButton OnPress true");
 		Assert.Contains("[Label] TextLabel: たんぽぽをタップ", host.Run("ItemDandelion OnPress true"));
 		Assert.Equal("アイテム(たんぽぽ)", Sprite(host, "Item2"));
-		Play(host, "TextCloseButton OnPress true", "UpScreenCloseButton OnPress true");
+		host.Script("TextCloseButton OnPress true\nUpScreenCloseButton OnPress true");
 		Assert.Null(host.Find("Dandelion"));
 
-		Play(host, "LeftArrow OnPress true", "ItemBox1 OnItem");
-		Assert.Contains("[Label] TextLabel: ウサギに渡す(1回目)", Tap(host, "Rabbit"));
+		host.Script("LeftArrow OnPress true\nItemBox1 OnItem");
+		Assert.Contains("[Label] TextLabel: ウサギに渡す(1回目)", host.Run("Rabbit ButtonUp"));
 		Assert.Equal("枠(基本)", Sprite(host, "Item1"));
-		Play(host, "TextCloseButton OnPress true", "ItemBox2 OnItem");
-		Assert.Contains("[Label] TextLabel: ウサギに渡す(2回目)", Tap(host, "Rabbit"));
+		host.Script("TextCloseButton OnPress true\nItemBox2 OnItem");
+		Assert.Contains("[Label] TextLabel: ウサギに渡す(2回目)", host.Run("Rabbit ButtonUp"));
 		Assert.Contains("[SE] クリア", host.Run("Window OnPress true"));
 		ClearAndNext(host, 5);
 	}
@@ -305,7 +303,7 @@ public class Stages01To05Tests
 	{
 		Host host = new Host();
 		host.Start("Stage05");
-		Play(host, "wait 1", "Window OnPress true");
+		host.Script("wait 1\nWindow OnPress true");
 		ToolBarShows(host, "飼育小屋内", false, true);
 
 		// The arrows step through the school's views; a move away from the bird's view re-places the bird.
@@ -328,7 +326,7 @@ public class Stages01To05Tests
 		Assert.Null(host.Find("学校の飼育小屋内"));
 
 		// The map: only home and school take taps on stage 5; a move switches the view at once, under the fade.
-		Play(host, "MenuButton OnPress true", "MapButton OnPress true");
+		host.Script("MenuButton OnPress true\nMapButton OnPress true");
 		Assert.True(host.Find("マップ(自宅)").collider2D.enabled);
 		Assert.False(host.Find("マップ(公園)").collider2D.enabled);
 		host.Settle = 0.1f;
@@ -347,7 +345,7 @@ public class Stages01To05Tests
 		// Loop: both arrows always, wrapping around the location's views.
 		Kit.Set(host.Find("ToolBar").GetComponent<ToolBar>(), "behaviortype", ToolBar.BehaviorType.Loop);
 		host.Settle = 1f;
-		Play(host, "MenuButton OnPress true", "MapButton OnPress true", "マップ(学校) OnPress true", "wait 1");
+		host.Script("MenuButton OnPress true\nMapButton OnPress true\nマップ(学校) OnPress true\nwait 1");
 		ToolBarShows(host, "校門前", true, true);
 		host.Run("RightArrow OnPress true");
 		ToolBarShows(host, "飼育小屋内", true, true);

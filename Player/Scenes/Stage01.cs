@@ -9,7 +9,8 @@ namespace Player
 		/// GameManager01.OPTweenAlpha and its fade's end starts EventStrat), then the phone's pages, each a button:
 		/// the mail's URL (OnURL), the store's install button (OnAppInstall), the download gauge (a tween whose end
 		/// calls DLCompleted), the complete page's close button (OnCloseDLPage) and the app (OnApp: the clear).
-		/// Commands: Opening / URL / Install / CloseDLPage / App `OnPress true`, TextWindow OnNextText.
+		/// The phone lies under UIManager, behind UICollBG: its buttons take taps only while no windowed text types.
+		/// Taps: Opening / URL / Install / CloseDLPage / App `OnPress true`, the text with `Window OnPress true`.
 		/// </summary>
 		static void Stage01(StageUI ui)
 		{

@@ -7,8 +7,8 @@ namespace Player
 		/// <summary>
 		/// Stage 02, home: the child's room with the dog Chiro (tapped: GameManager02.OnDog), the veranda one
 		/// arrow to the right (tapped: BaseGameManager.UpVeranda and its close-up), in whose close-up the cat
-		/// Chiretto (`GameManager02 OnCat`, the button being named Cat as ItemManager.OnFellowGet needs) clears.
-		/// Stage objects are tapped with `touch began|ended x y` (Dog at 120 568, Veranda at 320 568).
+		/// Chiretto (GameManager02.OnCat, the button being named Cat as ItemManager.OnFellowGet needs) clears.
+		/// Taps: Dog / Veranda `ButtonUp`, Cat `OnPress true` (once the veranda's text is closed).
 		/// </summary>
 		static void Stage02(StageUI ui)
 		{

@@ -5,13 +5,14 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// Stage 03, home: the cookie can in the living room (tapped: GameManager03.OnCookieCan, touch 320 568); its
-		/// open close-up, whose can takes GameManager03.OnUpOpenCookieCan once the dog's icon is on; the net on the
-		/// veranda one arrow to the right (tapped: BaseGameManager.UpNet and its close-up, touch 320 568), whose
-		/// wire gives the net (GameManager03.OnNet, then ItemManager.OnItemGetToString(Wire, "Net"), as its button
-		/// is wired). Each item's close-up (CookieCan, Net) has the combine button (GameManager03.OnItemSynthesis);
-		/// the combined cage brings up the map, whose school icon clears (`MapAppli OnSchool`).
-		/// Commands: Can / Wire / Synthesis `OnPress true`, Dog OnFellow, ItemBox1..2 OnItem.
+		/// Stage 03, home: the cookie can in the living room (tapped: GameManager03.OnCookieCan); its open close-up,
+		/// whose can takes GameManager03.OnUpOpenCookieCan once the dog's icon is on; the net on the veranda one
+		/// arrow to the right (tapped: BaseGameManager.UpNet and its close-up), whose wire gives the net
+		/// (GameManager03.OnNet, then ItemManager.OnItemGetToString(Wire, "Net"), as its button is wired). Each
+		/// item's close-up (CookieCan, Net) has the combine button (GameManager03.OnItemSynthesis); the combined
+		/// cage brings up the map, whose school icon clears (GameManager03.OnSchool).
+		/// Taps: CookieCan / Net `ButtonUp`; Can / Wire / Synthesis / マップ(学校) `OnPress true`; Dog OnFellow;
+		/// ItemBox1..2 OnItem. Close-up buttons take taps once the text over them is closed (TextCloseButton).
 		/// </summary>
 		static void Stage03(StageUI ui)
 		{

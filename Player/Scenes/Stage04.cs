@@ -5,11 +5,11 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// Stage 04, the school: the dandelion at the gate (GameManager04.OnDandelion, touch 320 455); one arrow to
-		/// the right the hut, whose door's padlock (tapped: GameManager04.OnDoorKey and the padlock's close-up,
-		/// touch 320 568) has four wheels KeyNumber1..4 (each a button with its digit label, starting at 0:
-		/// OnKeyNumber1..4); 7-9-6-3 opens it and clears. The map's home and school icons lead to the living room
-		/// and the gate. Commands: KeyNumber1..4 `OnPress true`.
+		/// Stage 04, the school: the dandelion at the gate (GameManager04.OnDandelion); one arrow to the right the
+		/// hut, whose door's padlock (tapped: GameManager04.OnDoorKey and the padlock's close-up) has four wheels
+		/// KeyNumber1..4 (each a button with its digit label, starting at 0: OnKeyNumber1..4); 7-9-6-3 opens it and
+		/// clears. The map's home and school icons lead to the living room and the gate.
+		/// Taps: Dandelion / DoorKey `ButtonUp`, KeyNumber1..4 `OnPress true` (once the door's text is closed).
 		/// </summary>
 		static void Stage04(StageUI ui)
 		{

@@ -5,14 +5,15 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// Stage 05, the school and home: the rabbit in the hutch (GameManager05.OnRabbit, touch 320 568); the
-		/// dandelion at the gate one arrow to the right (tapped: GameManager05.OnDandelion and the flower bed's
-		/// close-up, touch 320 455), where the dandelion to pick shows once the picture book was read
-		/// (ItemDandelion: OnItemDandelion); at home (the map's home icon) the picture book (BaseGameManager
-		/// .UpPictureBook and its close-up, touch 150 568), whose Book shows after the rabbit's talk (OnPictureBook),
-		/// and the fridge (UpRefrigerator and its close-up, touch 490 568), whose Apple takes taps once the book was
-		/// read (OnApple). Selecting an item (ItemBoxN OnItem) and tapping the rabbit hands it over; two clear.
-		/// Commands: Book / Apple / ItemDandelion `OnPress true`, Menu OnMenu, Menu OnMapAppearance, MapAppli OnHome|OnSchool.
+		/// Stage 05, the school and home: the rabbit in the hutch (GameManager05.OnRabbit); the dandelion at the gate
+		/// one arrow to the right (tapped: GameManager05.OnDandelion and the flower bed's close-up), where the
+		/// dandelion to pick shows once the picture book was read (ItemDandelion: OnItemDandelion); at home (the
+		/// map's home icon) the picture book (BaseGameManager.UpPictureBook and its close-up), whose Book shows after
+		/// the rabbit's talk (OnPictureBook), and the fridge (UpRefrigerator and its close-up), whose Apple takes taps
+		/// once the book was read (OnApple). Selecting an item (ItemBoxN OnItem) and tapping the rabbit hands it
+		/// over; two clear. Taps: Rabbit / Dandelion / PictureBook / Refrigerator `ButtonUp`; Book / Apple /
+		/// ItemDandelion `OnPress true` (once the text over them is closed); MenuButton, MapButton, マップ(自宅) /
+		/// マップ(学校) `OnPress true`.
 		/// </summary>
 		static void Stage05(StageUI ui)
 		{
