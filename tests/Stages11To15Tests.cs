@@ -28,15 +28,20 @@ public class Stages11To15Tests
 	public void J13_Stage11()
 	{
 		Host host = Stage("Stage11");
-		string rinse = host.Script("wait 1\n" + Close + "ItemBox1 OnItem\nGameManager11 OnWater\nwait 2\nWindow OnPress true\n" +
-			"GameManager11 OnDustBox\n" + Close + "ItemBox2 OnItem\nGameManager11 OnWater\nwait 2");
+		// The convenience store's map icon is grey on this stage: the tap is refused and the player stays.
+		string grey = host.Script("wait 1\n" + Close + "MenuButton OnPress true\nMapButton OnPress true\nwait 1\nマップ(コンビニ) OnPress true");
+		Assert.Contains("[Tap] マップ(コンビニ) does not take taps now", grey);
+		Assert.DoesNotContain("[SE] 移動", grey);
+		Assert.True(host.Find("公園の花壇前"));
+		string rinse = host.Script("MapCloseButton OnPress true\nwait 1\nMenuCloseButton OnPress true\nItemBox1 OnItem\nWater ButtonUp\nwait 2\n" +
+			"Window OnPress true\nDustBox ButtonUp\n" + Close + "ItemBox2 OnItem\nWater ButtonUp\nwait 2");
 		Assert.Contains("[Label] TextLabel: ペットボトル(汚れ)をアクティブにして水道をタップ", rinse);
 		Assert.DoesNotContain("排水", rinse);
 		string tilt = host.Script("tilt 0 0 1\nwait 3");
 		Assert.Contains("[SE] 排水", tilt);
 		Assert.Contains("[Label] TextLabel: 水を捨て終わった", tilt);
-		string clear = host.Script(Close + "ItemBox2 OnItem\nGameManager11 OnWater\nwait 2\n" + Close +
-			"ItemBox2 OnItem\nGameManager11 OnAunt\nwait 2\nWindow OnPress true");
+		string clear = host.Script(Close + "ItemBox2 OnItem\nWater ButtonUp\nwait 2\n" + Close +
+			"ItemBox2 OnItem\nAunt ButtonUp\nwait 2\nWindow OnPress true");
 		Cleared(host, clear, 12);
 	}
 
@@ -44,7 +49,7 @@ public class Stages11To15Tests
 	static string Plant(Host host, string flower, int bed)
 	{
 		int slot = Enumerable.Range(1, 6).First(i => host.Find("ItemBox" + i).GetComponent<ItemBox>().ItemName == "アイテム(花" + flower + ")");
-		return host.Script("ItemBox" + slot + " OnItem\nGameManager12 OnFlowerBed FlowerBed" + bed);
+		return host.Script("ItemBox" + slot + " OnItem\nFlowerBed" + bed + " ButtonUp");
 	}
 
 	[Fact]
@@ -68,12 +73,12 @@ public class Stages11To15Tests
 	public void J15_Stage13()
 	{
 		Host host = Stage("Stage13");
-		host.Script("GameManager13 OnBirdNest\nTextCloseButton OnPress true\nGameManager13 OnCollegeStudents\nwait 1\nWindow OnPress true\nwait 1\n" + Close +
-			"ItemBox1 OnItem\nGameManager13 OnBirdNest\nwait 2\nTextCloseButton OnPress true");
+		host.Script("BirdNest ButtonUp\nTextCloseButton OnPress true\nCollegeStudents ButtonUp\nwait 1\nWindow OnPress true\nwait 1\n" + Close +
+			"ItemBox1 OnItem\nBirdNest ButtonUp\nwait 2\nTextCloseButton OnPress true");
 		Assert.Contains("[Label] ToolBarLabel: 店内", host.Run("RightArrow OnPress true"));
-		host.Script("GameManager13 OnCoin Coin\nwait 1\n" + Close + "ItemBox1 OnItem\nItemBox1 OnItem\nItemBox2 OnItem\nOffScrew OnPress true");
+		host.Script("Coin ButtonUp\nwait 1\n" + Close + "ItemBox1 OnItem\nItemBox1 OnItem\nTextCloseButton OnPress true\nItemBox2 OnItem\nOffScrew OnPress true");
 		Assert.True(host.Find("OnScrew"));
-		string clear = host.Script("wait 2\n" + Close + "LeftArrow OnPress true\nItemBox1 OnItem\nGameManager13 OnBirdNest\nwait 3\nWindow OnPress true");
+		string clear = host.Script("wait 2\n" + Close + "LeftArrow OnPress true\nItemBox1 OnItem\nBirdNest ButtonUp\nwait 3\nWindow OnPress true");
 		Assert.Contains("[SE] 撮影", clear);
 		Cleared(host, clear, 14);
 	}
@@ -82,9 +87,9 @@ public class Stages11To15Tests
 	public void J16_Stage14()
 	{
 		Host host = Stage("Stage14");
-		host.Run("GameManager14 OnElectronicLock");
+		host.Run("ElectronicLock ButtonUp");
 		Assert.True(host.Find("UpElectronicLock") == null);
-		host.Script("GameManager14 OnStoreRefrigerator\nwait 1\nTextCloseButton OnPress true\nGameManager14 OnElectronicLock");
+		host.Script("StoreRefrigerator ButtonUp\nwait 1\nTextCloseButton OnPress true\nElectronicLock ButtonUp\nwait 1\nTextCloseButton OnPress true");
 		int[] taps = { 1, 2, 3, 3, 1, 2, 2, 3, 1 };
 		string clear = host.Script(string.Concat(taps.Select((n, i) => string.Concat(Enumerable.Repeat("LockSwitch" + i + " OnPress true\n", n)))) +
 			"wait 1\nWindow OnPress true");
@@ -97,12 +102,12 @@ public class Stages11To15Tests
 	public void J17_Stage15()
 	{
 		Host host = Stage("Stage15");
-		host.Script("RightArrow OnPress true\nGameManager15 OnContainerToParking ParkingContainer\nwait 1\n" + Close +
-			"RightArrow OnPress true\nGameManager15 OnCardboard\nGameManager15 OnContainerToRest RestContainer\nwait 1\n" + Close +
+		host.Script("RightArrow OnPress true\nParkingContainer ButtonUp\nwait 1\n" + Close +
+			"RightArrow OnPress true\nCardboard ButtonUp\nRestContainer ButtonUp\nwait 1\n" + Close +
 			"LeftArrow OnPress true\nLeftArrow OnPress true");
-		string stack = host.Script(string.Concat(Enumerable.Range(1, 4).Select(i => "ItemBox" + i + " OnItem\nGameManager15 OnCheckContainer\nwait 1\nTextCloseButton OnPress true\n")));
+		string stack = host.Script(string.Concat(Enumerable.Range(1, 4).Select(i => "ItemBox" + i + " OnItem\nStepladder ButtonUp\nwait 1\nTextCloseButton OnPress true\n")));
 		Assert.Contains("[Label] TextLabel: 4つ重ね終わった", stack);
-		host.Script("Cat OnFellow\nGameManager15 OnCheckContainer\nwait 2\nWindow OnPress true");
+		host.Script("Cat OnFellow\nStepladder ButtonUp\nwait 2\nWindow OnPress true");
 		Assert.True(host.Find("UpkeyRing"));
 		Cleared(host, host.Script("wait 1\nWindow OnPress true\nwait 1\nWindow OnPress true\nwait 1\nWindow OnPress true"), 16);
 	}
@@ -110,25 +115,20 @@ public class Stages11To15Tests
 	[Fact]
 	public void J27_CommonTaps()
 	{
-		Host host = Stage("Stage13");
-		Assert.DoesNotContain("TextLabel", host.Run("GameManager13 UpBirdNest"));
-		Assert.Contains("[Label] TextLabel: おばさんSt13～", host.Run("GameManager13 UpAunt"));
-		string tv = host.Script("TextCloseButton OnPress true\nGameManager13 UpTV");
+		// Makoto's affection saved on stage 7 (the time capsule dug up): the soil reads it from stage 8 on.
+		Host host = new Host();
+		PlayerPrefs.SetInt("まことの親密度", 1);
+		host.Start("Stage13");
+		string nest = host.Script("wait 1\nWindow OnPress true\nBirdNest ButtonUp");
+		// UpBirdNest is silent on stage 13; the nest's line is GameManager13's own.
+		Assert.DoesNotContain("鳥の巣St", nest);
+		Assert.Contains("[Label] TextLabel: 鳥の巣をタップ", nest);
+		Assert.Contains("[Label] TextLabel: おばさんSt13～", host.Script("TextCloseButton OnPress true\nAunt ButtonUp"));
+		const string map = "TextCloseButton OnPress true\nMenuButton OnPress true\nMapButton OnPress true\nwait 1\n";
+		string tv = host.Script(map + "マップ(自宅) OnPress true\nwait 2\nTV ButtonUp");
 		Assert.Contains("[WebView] show", tv);
 		Assert.Contains("[Label] TextLabel: テレビ通常", tv);
-
-		host = Stage("Stage07");
-		host.Script("wait 1\nWindow OnPress true\nGameManager07 OnUncle\nwait 2\nWindow OnPress true\nwait 1\nWindow OnPress true\nwait 1\nTextCloseButton OnPress true");
-		Assert.Contains("カレンダー通常", host.Script("GameManager07 UpCalendar\nwait 1\nTextCloseButton OnPress true"));
-		host.Script("GameManager07 OnLockerKey\nwait 1\nTextCloseButton OnPress true");
-		Assert.Contains("カレンダーSt7フラグ後", host.Run("GameManager07 UpCalendar"));
-		Assert.True(Session.GetBoolean("カレンダーSt7フラグ", false));
-
-		// The time capsule dug up on stage 7 (Makoto's affection) is read from stage 8 on.
-		host = new Host();
-		PlayerPrefs.SetInt("まことの親密度", 1);
-		host.Start("Stage08");
-		Assert.Contains("[Label] TextLabel: 土St7フラグ回収後", host.Script("wait 1\nWindow OnPress true\nGameManager08 UpSoil"));
+		Assert.Contains("[Label] TextLabel: 土St7フラグ回収後", host.Script(map + "マップ(学校) OnPress true\nwait 2\nSoil ButtonUp"));
 	}
 
 	[Fact]

@@ -5,8 +5,9 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// Stage 11, the park's flower bed: the aunt, the dust box and the water tap; the watering can's
-		/// close-up and the bottle's, whose dirt, liquid and mask sprites the tap and the tilt change.
+		/// Stage 11, the park's flower bed: the aunt (tapped: GameManager11.OnAunt), the dust box (OnDustBox) and the
+		/// water tap (OnWater); the watering can's close-up and the bottle's, whose dirt, liquid and mask sprites the
+		/// tap and the tilt change. Commands: Aunt / DustBox / Water `ButtonUp`, ItemBoxN OnItem, `tilt x y z`.
 		/// </summary>
 		static void Stage11(StageUI ui)
 		{

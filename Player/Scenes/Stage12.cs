@@ -5,8 +5,10 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// Stage 12, the park's flower bed: four beds in a row, each passing its own Transform to OnFlowerBed,
-		/// the four flowers (hidden until planted), the pressed flower's close-up and the flower items' ones.
+		/// Stage 12, the park's flower bed: four beds in a row (FlowerBed1..4), each tap passing the bed's own
+		/// Transform to GameManager12.OnFlowerBed, the four flowers (hidden until planted), the pressed flower's
+		/// close-up and the flower items' ones. Commands: ItemBoxN OnItem, FlowerBedN ButtonUp; once the order is
+		/// right the map shows its convenience store icon (`マップ(コンビニ) OnPress true` clears).
 		/// </summary>
 		static void Stage12(StageUI ui)
 		{

@@ -5,25 +5,36 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// Stage 13, the convenience store: the nest and the college students at the front, the one-yen coin
-		/// inside (one arrow step on); the selfie stick's close-up with its loose and tightened screw, the
-		/// coin's and the nest's close-ups.
+		/// Stage 13, the convenience store: at the front the nest (tapped: BaseGameManager.UpBirdNest, silent on this
+		/// stage, then GameManager13.OnBirdNest), the college students (OnCollegeStudents) and the aunt (UpAunt); the
+		/// one-yen coin inside, one arrow step on (OnCoin with itself); the selfie stick's close-up with its loose
+		/// screw OffScrew (OnScrew) and the tightened one, the coin's and the nest's close-ups. Where the map leads:
+		/// the living room at home with the TV (UpTV), the school gate with the soil (UpSoil and its close-up).
+		/// Commands: BirdNest / CollegeStudents / Aunt / Coin / TV / Soil `ButtonUp`, OffScrew OnPress true.
 		/// </summary>
 		static void Stage13(StageUI ui)
 		{
 			GameManager13 manager = ui.Manager<GameManager13>();
 			GameObject front = ui.Location("コンビニ", "店頭");
-			Kit.At(Kit.StageObj("BirdNest", front), 0f, 2f).upevent.Add(new EventDelegate(manager.OnBirdNest));
+			StageObjEvent nest = Kit.At(Kit.StageObj("BirdNest", front), 0f, 2f);
+			nest.upevent.Add(new EventDelegate(manager.UpBirdNest));
+			nest.upevent.Add(new EventDelegate(manager.OnBirdNest));
 			Kit.At(Kit.StageObj("CollegeStudents", front), 0f, -1f).upevent.Add(new EventDelegate(manager.OnCollegeStudents));
+			Kit.At(Kit.StageObj("Aunt", front), -1.8f, 0.5f).upevent.Add(new EventDelegate(manager.UpAunt));
 			GameObject inside = ui.Location("コンビニ", "店内");
 			StageObjEvent coin = Kit.At(Kit.StageObj("Coin", inside, "オブジェ(1円玉)"), 1f, -2f);
 			coin.upevent.Add(new EventDelegate(() => manager.OnCoin(coin.gameObject)));
+			Kit.At(Kit.StageObj("TV", ui.Location("自宅", "リビング")), 0f, 1f).upevent.Add(new EventDelegate(manager.UpTV));
+			StageObjEvent soil = Kit.At(Kit.StageObj("Soil", ui.Location("学校", "校門前")), 0f, -1f);
+			soil.upevent.Add(new EventDelegate(manager.UpSoil));
+			soil.upevent.Add(new EventDelegate(() => UpScreenGroup.Instance.OnUpScreenName("Soil")));
 
 			GameObject stick = ui.UpScreen("SelfieStick");
-			Kit.Trigger("OffScrew", stick, manager.OnScrew);
+			CloseUpButton("OffScrew", stick, 0f, 100f, manager.OnScrew);
 			Kit.Trigger("OnScrew", stick, null, false);
 			ui.UpScreen("Coin");
 			ui.UpScreen("BirdNest");
+			ui.UpScreen("Soil");
 			ui.ItemNames("アイテム(自撮り棒)", "アイテム(1円玉)");
 		}
 	}

@@ -8,9 +8,11 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// Stage 14, inside the convenience store: the refrigerator door, the electronic lock and Terado (hidden
-		/// until the lock opens); the lock's close-up with nine switches (object LockSwitchK calls LockSwitchK+1)
+		/// Stage 14, inside the convenience store: the refrigerator door (tapped: GameManager14.OnStoreRefrigerator),
+		/// the electronic lock (OnElectronicLock, which opens its close-up once the door was tapped) and Terado (hidden
+		/// until the lock opens); the lock's close-up with nine switch buttons (object LockSwitchK calls LockSwitchK+1)
 		/// and the lamp; each switch cycles through four colours (red, yellow, blue, white).
+		/// Commands: StoreRefrigerator / ElectronicLock `ButtonUp`, LockSwitch0..8 `OnPress true`.
 		/// </summary>
 		static void Stage14(StageUI ui)
 		{
@@ -26,7 +28,9 @@ namespace Player
 			for (int i = 0; i < 9; i++)
 			{
 				EventDelegate.Callback press = (EventDelegate.Callback)Delegate.CreateDelegate(typeof(EventDelegate.Callback), manager, "LockSwitch" + (i + 1));
-				Kit.At(Kit.Trigger("LockSwitch" + i, lockscreen, press), -150f + 150f * (i % 3), 150f - 150f * (i / 3)).gameObject.AddComponent<UI2DSprite>();
+				GameObject button = Kit.At(Kit.Trigger("LockSwitch" + i, lockscreen, press), -150f + 150f * (i % 3), 150f - 150f * (i / 3)).gameObject;
+				button.AddComponent<UI2DSprite>();
+				Kit.Box(button, 120f, 120f);
 				object colours = Activator.CreateInstance(entry);
 				entry.GetField("colorlist").SetValue(colours, new List<Color> { new Color(1f, 0f, 0f, 1f), new Color(1f, 1f, 0f, 1f), new Color(0f, 0f, 1f, 1f), Color.white });
 				switchcolor.Add(colours);

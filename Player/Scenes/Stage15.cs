@@ -5,20 +5,25 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// Stage 15, the convenience store: at the front the stepladder with the four stacked containers
-		/// (hidden until placed), the nest, Kiyonaga and Terado; in the parking lot a container (gives three),
-		/// in the backyard one behind the cardboard, which slides aside when tapped; their close-ups and the
-		/// key ring's ("UpkeyRing", as the code spells it).
+		/// Stage 15, the convenience store: at the front the stepladder (tapped: GameManager15.OnCheckContainer) with
+		/// the four stacked containers behind it (hidden until placed), the nest (OnBirdNest), Kiyonaga (OnKiyonaga)
+		/// and Terado (OnTerado); one arrow step on, in the parking lot, a container (OnContainerToParking with itself:
+		/// gives three), one more on, in the backyard, one (OnContainerToRest) behind the cardboard, which slides
+		/// aside when tapped (OnCardboard); their close-ups and the key ring's ("UpkeyRing", as the code spells it).
+		/// Commands: Stepladder / BirdNest / Kiyonaga / Terado / ParkingContainer / Cardboard / RestContainer
+		/// `ButtonUp`, ItemBoxN OnItem, Cat OnFellow.
 		/// </summary>
 		static void Stage15(StageUI ui)
 		{
 			GameManager15 manager = ui.Manager<GameManager15>();
 			GameObject front = ui.Location("コンビニ", "店頭");
 			Kit.At(Kit.StageObj("Stepladder", front), -1f, -1f).upevent.Add(new EventDelegate(manager.OnCheckContainer));
-			for (int i = 1; i <= 4; i++) Kit.At(Kit.StageObj("SetContainer" + i, front, null, false), 0f, -2.5f + 0.5f * i);
+			// The stack sits behind the ladder, which is put on top of it once all four are placed.
+			for (int i = 1; i <= 4; i++) Kit.At(Kit.StageObj("SetContainer" + i, front, null, false), 0f, -2.5f + 0.5f * i, 0.1f);
 			Kit.At(Kit.StageObj("BirdNest", front), 0f, 3f).upevent.Add(new EventDelegate(manager.OnBirdNest));
-			Kit.At(Kit.StageObj("Kiyonaga", front), 1.5f, -1f).upevent.Add(new EventDelegate(manager.OnKiyonaga));
-			Kit.At(Kit.StageObj("Terado", front), 2.5f, -1f).upevent.Add(new EventDelegate(manager.OnTerado));
+			// Clear of the places the ladder moves to (x 1.4, then on the stack).
+			Kit.At(Kit.StageObj("Kiyonaga", front), -2f, 1.5f).upevent.Add(new EventDelegate(manager.OnKiyonaga));
+			Kit.At(Kit.StageObj("Terado", front), 2f, 1.5f).upevent.Add(new EventDelegate(manager.OnTerado));
 
 			GameObject parking = ui.Location("コンビニ", "駐車場");
 			StageObjEvent stack = Kit.At(Kit.StageObj("ParkingContainer", parking), 1f, -2f);
