@@ -19,7 +19,7 @@ public class Stages11To15Tests
 	{
 		Assert.Contains("[SE] クリア", output);
 		Assert.True(host.Find("ClearPanel"));
-		Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + next + "_クリア"));
+		Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + next + "_クリア", 0));
 	}
 
 	const string Close = "TextCloseButton OnPress true\nUpScreenCloseButton OnPress true\n";
@@ -142,7 +142,7 @@ public class Stages11To15Tests
 		Assert.Contains("[Label] MenuStageLabel: STAGE 13", open);
 		string hint = host.Script("ShiruButton OnPress true\nHintButton OnPress true\nwait 1\nWindow OnPress true\nwait 1\nWindow OnPress true\nwait 1\nWindow OnPress true");
 		foreach (string line in new[] { "ヒント1の前 1", "ヒント13-1", "ヒント1と2の間", "ヒント13-2" }) Assert.Contains("[Label] TextLabel: " + line, hint);
-		Assert.Equal(1, PlayerPrefs.GetInt("ヒント押した回数"));
+		Assert.Equal(1, PlayerPrefs.GetInt("ヒント押した回数", 0));
 		Assert.Contains("[Post] hintnum=1", host.Run("ShiruCloseButton OnPress true"));
 		Assert.False(host.Find("Shiru"));
 		host.Run("MapButton OnPress true");
