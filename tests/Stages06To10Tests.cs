@@ -31,7 +31,13 @@ public class Stages06To10Tests
 	{
 		Host host = Start("Stage06", "Window OnPress true\nWindow OnPress true");
 		Assert.Equal("アイテム(黄亀)", Box(host, 3).ItemName);
-		string stack = host.Script("ItemBox3 OnItem\nGameManager06 OnTurtle\nItemBox1 OnItem\nGameManager06 OnTurtle\nItemBox2 OnItem\nGameManager06 OnTurtle\nwait 1");
+		// The net cafe icon is grey until the turtles are stacked.
+		string early = host.Script("MenuButton OnPress true\nMapButton OnPress true\nマップ(ネットカフェ) OnPress true");
+		Assert.Contains("[Tap] マップ(ネットカフェ) does not take taps now", early);
+		Assert.DoesNotContain("[SE] クリア", early);
+		Assert.Equal(0, PlayerPrefs.GetInt("ステージ7_クリア", 0));
+		string stack = host.Script("MapCloseButton OnPress true\nMenuCloseButton OnPress true\n" +
+			"ItemBox3 OnItem\nHutch ButtonUp\nItemBox1 OnItem\nHutch ButtonUp\nItemBox2 OnItem\nHutch ButtonUp\nwait 1");
 		Assert.Contains("[SE] 正解", stack);
 		Assert.Equal(host.Find("Point3").transform.position, host.Find("TurtleRed").transform.position);
 		Assert.Contains("[Ad] BannerShow アップ画面下段バナー", host.Run("Window OnPress true"));
@@ -43,15 +49,17 @@ public class Stages06To10Tests
 	public void J9_Stage07()
 	{
 		Host host = Start("Stage07", "Window OnPress true\nWindow OnPress true\nwait 1\nWindow OnPress true\n" +
-			"RightArrow OnPress true\nGameManager07 OnUncle\nWindow OnPress true\nwait 1\nLeftArrow OnPress true\n" +
-			"GameManager07 OnLockerKey\nUpScreenGroup OnUpScreenName LockerKey\nKeyNumber1 OnPress true\nKeyNumber3 OnPress true");
+			"RightArrow OnPress true\nUncle ButtonUp\nWindow OnPress true\nwait 1\nLeftArrow OnPress true\n" +
+			"LockerKey ButtonUp\nTextCloseButton OnPress true\nKeyNumber1 OnPress true\nKeyNumber3 OnPress true");
 		Assert.False(host.Find("Locker"));
 		for (int i = 0; i < 9; i++) host.Run("KeyNumber4 OnPress true");
+		host.Run("wait 1");
 		Assert.True(host.Find("Locker"));
-		host.Script("TextCloseButton OnPress true\nItemManager OnItemGetToString DustCloth DustCloth\nGameManager07 OnDustCloth\n" +
+		// The keypad closes without taking the stage's blocker down; opening and closing the menu does.
+		host.Script("TextCloseButton OnPress true\nMenuButton OnPress true\nMenuCloseButton OnPress true\nDustCloth ButtonUp\n" +
 			"TextCloseButton OnPress true\nUpScreenCloseButton OnPress true\nItemBox1 OnItem\nRightArrow OnPress true");
 		Assert.Equal("アイテム(ぞうきん)", Box(host, 1).ItemName);
-		string wipe = host.Script("GameManager07 OnDragDrinkDirt\nGameManager07 OnDragedDrinkDirt\nGameManager07 OnDragDrinkDirt\nGameManager07 OnDragedDrinkDirt");
+		string wipe = host.Script("DrinkDirt ButtonMove\nDrinkDirt ButtonMoved\nDrinkDirt ButtonMove\nDrinkDirt ButtonMoved");
 		Assert.False(host.Find("DrinkDirt"));
 		Assert.True(host.Find("Uncle"));
 		Cleared(wipe + host.Script("Window OnPress true\nWindow OnPress true"), 7);
@@ -60,10 +68,11 @@ public class Stages06To10Tests
 	[Fact]
 	public void J10_Stage08()
 	{
-		Host host = Start("Stage08", "Window OnPress true\nWindow OnPress true\nwait 1\nGameManager08 OnPC\nGardenFile OnPress true");
+		Host host = Start("Stage08", "Window OnPress true\nWindow OnPress true\nwait 1\nPC ButtonUp\nTextCloseButton OnPress true\n" +
+			"GardenFile OnPress true\nTextCloseButton OnPress true");
 		Assert.True(host.Find("Pass"));
 		Assert.Contains("パスワードが間違ってる", host.Script("PassInput set_value 4832\nPassOK OnPress true"));
-		Assert.Contains("[SE] 解錠", host.Script("PassInput set_value 4823\nPassOK OnPress true"));
+		Assert.Contains("[SE] 解錠", host.Script("TextCloseButton OnPress true\nPassInput set_value 4823\nPassOK OnPress true"));
 		string clear = host.Run("Window OnPress true");
 		Assert.True(host.Find("Garden"));
 		Assert.False(host.Find("Pass"));
@@ -73,13 +82,13 @@ public class Stages06To10Tests
 	[Fact]
 	public void J11_Stage09()
 	{
-		Host host = Start("Stage09", "wait 1\nWindow OnPress true\nWindow OnPress true\nGameManager09 OnSearchMachine\n" +
-			"SearchStart OnPress true\nWindow OnPress true\nwait 1\nInputAnswer set_value P341\nSearchOK OnPress true\n" +
-			"TextCloseButton OnPress true\nUpScreenCloseButton OnPress true");
-		Assert.Contains("[Label] TextLabel: Pの棚をタップ", host.Run("GameManager09 OnShelf"));
+		Host host = Start("Stage09", "wait 1\nWindow OnPress true\nWindow OnPress true\nSearchMachine ButtonUp\nTextCloseButton OnPress true\n" +
+			"SearchStart OnPress true\nWindow OnPress true\nwait 1\nTextCloseButton OnPress true\nInputAnswer set_value P341\n" +
+			"SearchOK OnPress true\nTextCloseButton OnPress true\nUpScreenCloseButton OnPress true");
+		Assert.Contains("[Label] TextLabel: Pの棚をタップ", host.Run("Shelf ButtonUp"));
 		Assert.Equal("アイテム(本)", Box(host, 1).ItemName);
 		host.Script("Window OnPress true\nTextCloseButton OnPress true\nUpScreenCloseButton OnPress true\nItemBox1 OnItem\n" +
-			"GameManager09 OnIenashi\nWindow OnPress true\nwait 1");
+			"Ienashi ButtonUp\nWindow OnPress true\nwait 1");
 		Assert.True(host.Find("MapAppli"));
 		Cleared(host.Run("マップ(公園) OnPress true"), 9);
 	}
@@ -89,14 +98,14 @@ public class Stages06To10Tests
 	{
 		Host host = Start("Stage10", "Window OnPress true\nWindow OnPress true");
 		Assert.Contains("does not take taps", host.Run("Broom ButtonUp"));
-		host.Script("GameManager10 OnChild\nWindow OnPress true\nGameManager10 OnWood\nWindow OnPress true\nBroom ButtonUp\n" +
+		host.Script("Children ButtonUp\nWindow OnPress true\nWood ButtonUp\nWindow OnPress true\nBroom ButtonUp\n" +
 			"TextCloseButton OnPress true\nUpScreenCloseButton OnPress true\nItemBox1 OnItem");
-		for (int i = 0; i < 6; i++) host.Script("GameManager10 OnDragBroom\nGameManager10 OnDragOutBroom");
+		for (int i = 0; i < 6; i++) host.Script("Leave ButtonMove\nLeave ButtonMoved");
 		Assert.False(host.Find("Leave"));
 		Assert.False(Box(host, 1).IsItem);
-		host.Script("Window OnPress true\nWindow OnPress true\nCat OnFellow\nGameManager10 OnBalloon\nWindow OnPress true\n" +
+		host.Script("Window OnPress true\nWindow OnPress true\nCat OnFellow\nBalloon ButtonUp\nWindow OnPress true\n" +
 			"Window OnPress true\nTextCloseButton OnPress true\nUpScreenCloseButton OnPress true\nItemBox1 OnItem");
-		string clear = host.Script("GameManager10 OnChild\nWindow OnPress true\nWindow OnPress true");
+		string clear = host.Script("Children ButtonUp\nWindow OnPress true\nWindow OnPress true");
 		Assert.True(host.Find("ChildFace").renderer.enabled);
 		Cleared(clear, 10);
 	}
@@ -104,7 +113,7 @@ public class Stages06To10Tests
 	[Fact]
 	public void J29_ItemsAndCompanions()
 	{
-		Host host = Start("Stage06", "Window OnPress true\nWindow OnPress true\nItemBox3 OnItem\nGameManager06 OnTurtle");
+		Host host = Start("Stage06", "Window OnPress true\nWindow OnPress true\nItemBox3 OnItem\nHutch ButtonUp");
 		Assert.False(Box(host, 3).IsItem);
 		Assert.Equal("枠(基本)", Box(host, 3).ItemName);
 		host.Script("ItemBox1 OnItem\nItemBox2 OnItem");
@@ -124,7 +133,8 @@ public class Stages06To10Tests
 		host.Run("ItemBox2 OnItem");
 		Assert.False(Box(host, 2).IsActiveFrame);
 
-		host = Start("Stage10", "ItemManager OnItemGetToString Broom Broom");
+		host = Start("Stage10", "Window OnPress true\nWindow OnPress true\nChildren ButtonUp\nWindow OnPress true\n" +
+			"Wood ButtonUp\nWindow OnPress true\nBroom ButtonUp");
 		Assert.Equal("アイテム(ほうき)", Box(host, 1).ItemName);
 		Assert.False(host.Find("Broom"));
 		Assert.Equal("アイコン(チレット)", host.Find("Cat").GetComponent<CatBox>().SpriteName);
@@ -141,17 +151,22 @@ public class Stages06To10Tests
 	public void J30_CloseUps()
 	{
 		Host host = Start("Stage07", "Window OnPress true\nWindow OnPress true\nwait 1\nWindow OnPress true");
-		Assert.Contains("[Ad] BannerShow アップ画面下段バナー", host.Run("UpScreenGroup OnUpScreenName LockerKey"));
-		Assert.True(host.Find("UpLockerKey"));
+		Assert.Contains("[Ad] BannerShow アップ画面下段バナー", host.Run("Soil ButtonUp"));
+		Assert.True(host.Find("UpSoil"));
 		Assert.True(host.Find("UpScreenBg"));
 		Assert.False(host.Find("ToolBarBottom"));
-		host.Run("UpScreenGroup OnUpScreenName Soil");
-		Assert.False(host.Find("UpLockerKey"));
 		Assert.Equal("Soil Dig", UpScreenGroup.GetUpObject("SoilDig").name);
-		Assert.Contains("[Ad] BannerShow 下段バナー", host.Run("UpScreenCloseButton OnPress true"));
+		Assert.Contains("[Ad] BannerShow 下段バナー", host.Script("TextCloseButton OnPress true\nUpScreenCloseButton OnPress true"));
 		Assert.False(host.Find("UpSoil"));
 		Assert.False(host.Find("UpScreenBg"));
 		Assert.True(host.Find("ToolBarBottom"));
+		// An item's second tap opens its close-up object; the next one shown hides it.
+		host = Start("Stage06", "Window OnPress true\nWindow OnPress true\nItemBox1 OnItem\nItemBox1 OnItem");
+		Assert.True(host.Find("UpTurtleBlue"));
+		host.Script("ItemBox2 OnItem\nItemBox2 OnItem");
+		Assert.True(host.Find("UpTurtleRed"));
+		Assert.False(host.Find("UpTurtleBlue"));
+		host.Run("TextCloseButton OnPress true");
 		UpScreenGroup group = UpScreenGroup.Instance;
 		group.OnUpScreen(Kit.Obj("UpTV", group.gameObject, false));
 		Assert.True(host.Find("UpTV"));

@@ -6,12 +6,15 @@ namespace Player
 	{
 		/// <summary>
 		/// Stage 06, the school's animal hutch: three turtles handed out as items, stacked yellow, blue, red on
-		/// Point1..3 (the hutch tap is `GameManager06 OnTurtle`); the wing close-up; the net cafe map icon clears.
+		/// Point1..3 by tapping the hutch's floor with each turtle selected (Hutch: GameManager06.OnTurtle); the
+		/// wing close-up; the map's net cafe icon, grey until the turtles are stacked, clears.
+		/// Commands: ItemBox1..3 OnItem, Hutch ButtonUp, マップ(ネットカフェ) OnPress true.
 		/// </summary>
 		static void Stage06(StageUI ui)
 		{
-			ui.Manager<GameManager06>();
+			GameManager06 manager = ui.Manager<GameManager06>();
 			GameObject hutch = ui.Location("学校", "飼育小屋内");
+			StageTap("Hutch", hutch, 0f, 2f, "飼育小屋", manager.OnTurtle);
 			string[] turtles = { "TurtleYellow", "TurtleBlue", "TurtleRed" };
 			for (int i = 0; i < turtles.Length; i++)
 			{

@@ -5,10 +5,14 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// Stage 07, the net cafe: the Uncle leaves the staff room for the drink bar; talked to, he lets the
-		/// LockerKey take taps, whose keypad close-up (UpLockerKey, code 1019) opens the Locker with the dust
-		/// cloth (picked up as アイテム(ぞうきん)); two strokes on DrinkDirt bring the Uncle back and clear.
-		/// Optional: UpSoil's SoilDig (`GameManager07 OnSoilDig`) with the Dog selected digs up the time capsule.
+		/// Stage 07, the net cafe: the Uncle leaves the staff room for the drink bar; talked to (GameManager07
+		/// .OnUncle), he lets the LockerKey take taps (OnLockerKey and its keypad close-up UpLockerKey, keys
+		/// KeyNumber1..4, code 1019), which opens the Locker with the DustCloth (picked up as アイテム(ぞうきん), then
+		/// OnDustCloth); two strokes on DrinkDirt (OnDragDrinkDirt / OnDragedDrinkDirt) with the cloth selected bring
+		/// the Uncle back and clear. In the staff room the Calendar (BaseGameManager.UpCalendar) and the Soil
+		/// (UpSoil and its close-up), which holds Soil Dig (OnSoilDig): it digs only once Makoto's talk set the
+		/// time capsule flag (no Makoto here). Commands: Uncle / LockerKey / DustCloth / Calendar / Soil ButtonUp,
+		/// KeyNumber1..4 `OnPress true`, DrinkDirt ButtonMove then ButtonMoved.
 		/// </summary>
 		static void Stage07(StageUI ui)
 		{
@@ -43,13 +47,14 @@ namespace Player
 			dirt.upevent.Add(new EventDelegate(gm.OnDrinkDirt));
 			dirt.moveevent.Add(new EventDelegate(gm.OnDragDrinkDirt));
 			dirt.movedevent.Add(new EventDelegate(gm.OnDragedDrinkDirt));
+			StageTap("Soil", staff, 1.5f, 2f, "土", gm.UpSoil, () => UpScreenGroup.Instance.OnUpScreenName("Soil"));
+			StageTap("Calendar", staff, -1.5f, 2f, "カレンダー", gm.UpCalendar);
 
 			GameObject keypad = ui.UpScreen("LockerKey");
 			EventDelegate.Callback[] keys = { gm.OnKeyNumber1, gm.OnKeyNumber2, gm.OnKeyNumber3, gm.OnKeyNumber4 };
 			for (int i = 0; i < keys.Length; i++)
 			{
-				UIEventTrigger key = Kit.At(Kit.Trigger("KeyNumber" + (i + 1), keypad, keys[i]), -180f + 120f * i, 0f);
-				key.gameObject.AddComponent<UILabel>().text = "0";
+				CloseUpButton("KeyNumber" + (i + 1), keypad, -180f + 120f * i, 0f, keys[i]).gameObject.AddComponent<UILabel>().text = "0";
 			}
 			// Named with a space, as scene objects may be: UpScreenEvent keys it as "SoilDig".
 			Kit.Box(Kit.Trigger("Soil Dig", ui.UpScreen("Soil"), gm.OnSoilDig).gameObject, 300f, 200f);

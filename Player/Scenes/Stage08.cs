@@ -5,9 +5,11 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// Stage 08, the net cafe's drink bar: Ienashi walks off after the opening text; the monitor (its tap is
-		/// `GameManager08 OnPC`) opens UpPC with four file buttons, their images Ghost, Disease, War, Garden and
-		/// the locked file's Pass image holding the password input (PassInput) and its OK button (PassOK).
+		/// Stage 08, the net cafe's drink bar: Ienashi walks off after the opening text; the monitor (PC:
+		/// GameManager08.OnPC) opens UpPC with four file buttons (GhostFile, DiseaseFile, WarFile, GardenFile),
+		/// their images Ghost, Disease, War, Garden and the locked file's Pass image holding the password input
+		/// (PassInput) and its OK button (PassOK); the Soil (BaseGameManager.UpSoil). Commands: PC / Soil ButtonUp,
+		/// GhostFile .. GardenFile / PassOK `OnPress true`, PassInput set_value 4823.
 		/// </summary>
 		static void Stage08(StageUI ui)
 		{
@@ -20,19 +22,21 @@ namespace Player
 			TweenColor fade = ienashi.gameObject.AddComponent<TweenColor>();
 			fade.to = new Color(1f, 1f, 1f, 0f);
 			fade.enabled = false;
+			StageTap("PC", drinkbar, -1.5f, 1.5f, "モニター", gm.OnPC);
+			StageTap("Soil", drinkbar, 1.5f, 1.5f, "土", gm.UpSoil);
 
 			GameObject pc = ui.UpScreen("PC");
 			string[] files = { "Ghost", "Disease", "War", "Garden" };
 			EventDelegate.Callback[] taps = { gm.OnGhostFile, gm.OnDiseaseFile, gm.OnWarFile, gm.OnGardenFile };
 			for (int i = 0; i < files.Length; i++)
 			{
-				Kit.At(Kit.Trigger(files[i] + "File", pc, taps[i]), -240f + 160f * i, 300f);
+				CloseUpButton(files[i] + "File", pc, -240f + 160f * i, 300f, taps[i]);
 				Kit.Trigger(files[i], pc, null, false);
 			}
 			GameObject pass = Kit.Trigger("Pass", pc, null, false).gameObject;
 			UIInput input = Kit.Label("PassInput", pass).gameObject.AddComponent<UIInput>();
 			input.label = input.GetComponent<UILabel>();
-			Kit.At(Kit.Trigger("PassOK", pass, gm.OnInputPassOK), 0f, -120f);
+			CloseUpButton("PassOK", pass, 0f, -120f, gm.OnInputPassOK);
 			// Where the 自宅 and 学校 map icons lead (ネットカフェ leads back here).
 			ui.Location("自宅", "リビング");
 			ui.Location("学校", "校門前");

@@ -5,10 +5,11 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// Stage 09, the net cafe's drink bar: Ienashi walks in (the opening text waits for her); the search
-		/// machine (`GameManager09 OnSearchMachine`) opens UpSearchMachine1 (SearchStart), then UpSearchMachine2
-		/// (InputAnswer, SearchOK); the P shelf (`GameManager09 OnShelf`) gives アイテム(本) with UpBook; the park
-		/// map icon clears.
+		/// Stage 09, the net cafe's drink bar: Ienashi walks in (the opening text waits for her; tapped:
+		/// GameManager09.OnIenashi); the search machine (SearchMachine: OnSearchMachine) opens UpSearchMachine1
+		/// (SearchStart), then UpSearchMachine2 (InputAnswer, SearchOK); the P shelf (Shelf: OnShelf) gives
+		/// アイテム(本) with UpBook; the park map icon clears. Commands: SearchMachine / Shelf / Ienashi ButtonUp,
+		/// SearchStart / SearchOK `OnPress true`, InputAnswer set_value P341, マップ(公園) OnPress true.
 		/// </summary>
 		static void Stage09(StageUI ui)
 		{
@@ -22,13 +23,15 @@ namespace Player
 			TweenColor fade = ienashi.gameObject.AddComponent<TweenColor>();
 			fade.from = new Color(1f, 1f, 1f, 0f);
 			fade.enabled = false;
+			StageTap("SearchMachine", drinkbar, -1.5f, 1.5f, "検索機", gm.OnSearchMachine);
+			StageTap("Shelf", drinkbar, 1.5f, 1.5f, "本棚(P)", gm.OnShelf);
 
-			Kit.Trigger("SearchStart", ui.UpScreen("SearchMachine1"), gm.OnSearchMachineStart);
+			CloseUpButton("SearchStart", ui.UpScreen("SearchMachine1"), 0f, 0f, gm.OnSearchMachineStart);
 			GameObject search = ui.UpScreen("SearchMachine2");
 			UIInput input = Kit.Label("InputAnswer", search).gameObject.AddComponent<UIInput>();
 			input.label = input.GetComponent<UILabel>();
 			input.gameObject.AddComponent<UIEventTrigger>();
-			Kit.At(Kit.Trigger("SearchOK", search, gm.OnSearchMachineOK), 0f, -120f);
+			CloseUpButton("SearchOK", search, 0f, -120f, gm.OnSearchMachineOK);
 			ui.UpScreen("Book");
 			ui.ItemNames("アイテム(本)");
 			// Where the 自宅 and 学校 map icons lead (ネットカフェ leads back here).

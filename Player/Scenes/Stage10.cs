@@ -5,16 +5,19 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// Stage 10, the park entrance: the Uncle; the Broom (untappable until the tree is tapped after the
-		/// children, `GameManager10 OnChild` / `OnWood`); the Leave with three leaves, swept with the broom
-		/// (two strokes a leaf); the Balloon, taken with the Cat selected; ObjBalloon and ChildFace shown at
-		/// the clear.
+		/// Stage 10, the park entrance: the Uncle (GameManager10.OnUncle); the Children (OnChild); the tree (Wood:
+		/// OnWood); the Broom (OnBroom; untappable until the tree is tapped after the children); the Leave with three
+		/// leaves, swept with the broom selected (OnDragBroom / OnDragOutBroom, two strokes a leaf); the Balloon
+		/// (OnBalloon), taken with the Cat selected; ObjBalloon and ChildFace shown at the clear.
+		/// Commands: Children / Wood / Broom / Balloon ButtonUp, Leave ButtonMove then ButtonMoved, Cat OnFellow.
 		/// </summary>
 		static void Stage10(StageUI ui)
 		{
 			GameManager10 gm = ui.Manager<GameManager10>();
 			GameObject entrance = ui.Location("公園", "入口");
 			Kit.At(Kit.StageObj("Uncle", entrance), 2f, -1f).upevent.Add(new EventDelegate(gm.OnUncle));
+			StageTap("Children", entrance, -1f, -1f, "子供達", gm.OnChild);
+			StageTap("Wood", entrance, -2f, 2.5f, "木", gm.OnWood);
 			StageObjEvent leave = Kit.At(Kit.StageObj("Leave", entrance), 0f, -3f);
 			leave.moveevent.Add(new EventDelegate(gm.OnDragBroom));
 			leave.movedevent.Add(new EventDelegate(gm.OnDragOutBroom));
