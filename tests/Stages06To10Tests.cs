@@ -18,7 +18,7 @@ public class Stages06To10Tests
 		Assert.Contains("[Post] clearstage=" + stage, output);
 		Assert.Contains("[SE] クリア", output);
 		Assert.Contains("[Label] ClearStageLabel: STAGE " + stage.ToString("d2"), output);
-		Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + (stage + 1) + "_クリア"));
+		Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + (stage + 1) + "_クリア", 0));
 	}
 
 	static ItemBox Box(Host host, int n)
@@ -55,8 +55,7 @@ public class Stages06To10Tests
 		for (int i = 0; i < 9; i++) host.Run("KeyNumber4 OnPress true");
 		host.Run("wait 1");
 		Assert.True(host.Find("Locker"));
-		// The keypad closes without taking the stage's blocker down; opening and closing the menu does.
-		host.Script("TextCloseButton OnPress true\nMenuButton OnPress true\nMenuCloseButton OnPress true\nDustCloth ButtonUp\n" +
+		host.Script("TextCloseButton OnPress true\nDustCloth ButtonUp\n" +
 			"TextCloseButton OnPress true\nUpScreenCloseButton OnPress true\nItemBox1 OnItem\nRightArrow OnPress true");
 		Assert.Equal("アイテム(ぞうきん)", Box(host, 1).ItemName);
 		string wipe = host.Script("DrinkDirt ButtonMove\nDrinkDirt ButtonMoved\nDrinkDirt ButtonMove\nDrinkDirt ButtonMoved");

@@ -35,7 +35,8 @@ namespace Player
 			lockerkey.collider2D.enabled = false;
 			lockerkey.upevent.Add(new EventDelegate(gm.OnLockerKey));
 			lockerkey.upevent.Add(new EventDelegate(() => UpScreenGroup.Instance.OnUpScreenName("LockerKey")));
-			GameObject locker = Kit.At(Kit.StageObj("Locker", staff, null, false), -1.5f, 0f).gameObject;
+			// The opened locker stands in front of the stage's blocker, which the keypad's close leaves up.
+			GameObject locker = Kit.At(Kit.StageObj("Locker", staff, null, false), -1.5f, 0f, -0.6f).gameObject;
 			GameObject cloth = Kit.StageObj("DustCloth", locker, "オブジェ(ぞうきん)").gameObject;
 			cloth.GetComponent<StageObjEvent>().upevent.Add(new EventDelegate(() =>
 			{

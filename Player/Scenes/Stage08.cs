@@ -8,8 +8,8 @@ namespace Player
 		/// Stage 08, the net cafe's drink bar: Ienashi walks off after the opening text; the monitor (PC:
 		/// GameManager08.OnPC) opens UpPC with four file buttons (GhostFile, DiseaseFile, WarFile, GardenFile),
 		/// their images Ghost, Disease, War, Garden and the locked file's Pass image holding the password input
-		/// (PassInput) and its OK button (PassOK); the Soil (BaseGameManager.UpSoil). Commands: PC / Soil ButtonUp,
-		/// GhostFile .. GardenFile / PassOK `OnPress true`, PassInput set_value 4823.
+		/// (PassInput) and its OK button (PassOK). Commands: PC ButtonUp, GhostFile .. GardenFile / PassOK
+		/// `OnPress true`, PassInput set_value 4823.
 		/// </summary>
 		static void Stage08(StageUI ui)
 		{
@@ -23,7 +23,6 @@ namespace Player
 			fade.to = new Color(1f, 1f, 1f, 0f);
 			fade.enabled = false;
 			StageTap("PC", drinkbar, -1.5f, 1.5f, "モニター", gm.OnPC);
-			StageTap("Soil", drinkbar, 1.5f, 1.5f, "土", gm.UpSoil);
 
 			GameObject pc = ui.UpScreen("PC");
 			string[] files = { "Ghost", "Disease", "War", "Garden" };
