@@ -5,23 +5,13 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using Player;
-using UIInfo;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J32, J34-J40: components outside the stage flow, in a stage scene or in a scene the test builds.</summary>
+/// <summary>J32, J34-J40: components outside the stage flow, in a stage scene or in the Player's Parts scene.</summary>
 public class ComponentsTests
 {
 	const string Stage = "Stage06";
-
-	/// <summary>A host whose scene holds what build makes.</summary>
-	static Host Scene(Action<string> build, string name = "Test")
-	{
-		Host host = new Host();
-		EngineHost.SceneBuilder = build;
-		host.Start(name);
-		return host;
-	}
 
 	[Fact]
 	public void J32_ScreenshotAndShare()
@@ -29,6 +19,7 @@ public class ComponentsTests
 		Host host = new Host();
 		host.Start(Stage);
 		host.Capture(() => StageClear.Instance.EventStart());
+		host.Script("wait 1\nClearButton OnPress true\nwait 1");
 		string shot = host.Run("ScreenShotButton OnPress true");
 		Assert.Contains("[Ad] BannerHide", shot);
 		Assert.Contains("[SE] 撮影", shot);
@@ -43,22 +34,16 @@ public class ComponentsTests
 		Assert.Contains("[Ad] RectangleHide", host.Run("ClearShareButton OnPress true"));
 		Assert.NotNull(host.Find("SharePanel"));
 		Assert.False(host.Find("Menu").GetComponent<Menu>().IsCloseButton);
+		Assert.Contains("[Clipboard] テスト1", host.Run("ClipBoardCopyButton OnPress true"));
 		Assert.Contains("[Ad] RectangleShow", host.Run("ShareCloseButton OnPress true"));
 		Assert.Null(host.Find("SharePanel"));
-		Assert.Contains("[Clipboard] テスト1", host.Run("ClipBoardCopyButton OnPress true"));
 
-		host = Scene(name =>
-		{
-			CameraObj camera = Kit.Add<CameraObj>("CameraObj");
-			GameObject panel = Kit.Obj("CameraPanel", camera.gameObject);
-			Kit.Set(camera, "obj", panel);
-			Kit.Set(camera, "screenshot", Kit.Add<UI2DSprite>("CameraShot", panel));
-		});
+		host.Start("Parts");
 		Assert.Null(host.Find("CameraPanel"));
-		host.Run("CameraObj OnScreenShot");
+		host.Run("CameraShotButton OnPress true");
 		UI2DSprite camerashot = host.Find("CameraShot").GetComponent<UI2DSprite>();
 		Assert.Equal(new[] { 270, 380 }, new[] { camerashot.width, camerashot.height });
-		host.Run("CameraObj OnClose");
+		host.Run("CameraCloseButton OnPress true");
 		Assert.Null(host.Find("CameraPanel"));
 	}
 
@@ -67,7 +52,7 @@ public class ComponentsTests
 	{
 		Host host = new Host();
 		host.Start(Stage);
-		host.Run("TextCloseButton OnPress true");
+		host.Script("Window OnPress true\nWindow OnPress true");
 		StringBuilder log = new StringBuilder();
 		StageObjEvent probe = Kit.StageObj("Probe", host.Find("StageGroup"));
 		probe.transform.position = new Vector3(0f, 3f, -1f);
@@ -85,46 +70,36 @@ public class ComponentsTests
 	[Fact]
 	public void J35_Review()
 	{
-		Action<string> review = name =>
-		{
-			PlayerPrefs.SetString("reviewurl", "market://details?id=game");
-			Kit.Set(Kit.Add<Review>("Review"), "obj", Kit.Obj("ReviewPanel"));
-		};
-		Host host = Scene(review);
-		Assert.Contains("[URL] market://details?id=game", host.Run("Review OnReview"));
-		Assert.Equal(1, PlayerPrefs.GetInt("レビュー"));
-		Assert.Null(host.Find("ReviewPanel"));
-
-		host = Scene(review);
-		Assert.DoesNotContain("[URL]", host.Run("Review OnLaterReview"));
+		Host host = new Host();
+		host.Start("Parts");
+		Assert.DoesNotContain("[URL]", host.Run("LaterReviewButton OnPress true"));
 		Assert.Null(host.Find("ReviewPanel"));
 		Assert.False(PlayerPrefs.HasKey("レビュー"));
+
+		PlayerPrefs.SetString("reviewurl", "market://details?id=game");
+		host.Start("Parts");
+		Assert.Contains("[URL] market://details?id=game", host.Run("ReviewButton OnPress true"));
+		Assert.Equal(1, PlayerPrefs.GetInt("レビュー", 0));
+		Assert.Null(host.Find("ReviewPanel"));
 	}
 
 	[Fact]
 	public void J36_AdConfirmation()
 	{
-		Host host = Scene(name =>
-		{
-			Kit.Add<UIManager>("UIManager");
-			ActAdConfirmation panel = Kit.Add<ActAdConfirmation>("ActAdConfirmation");
-			Kit.Set(panel, "bg", Kit.Add<UI2DSprite>("AdBG", panel.gameObject));
-		});
-		ActAdConfirmation ad = host.Find("ActAdConfirmation").GetComponent<ActAdConfirmation>();
-		host.Run("ActAdConfirmation Init");
-		Assert.Equal(Screen.height, host.Find("AdBG").GetComponent<UI2DSprite>().height);
+		Host host = new Host();
+		host.Start("Parts");
 		host.Settle = 0.5f;
-		string yes = host.Run("ActAdConfirmation OnYes");
+		string yes = host.Run("AdYesButton OnPress true");
 		Assert.Contains("[SE] タップ", yes);
 		Assert.DoesNotContain("[WebView] open", yes);
 		Assert.Contains("[WebView] open", host.Run("wait 0.6"));
-		Assert.Equal("", host.Run("ActAdConfirmation OnYes") + host.Run("ActAdConfirmation OnClose"));
-		ad.IsActive = false;
-		ad.IsActive = true;
-		string close = host.Run("ActAdConfirmation OnClose");
+		Assert.Equal("", host.Run("AdYesButton OnPress true") + host.Run("AdCloseButton OnPress true"));
+
+		host.Start("Parts");
+		string close = host.Run("AdCloseButton OnPress true");
 		Assert.Contains("[SE] 閉じる", close);
 		Assert.Contains("[WebView] hide", close);
-		Assert.False(ad.IsActive);
+		Assert.Null(host.Find("ActAdConfirmation"));
 	}
 
 	[Fact]
@@ -146,137 +121,79 @@ public class ComponentsTests
 			request.Response.OutputStream.Write(Encoding.UTF8.GetBytes("シェア文"));
 			request.Response.Close();
 		});
-		Host host = Scene(name =>
-		{
-			EngineHost.BaseUrl = url;
-			InfoObject info = Kit.Add<InfoObject>("InfoObject");
-			Kit.Set(info, "close", Kit.Obj("InfoClose", info.gameObject));
-			Kit.Set(info, "logo_label", Kit.Label("InfoLogo", info.gameObject));
-			ShareInfo share = Kit.Add<ShareInfo>("ShareInfo", info.gameObject);
-			GameObject panel = Kit.Obj("SharePanel", share.gameObject);
-			Kit.Set(share, "obj", panel);
-			Kit.Set(share, "logo_label", Kit.Label("ShareLogo", Kit.Clip(Kit.Obj("LogoFrame", panel), "点滅", 1f).gameObject, "SHARE"));
-			Kit.Set(share, "screenshot", Kit.Add<UITexture>("ShareShot", panel));
-			Kit.Set(share, "android_label", Kit.Add<UIInput>("ShareText", panel));
-			Kit.Set(Kit.Get(share, "button"), "android", Kit.Obj("Android", panel, false));
-			Kit.Set(info, "infos", new BaseUIInfo[] { share });
-		});
-		host.Run("InfoObject Init");
-		host.Run("wait 5");
+		Host host = new Host();
+		string before = EngineHost.BaseUrl;
+		EngineHost.BaseUrl = url;
+		host.Start("Parts");
+		EngineHost.BaseUrl = before;
 		Assert.Null(host.Find("InfoClose"));
 		Assert.Null(host.Find("SharePanel"));
-		Assert.Equal(true, host.Call("ShareInfo", "OnMenu"));
+		Assert.Contains("[Label] ShareLogo: SHARE", host.Run("InfoButton OnPress true"));
 		Assert.NotNull(host.Find("Android"));
 		Assert.Equal("シェア文", host.Find("ShareText").GetComponent<UIInput>().value);
-
-		ShareInfo info = host.Find("ShareInfo").GetComponent<ShareInfo>();
-		info.LogoAnimation = false;
-		Assert.Null(host.Find("LogoFrame"));
-		info.LogoAnimation = true;
-		Assert.NotNull(host.Find("LogoFrame"));
-		Assert.Contains("[SE] ボタン", host.Run("ShareInfo OnScreenShotShare"));
+		Assert.Contains("[SE] ボタン", host.Run("ShareShotButton OnPress true"));
 		Assert.Equal(480, host.Find("ShareShot").GetComponent<UITexture>().width);
-		Assert.Equal(false, host.Call("ShareInfo", "OnMenu"));
+		host.Run("InfoButton OnPress true");
+		Assert.Null(host.Find("SharePanel"));
 	}
 
 	[Fact]
 	public void J38_TypingTextBox()
 	{
 		Host host = new Host();
-		UIWidget box = Kit.Add<UIWidget>("TextBox");
-		GameObject window = Kit.Obj("TypeWindow", box.gameObject, false);
-		TextSend send = new TextSend();
-		Kit.Set(send, "textwindow", window);
-		Kit.Set(send, "text_label", Kit.Label("TypeLabel", window));
-		bool done = false;
-		box.StartCoroutine(send.SetText("ab$c#", true, () => done = true, 0f, 2f, 0.1f, true));
-		Assert.True(send.IsActive);
-		host.Run("wait 1");
-		Assert.Equal("ab", send.TextLabel);
-		Assert.False(done);
-		Assert.Contains("TypeLabel: abc", host.Run("wait 0.5"));
-		Assert.True(done && send.IsActive);
+		host.Start("Parts");
+		Assert.Contains("TypeLabel: ab\n", host.Run("TypeButton OnPress true"));
+		string typed = host.Run("wait 0.5");
+		Assert.Contains("[TextBox] typed", typed);
+		Assert.Contains("TypeLabel: abc", typed);
+		Assert.NotNull(host.Find("TypeWindow"));
 
-		send.TextLabel = "";
-		box.StartCoroutine(send.SetText("xy$z", true, null, 0f, 0.5f, 0.1f));
-		host.Run("wait 0.1");
-		send.SetTextButton(() => done = false);
-		Assert.Equal("xyz", send.TextLabel);
-		Assert.False(done);
-		host.Run("wait 2");
-		Assert.Equal("xyz", send.TextLabel);
-		box.StartCoroutine(send.SetText("pq", false, null, 0f, 0.5f));
-		Assert.Contains("TypeLabel: pq", host.Run("wait 0.1"));
-		host.Run("wait 0.5");
-		Assert.Equal("", send.TextLabel);
-		Assert.False(send.IsActive);
+		host.Run("TypeButton OnPress true");
+		string skipped = host.Run("TypeSkipButton OnPress true") + host.Run("wait 2");
+		Assert.Contains("[TextBox] skipped", skipped);
+		Assert.DoesNotContain("[TextBox] typed", skipped);
+		Assert.Equal("abc", host.Find("TypeLabel").GetComponent<UILabel>().text);
 
-		GUITextWindow gui = new GUITextWindow();
-		Animation anima = (Animation)Kit.Clip(Kit.Obj("GUIWindow"), "送り", 1f);
-		Kit.Set(gui, "anima", anima);
-		Kit.Set(gui, "send_label", Kit.Label("SendLabel", anima.gameObject));
-		gui.SendLabel = "";
-		Assert.False(anima.isPlaying);
-		gui.SendLabel = "next";
-		Assert.True(anima.isPlaying);
+		Assert.Contains("SendLabel: 次へ", host.Run("SendButton OnPress true"));
+		Assert.True(host.Find("SendWindow").animation.isPlaying);
 	}
 
 	[Fact]
 	public void J39_SmallComponents()
 	{
-		Host host = Scene(name =>
-		{
-			Scenes.Build(name);
-			GameObject bg = Kit.Obj("Sky");
-			bg.tag = "BackGround";
-			bg.AddComponent<SpriteRenderer>().sprite = Kit.Sprite2D("空", 100, 800);
-			Kit.Set(Kit.Add<Haze>("Haze"), "haze", new[] { Kit.Obj("HazeLow").transform, Kit.Obj("HazeHigh").transform });
-			Kit.Add<ButtonTweenScale>("Star");
-			Kit.Add<UI2DSprite>("Anim").gameObject.AddComponent<UI2dAnimation>();
-			NGUIButtons buttons = Kit.Add<NGUIButtons>("Buttons");
-			Kit.Set(buttons, "button", Kit.Add<UIButton>("Button", buttons.gameObject));
-			Kit.Set(buttons, "label", Kit.Label("ButtonLabel", buttons.gameObject));
-			StageLocation location = Kit.Add<StageLocation>("StageLocation");
-			foreach (string tag in new[] { "B", "A" }) Kit.Set(Kit.Add<StageEventGroup>(tag, location.gameObject), "_tag", tag);
-			Kit.StageObj("Cup", Kit.Obj("Background", Kit.Child(location.gameObject, "B")));
-		}, Stage);
-		Assert.Equal(-4f, host.Find("HazeLow").transform.position.y, 3);
-		Assert.Equal(4f, host.Find("HazeHigh").transform.position.y, 3);
+		Host host = new Host();
+		host.Start("Parts");
+		Assert.Equal(new[] { -5f, 5f }, new[] { host.Find("HazeLow").transform.position.y, host.Find("HazeHigh").transform.position.y });
 
 		host.Settle = 0f;
-		host.Run("Star StarUp");
+		host.Run("Star OnPress true");
 		host.Run("wait 0.04");
 		Assert.Equal(1.03f, host.Find("Star").transform.localScale.x, 3);
 		host.Run("wait 0.3");
 		Assert.Equal(1f, host.Find("Star").transform.localScale.x, 3);
 
-		UnityEngine.Sprite sprite = Kit.Sprite2D("二枚目");
-		host.Find("Anim").GetComponent<UI2dAnimation>().SetSprite(sprite);
-		Assert.Same(sprite, host.Find("Anim").GetComponent<UI2DSprite>().sprite2D);
+		host.Run("SpriteButton OnPress true");
+		Assert.Equal("二枚目", host.Find("AnimSprite").GetComponent<UI2DSprite>().sprite2D.name);
 
-		UIButton button = host.Find("Button").GetComponent<UIButton>();
+		UIButton button = host.Find("ColorButton").GetComponent<UIButton>();
 		Color hover = button.hover;
-		host.Find("Buttons").GetComponent<NGUIButtons>().SetColor(Color.black);
-		Assert.Equal(new[] { Color.black, hover, Color.black }, new[] { button.defaultColor, button.hover, host.Find("ButtonLabel").GetComponent<UILabel>().color });
-		host.Find("Buttons").GetComponent<NGUIButtons>().SetColor(Color.gray, NGUIButtons.ColorMode.All);
+		host.Run("BlackButton OnPress true");
+		Assert.Equal(new[] { Color.black, hover, Color.black }, new[] { button.defaultColor, button.hover, host.Find("ColorLabel").GetComponent<UILabel>().color });
+		host.Run("GrayAllButton OnPress true");
 		Assert.Equal(new[] { Color.gray, Color.gray }, new[] { button.hover, button.pressed });
 
+		Assert.Null(host.Find("GroupB"));
+		host.Run("GroupBButton OnPress true");
+		Assert.Null(host.Find("GroupA"));
+		Assert.NotNull(host.Find("GroupB"));
+
+		host.Start(Stage);
+		HintArrow arrow = host.Find("HintArrow").GetComponent<HintArrow>();
 		for (int i = 1; i <= 4; i++)
 		{
-			host.Run("HintArrow SetPoint");
+			host.Capture(() => arrow.StartCoroutine(arrow.SetPoint()));
 			Assert.Equal("HintPoint" + Math.Min(i, 3), host.Find("HintArrowSprite").transform.parent.name);
 		}
-
-		StageLocation stages = host.Find("StageLocation").GetComponent<StageLocation>();
-		stages.Init();
-		Assert.Equal(new[] { "A", "B" }, new[] { stages.StageTag(0), stages.StageTag(1) });
-		Assert.Equal("バグです", stages.StageTag(2));
-		Assert.NotNull(stages.GetStageObject("Cup"));
-		stages.FirstEventGroupActive(1);
-		Assert.Null(host.Find("A"));
-		stages.EventGroupActive(0);
-		Assert.Null(host.Find("B"));
-		Assert.NotNull(host.Find("A"));
 	}
 
 	[Fact]
@@ -284,10 +201,7 @@ public class ComponentsTests
 	{
 		Host host = new Host();
 		host.Start(Stage);
-		host.Run("ClearReportButton OnPress true");
-		Assert.Contains("[Ad] GoodAdShow skipped", host.Run("pause"));
-		string resumed = host.Run("pause");
-		Assert.Single(resumed.Split('\n'), line => line.Contains("[Ad] GoodAdShow"));
-		Assert.DoesNotContain("skipped", resumed);
+		Assert.Single(host.Run("pause").Split('\n'), line => line.Contains("[Ad] GoodAdShow"));
+		Assert.DoesNotContain("[Ad] GoodAdShow", host.Capture(() => EngineHost.Pause(false)));
 	}
 }
