@@ -12,30 +12,32 @@ public class Stage20EndingTests
 		Host host = new Host();
 		foreach (string name in Characters) PlayerPrefs.SetInt(name + "の親密度", 1);
 		host.Start("Stage20");
-		host.Script("Window OnPress true\nWindow OnPress true");
+		host.Script("wait 1\nWindow OnPress true\nwait 1\nWindow OnPress true");
+		// Each command then runs long enough for a line to be typed.
+		host.Settle = 2f;
 		// Befriended characters each say their stage line, which the ending counts.
 		foreach (string talk in new[] { "Makoto", "Ienashi", "Aunt", "ParentAndChild", "Kiyonaga", "Ayaka" })
 		{
-			Assert.Contains("に話しかける", host.Script("GameManager20 On" + talk + "\nTextCloseButton OnPress true"));
+			Assert.Contains("に話しかける", host.Script(talk + " ButtonUp\nTextCloseButton OnPress true"));
 		}
 		string items = host.Script(
-			"MenuButton OnPress true\nMapButton OnPress true\nマップ(自宅) OnPress true\nRightArrow OnPress true\nGameManager20 OnDrawerLeft\nMedal OnPress true\n" +
+			"MenuButton OnPress true\nMapButton OnPress true\nマップ(自宅) OnPress true\nRightArrow OnPress true\nDrawerLeft ButtonUp\nTextCloseButton OnPress true\nMedal OnPress true\n" +
 			"TextCloseButton OnPress true\nUpScreenCloseButton OnPress true\n" +
-			"MenuButton OnPress true\nMapButton OnPress true\nマップ(ネットカフェ) OnPress true\nRightArrow OnPress true\nGameManager20 OnPocketTissue\nPocketTissue OnPress true\n" +
+			"MenuButton OnPress true\nMapButton OnPress true\nマップ(ネットカフェ) OnPress true\nRightArrow OnPress true\nStaffRoomTissue ButtonUp\nTextCloseButton OnPress true\nPocketTissue OnPress true\n" +
 			"TextCloseButton OnPress true\nUpScreenCloseButton OnPress true\n" +
-			"MenuButton OnPress true\nMapButton OnPress true\nマップ(コンビニ) OnPress true\nRightArrow OnPress true\nGameManager20 OnFreePaper\nFreePaper OnPress true\n" +
+			"MenuButton OnPress true\nMapButton OnPress true\nマップ(コンビニ) OnPress true\nRightArrow OnPress true\nStoreFreePaper ButtonUp\nTextCloseButton OnPress true\nFreePaper OnPress true\n" +
 			"Window OnPress true\nwait 1");
 		Assert.Contains("[Label] TextLabel: メダルをタップ", items);
 		Assert.Contains("[Label] TextLabel: ポケットティッシュをタップ", items);
 		Assert.Contains("[Label] TextLabel: QRコードが3つ揃った", items);
 		host.Run("Window OnPress true");
 		Assert.True(host.Find("QRInput"));
-		Assert.Contains("[SE] 不正解", host.Script("QRInput set_value 有償の愛\nGameManager20 OnInputQRCordSubmit\nGameManager20 OnInputQRCordOK"));
-		string clear = host.Script("Window OnPress true\nQRInput set_value むしょうのあい\nGameManager20 OnInputQRCordSubmit\nGameManager20 OnInputQRCordOK\nwait 3");
+		Assert.Contains("[SE] 不正解", host.Script("QRInput set_value 有償の愛\nQROKButton OnPress true"));
+		string clear = host.Script("Window OnPress true\nQRInput set_value むしょうのあい\nQROKButton OnPress true\nwait 3");
 		Assert.Contains("[Post] clearstage=20", clear);
 		Assert.Contains("[Scene] Ending", clear);
 		Assert.Contains("[Post] ending=2", clear);
-		Assert.Equal(1, PlayerPrefs.GetInt("ステージ20_クリア"));
+		Assert.Equal(1, PlayerPrefs.GetInt("ステージ20_クリア", 0));
 	}
 
 	/// <summary>From the ending's start to the tap after the end logo (text clicks at each step of the chain).</summary>
@@ -74,6 +76,6 @@ public class Stage20EndingTests
 		Assert.Contains("[Post] ending=3", review);
 		Assert.Contains("[Scene] Title", review);
 		Assert.Contains("[URL] https://store.example/review", review);
-		Assert.Equal(1, PlayerPrefs.GetInt("レビューOK"));
+		Assert.Equal(1, PlayerPrefs.GetInt("レビューOK", 0));
 	}
 }

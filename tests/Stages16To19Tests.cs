@@ -23,29 +23,29 @@ public class Stages16To19Tests
 	{
 		Assert.Contains("[SE] クリア", output);
 		Assert.True(host.Find("ClearPanel"));
-		Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + next + "_クリア"));
+		Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + next + "_クリア", 0));
 	}
 
 	[Fact]
 	public void J18_Stage16()
 	{
 		Host host = Stage("Stage16");
-		string aunt = host.Script("GameManager16 OnYoshioka\n" + Click + Close + "ItemBox1 OnItem\nGameManager16 OnAunt\n" + Click);
+		string aunt = host.Script("Yoshioka ButtonUp\n" + Click + Close + "ItemBox1 OnItem\nMenuButton OnPress true\nMapButton OnPress true\n" +
+			"マップ(公園) OnPress true\nRightArrow OnPress true\nRightArrow OnPress true\nRightArrow OnPress true\nAunt ButtonUp\n" + Click);
 		Assert.Contains("[SE] 親密", aunt);
-		Assert.Equal(1, PlayerPrefs.GetInt("おばさんの親密度"));
-		host.Script("TextCloseButton OnPress true\nMenuButton OnPress true\nMapButton OnPress true\nマップ(公園) OnPress true\nRightArrow OnPress true\n" +
-			"RightArrow OnPress true\nGameManager16 OnFountain\n" + Close + "LeftArrow OnPress true\nLeftArrow OnPress true\n" +
-			"GameManager16 OnWood\n" + Click + Close + "ItemBox1 OnItem\nItemBox1 OnItem\n" + Close + "RightArrow OnPress true\n" +
-			"GameManager16 UpSlide\nGameManager16 OnSlide\nSwypeColl OnDrag 0,40\nSwypeColl OnDragEnd\nSwypeColl OnDrag 0,40\nSwypeColl OnDragEnd");
+		Assert.Equal(1, PlayerPrefs.GetInt("おばさんの親密度", 0));
+		host.Script("TextCloseButton OnPress true\nLeftArrow OnPress true\nFountain ButtonUp\n" + Close + "LeftArrow OnPress true\nLeftArrow OnPress true\n" +
+			"Wood ButtonUp\n" + Click + Close + "ItemBox1 OnItem\nItemBox1 OnItem\n" + Close + "RightArrow OnPress true\n" +
+			"Slide ButtonUp\nTextCloseButton OnPress true\nSwypeColl OnDrag 0,40\nSwypeColl OnDragEnd\nSwypeColl OnDrag 0,40\nSwypeColl OnDragEnd");
 		Assert.True(host.Find("SlideHint2"));
 		Assert.False(host.Find("SlideHint1"));
 		string swiped = host.Script("SwypeColl OnDrag 0,40\nSwypeColl OnDragEnd");
 		Assert.Contains("[Label] TextLabel: 滑り台をスワイプ", swiped);
 		Assert.False(host.Find("SwypeColl"));
 		// The memo seen again leaves the swipe area off.
-		Assert.Contains("メモアップ", host.Script(Close + "ItemBox1 OnItem\nItemBox1 OnItem\nItemBox1 OnItem\n" + Close + "GameManager16 UpSlide"));
+		Assert.Contains("メモアップ", host.Script(Close + "ItemBox1 OnItem\nItemBox1 OnItem\nItemBox1 OnItem\n" + Close + "Slide ButtonUp"));
 		Assert.False(host.Find("SwypeColl"));
-		Cleared(host, host.Script(Close + "GameManager16 OnTire\n" + Click), 17);
+		Cleared(host, host.Script(Close + "Tire ButtonUp\n" + Click), 17);
 	}
 
 	[Fact]
@@ -55,11 +55,11 @@ public class Stages16To19Tests
 		string back = host.Script("LeftArrow OnPress true\nRightArrow OnPress true\nRightArrow OnPress true\n" +
 			"RightArrow OnPress true\nLeftArrow OnPress true\nLeftArrow OnPress true");
 		Assert.Contains("[Label] TextLabel: 遊具前に戻ってきた", back);
-		string toilet = host.Script(Click + "Dog OnFellow\nGameManager17 OnNaokun\n" + Click + "RightArrow OnPress true\nRightArrow OnPress true");
+		string toilet = host.Script(Click + "Dog OnFellow\nNaokun ButtonUp\n" + Click + "RightArrow OnPress true\nRightArrow OnPress true");
 		Assert.Contains("[Label] TextLabel: 花壇前に移動", toilet);
-		string shoes = host.Script("TextCloseButton OnPress true\nGameManager17 OnBush\nCat OnFellow\nBushShoes OnPress true\n" + Click);
+		string shoes = host.Script("TextCloseButton OnPress true\nLavatory ButtonUp\nCat OnFellow\nTextCloseButton OnPress true\nBushShoes OnPress true\n" + Click);
 		Assert.Contains("[Label] TextLabel: 靴ゲット", shoes);
-		host.Script(Close + "LeftArrow OnPress true\nLeftArrow OnPress true\nItemBox1 OnItem\nGameManager17 OnNaokun\n" + Click + Click + Click + Click + Click);
+		host.Script(Close + "LeftArrow OnPress true\nLeftArrow OnPress true\nItemBox1 OnItem\nNaokun ButtonUp\n" + Click + Click + Click + Click + Click);
 		Assert.True(host.Find("Shoes"));
 		Assert.Equal(Color.white, host.Find("マップ(神社)").GetComponent<UISprite>().color);
 		Assert.Equal(Color.gray, host.Find("マップ(公園)").GetComponent<UISprite>().color);
@@ -71,13 +71,13 @@ public class Stages16To19Tests
 	{
 		Host host = Stage("Stage18");
 		Assert.Contains("does not take taps", host.Script("MenuButton OnPress true\nMapButton OnPress true\nマップ(自宅) OnPress true\nRightArrow OnPress true\n" +
-			"GameManager18 OnDrawerRight\nAlbum OnPress true"));
-		host.Script(Close + "MenuButton OnPress true\nMapButton OnPress true\nマップ(神社) OnPress true\nGameManager18 OnAyaka\n" + Click + Click +
-			"GameManager18 OnParentAndChild\nTextCloseButton OnPress true\nMenuButton OnPress true\nMapButton OnPress true\nマップ(自宅) OnPress true\n" +
-			"GameManager18 OnPamphlet Pamphlet\n" + Click + Close + "RightArrow OnPress true\nGameManager18 OnDrawerRight\nAlbum OnPress true\n" +
-			Close + "MenuButton OnPress true\nMapButton OnPress true\nマップ(神社) OnPress true\nItemBox1 OnItem\nGameManager18 OnParentAndChild\n" + Click);
-		Assert.Equal(1, PlayerPrefs.GetInt("なおくんママの親密度"));
-		string clear = host.Script("TextCloseButton OnPress true\nItemBox2 OnItem\nGameManager18 OnAyaka\n" + Click + "wait 3\n" + Click + Click + Click + Click);
+			"DrawerRight ButtonUp\nTextCloseButton OnPress true\nAlbum OnPress true"));
+		host.Script("UpScreenCloseButton OnPress true\nMenuButton OnPress true\nMapButton OnPress true\nマップ(神社) OnPress true\nAyaka ButtonUp\n" + Click + Click +
+			"ParentAndChild ButtonUp\nTextCloseButton OnPress true\nMenuButton OnPress true\nMapButton OnPress true\nマップ(自宅) OnPress true\n" +
+			"Pamphlet ButtonUp\n" + Click + Close + "RightArrow OnPress true\nDrawerRight ButtonUp\nTextCloseButton OnPress true\nAlbum OnPress true\n" +
+			Close + "MenuButton OnPress true\nMapButton OnPress true\nマップ(神社) OnPress true\nItemBox1 OnItem\nParentAndChild ButtonUp\n" + Click);
+		Assert.Equal(1, PlayerPrefs.GetInt("なおくんママの親密度", 0));
+		string clear = host.Script("TextCloseButton OnPress true\nItemBox2 OnItem\nAyaka1 ButtonUp\n" + Click + "wait 3\n" + Click + Click + Click + Click);
 		Assert.True(host.Find("UpPressedFlower"));
 		clear += host.Script(Click + Click + Click + Click);
 		Assert.False(host.Find("UpPressedFlower"));
@@ -88,14 +88,14 @@ public class Stages16To19Tests
 	public void J21_Stage19()
 	{
 		Host host = Stage("Stage19");
-		Assert.Contains("[Label] TextLabel: 彩花St19", host.Run("GameManager19 OnAyaka"));
-		string ayaka = host.Script("TextCloseButton OnPress true\nGameManager19 OnAunt\n" + Click + "GameManager19 OnAyaka\n" + Click);
+		Assert.Contains("[Label] TextLabel: 彩花St19", host.Run("Ayaka ButtonUp"));
+		string ayaka = host.Script("TextCloseButton OnPress true\nAunt ButtonUp\n" + Click + "Ayaka ButtonUp\n" + Click);
 		Assert.Contains("[SE] 親密", ayaka);
-		Assert.Equal(1, PlayerPrefs.GetInt("彩花の親密度"));
+		Assert.Equal(1, PlayerPrefs.GetInt("彩花の親密度", 0));
 		Assert.Null(host.Find("Uncle"));
-		host.Script("TextCloseButton OnPress true\nGameManager19 OnYoshioka\n" + Click + "GameManager19 OnUncle\n" + Click + "GameManager19 OnParentAndChild\n" + Click);
+		host.Script("TextCloseButton OnPress true\nYoshioka ButtonUp\n" + Click + "Uncle ButtonUp\n" + Click + "ParentAndChild ButtonUp\n" + Click);
 		Assert.True(host.Find("Boyfriend"));
-		host.Script("GameManager19 OnAyaka\n" + Click + Click);
+		host.Script("Ayaka ButtonUp\n" + Click + Click);
 		Assert.True(host.Find("UpEarphonejack"));
 		Cleared(host, host.Run("Window OnPress true"), 20);
 	}

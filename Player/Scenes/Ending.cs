@@ -9,7 +9,9 @@ namespace Player
 		/// The ending scene (asked for as "Ending" by stage 20 and as "ED" by the clear screen's next button):
 		/// the text window and Ending with its views - home, the phone menu, CHiRP (six approval entries),
 		/// SNS, the normal and best endings, the tap collider, Shiru and the review popup. The views that
-		/// the chain turns on start hidden, its tweens start stopped, the colliders start off.
+		/// the chain turns on start hidden, its tweens start stopped, the colliders start off. Laid out in pixels.
+		/// Commands: Window `OnPress true` (the text), EndingTap `OnPress true` (after the end logo), ReviewOK /
+		/// ReviewNO `OnPress true` (the best ending's review popup).
 		/// </summary>
 		static void EndingScene()
 		{
@@ -17,6 +19,8 @@ namespace Player
 			GameDataExtension.LoadSetting();
 			StageUI.BuildTextWindowOnly();
 			Ending ending = Kit.Add<Ending>("Ending");
+			// Laid out in screen pixels, as the NGUI parts of a stage are.
+			ending.transform.localScale = Vector3.one * (2f * UnityEngine.Camera.main.orthographicSize / Screen.height);
 			GameObject root = ending.gameObject;
 
 			GameObject home = Kit.Obj("Home", root);
@@ -88,8 +92,8 @@ namespace Player
 			popup.from = Vector3.zero;
 			popup.duration = 0.5f;
 			popup.enabled = false;
-			GameObject ok = Kit.Trigger("ReviewOK", review, ending.ReviewOK).gameObject;
-			GameObject no = Kit.Trigger("ReviewNO", review, ending.ReviewNO).gameObject;
+			GameObject ok = Kit.At(Kit.Trigger("ReviewOK", review, ending.ReviewOK), -120f, -100f).gameObject;
+			GameObject no = Kit.At(Kit.Trigger("ReviewNO", review, ending.ReviewNO), 120f, -100f).gameObject;
 			Kit.Box(ok, 200f, 80f, false);
 			Kit.Box(no, 200f, 80f, false);
 			popup.SetOnFinished(() => ending.ReviewFinish(ok, no));

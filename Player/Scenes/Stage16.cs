@@ -5,8 +5,12 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// Stage 16: the parking lot (Naokun's mother walks in, Yoshioka) and the park (tree, slide and tire,
-		/// fountain, the aunt); close-ups of the fountain, memo, hose, tire and the slide with its swipe area and hints.
+		/// Stage 16: the parking lot (Naokun's mother walks in; Yoshioka: OnYoshioka) and the park: the tree at the
+		/// entrance (Wood: OnWood), the slide (Slide: UpSlide opens its close-up, then OnSlide) and the tire (Tire:
+		/// OnTire) at the play area, the fountain (Fountain: OnFountain), the aunt at the flower beds (Aunt: OnAunt);
+		/// close-ups of the fountain, memo, hose, tire and the slide with its swipe area and hints.
+		/// Commands: Yoshioka / Wood / Slide / Tire / Fountain / Aunt `ButtonUp`; a swipe is `SwypeColl OnDrag 0,40`
+		/// then `SwypeColl OnDragEnd`.
 		/// </summary>
 		static void Stage16(StageUI ui)
 		{

@@ -6,8 +6,9 @@ namespace Player
 	{
 		/// <summary>
 		/// Stage 17: the park's four spots (Naokun and the shoes he gets at the play area, his mother who walks in
-		/// at the clear, the toilet at the flower beds); close-ups of the toilet with the shoes in it, the shoes and
-		/// the sabouret.
+		/// at the clear, the toilet at the flower beds: Lavatory, whose OnBush opens its close-up); close-ups of the
+		/// toilet with the shoes in it (BushShoes: OnShoes), the shoes and the sabouret. The clear is the map's
+		/// shrine icon. Commands: Naokun / Lavatory `ButtonUp`, BushShoes `OnPress true`.
 		/// </summary>
 		static void Stage17(StageUI ui)
 		{

@@ -5,9 +5,11 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// Stage 18: the shrine (Ayaka, who after the first talk stands as Ayaka1; Naokun's mother and child) and
-		/// home (the pamphlet in the living room, the right drawer in the room next to it); close-ups of the drawer
-		/// with the album in it, the album, the pamphlet and the pressed flower.
+		/// Stage 18: the shrine (Ayaka, who after the first talk stands as Ayaka1, both OnAyaka; Naokun's mother and
+		/// child: OnParentAndChild) and home (the pamphlet in the living room: OnPamphlet with itself, the right
+		/// drawer in the room next to it: OnDrawerRight); close-ups of the drawer with the album in it (Album:
+		/// OnAlbum), the album, the pamphlet and the pressed flower.
+		/// Commands: Ayaka / Ayaka1 / ParentAndChild / Pamphlet / DrawerRight `ButtonUp`, Album `OnPress true`.
 		/// </summary>
 		static void Stage18(StageUI ui)
 		{

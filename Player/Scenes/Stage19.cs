@@ -6,7 +6,9 @@ namespace Player
 	{
 		/// <summary>
 		/// Stage 19: the shrine (Ayaka, the aunt, Yoshioka, the uncle who comes after him, Naokun's mother and child,
-		/// Ayaka's boyfriend who comes after them) and the pamphlet at home; the earphone jack close-up.
+		/// each tapped for its GameManager19 handler; Ayaka's boyfriend who comes after them) and the pamphlet at
+		/// home (UpPamphlet); the earphone jack close-up.
+		/// Commands: Ayaka / Aunt / Yoshioka / Uncle / ParentAndChild / Pamphlet `ButtonUp`.
 		/// </summary>
 		static void Stage19(StageUI ui)
 		{

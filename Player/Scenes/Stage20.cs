@@ -6,37 +6,33 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// Stage 20: the six characters at the shrine, the left drawer at home (the medal), the staff room's
-		/// pocket tissue and the store's free paper; the QR input in the Shiru panel; the ending follows.
+		/// Stage 20: the six characters at the shrine (Makoto, Ienashi, Aunt, ParentAndChild, Kiyonaga, Ayaka, each
+		/// tapped for its GameManager20 handler), the left drawer at home (DrawerLeft; the Medal in its close-up),
+		/// the staff room's pocket tissue (StaffRoomTissue; then PocketTissue in its close-up) and the store's free
+		/// paper (StoreFreePaper; then FreePaper); the QR input in the Shiru panel with its OK button; the ending
+		/// follows. Commands: the characters / DrawerLeft / StaffRoomTissue / StoreFreePaper `ButtonUp`, Medal /
+		/// PocketTissue / FreePaper `OnPress true`, `QRInput set_value <text>` then `QROKButton OnPress true`.
 		/// </summary>
 		static void Stage20(StageUI ui)
 		{
 			GameManager20 manager = ui.Manager<GameManager20>();
 			ui.ItemNames("アイテム(メダル)", "アイテム(ポケットティッシュ)", "アイテム(フリーペーパー)");
 
-			// A stage object whose tap runs the handler.
-			System.Func<string, GameObject, float, EventDelegate.Callback, StageObjEvent> tap = (name, parent, x, handler) =>
-			{
-				StageObjEvent obj = Kit.At(Kit.StageObj(name, parent), x, 0f);
-				obj.upevent.Add(new EventDelegate(handler));
-				return obj;
-			};
-
 			GameObject shrine = ui.Location("神社", "境内");
-			tap("Makoto", shrine, -2f, manager.OnMakoto);
-			tap("Ienashi", shrine, -1.2f, manager.OnIenashi);
-			tap("Aunt", shrine, -0.4f, manager.OnAunt);
-			tap("ParentAndChild", shrine, 0.4f, manager.OnParentAndChild);
-			tap("Kiyonaga", shrine, 1.2f, manager.OnKiyonaga);
-			tap("Ayaka", shrine, 2f, manager.OnAyaka);
-			Kit.At(Kit.StageObj("Pamphlet", shrine), 0.4f, -2f);
+			StageTap("Makoto", shrine, -1.5f, 1f, null, manager.OnMakoto);
+			StageTap("Ienashi", shrine, 0f, 1f, null, manager.OnIenashi);
+			StageTap("Aunt", shrine, 1.5f, 1f, null, manager.OnAunt);
+			StageTap("ParentAndChild", shrine, -1.5f, -0.5f, null, manager.OnParentAndChild);
+			StageTap("Kiyonaga", shrine, 0f, -0.5f, null, manager.OnKiyonaga);
+			StageTap("Ayaka", shrine, 1.5f, -0.5f, null, manager.OnAyaka);
+			Kit.At(Kit.StageObj("Pamphlet", shrine), -1.5f, -2f);
 
 			ui.Location("自宅", "リビング");
-			tap("DrawerLeft", ui.Location("自宅", "子供部屋"), -1f, manager.OnDrawerLeft);
+			StageTap("DrawerLeft", ui.Location("自宅", "子供部屋"), -1f, 0f, null, manager.OnDrawerLeft);
 			ui.Location("ネットカフェ", "ドリンクバー");
-			tap("StaffRoomTissue", ui.Location("ネットカフェ", "スタッフルーム"), 1f, manager.OnPocketTissue);
+			StageTap("StaffRoomTissue", ui.Location("ネットカフェ", "スタッフルーム"), 1f, 0f, null, manager.OnPocketTissue);
 			ui.Location("コンビニ", "駐車場");
-			tap("StoreFreePaper", ui.Location("コンビニ", "店内"), 0f, manager.OnFreePaper);
+			StageTap("StoreFreePaper", ui.Location("コンビニ", "店内"), 0f, 0f, null, manager.OnFreePaper);
 
 			// Close-ups: the medal lies in the opened drawer; the pocket tissue's trigger ships with its collider
 			// off (Init turns it on); the free paper's is on.
@@ -61,6 +57,8 @@ namespace Player
 			TweenColor appear = input.gameObject.AddComponent<TweenColor>();
 			appear.from = new Color(1f, 1f, 1f, 0f);
 			appear.enabled = false;
+			// Its OK button: the keyboard's submit (UIInput onSubmit) comes with the tap, then the check.
+			CloseUpButton("QROKButton", input.gameObject, 200f, 0f, manager.OnInputQRCordSubmit, manager.OnInputQRCordOK);
 			Kit.Set(manager, "input", input);
 			Kit.Set(manager, "qrcords", qrcords);
 			Kit.Set(manager, "shiruclose", ui.Find("ShiruCloseButton"));
