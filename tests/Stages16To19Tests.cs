@@ -100,13 +100,13 @@ public class Stages16To19Tests
 		Cleared(host, host.Run("Window OnPress true"), 20);
 	}
 
-	/// <summary>J33: placed in a view at Init, hidden until the interval, then flies with sparkle and sound; the flight's end re-places it and it flies again after the interval.</summary>
+	/// <summary>J33 (on stage 14, whose one view the bird is always placed in): placed in a view at Init, hidden until the interval, then flies with sparkle and sound; the flight's end re-places it and it flies again after the interval.</summary>
 	[Fact]
 	public void J33_BlueBird()
 	{
 		Host host = new Host();
 		PlayerPrefs.SetFloat("birdupdate", 4f);
-		host.Start("Stage17");
+		host.Start("Stage14");
 		BlueBird bird = EngineHost.SceneObjects().Select(go => go.GetComponent<BlueBird>()).First(b => b != null);
 		StageGroup stage = host.Find("StageGroup").GetComponent<StageGroup>();
 		Assert.Equal(stage.GroupList[bird.NowStageID].BackGround, bird.transform.parent);
@@ -126,7 +126,7 @@ public class Stages16To19Tests
 
 		host = new Host();
 		PlayerPrefs.SetInt("birdrate", 0);
-		host.Start("Stage17");
+		host.Start("Stage14");
 		Assert.DoesNotContain("[SE] 鳥", host.Run("wait 10"));
 	}
 }

@@ -53,7 +53,7 @@ namespace Player
 		}
 
 		/// <summary>
-		/// A stage object of stages 01-05 at (x, y) in world units, showing the sprite, whose tap runs the calls in
+		/// A stage object at (x, y) in world units, showing the sprite, whose tap runs the calls in
 		/// order (its StageObjEvent's up list, as the scene's event list held them).
 		/// </summary>
 		static StageObjEvent StageTap(string name, GameObject parent, float x, float y, string sprite, params EventDelegate.Callback[] calls)
