@@ -3,7 +3,6 @@
 // Nothing is shown or sent; each action logs one line saying what would be ("[Ad] ...", "[Post] ...",
 // "[WebView] ...", "[Clipboard] ...").
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>Banners, rectangles, icons and interstitials of the ad networks, by name.</summary>
