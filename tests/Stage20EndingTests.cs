@@ -9,17 +9,7 @@ public class Stage20EndingTests
 	[Fact]
 	public void J22_Stage20()
 	{
-		Host host = new Host();
-		foreach (string name in Characters) PlayerPrefs.SetInt(name + "の親密度", 1);
-		host.Start("Stage20");
-		host.Script("wait 1\nWindow OnPress true\nwait 1\nWindow OnPress true");
-		// Each command then runs long enough for a line to be typed.
-		host.Settle = 2f;
-		// Befriended characters each say their stage line, which the ending counts.
-		foreach (string talk in new[] { "Makoto", "Ienashi", "Aunt", "ParentAndChild", "Kiyonaga", "Ayaka" })
-		{
-			Assert.Contains("に話しかける", host.Script(talk + " ButtonUp\nTextCloseButton OnPress true"));
-		}
+		Host host = Stage20(false);
 		string items = host.Script(
 			"MenuButton OnPress true\nMapButton OnPress true\nマップ(自宅) OnPress true\nRightArrow OnPress true\nDrawerLeft ButtonUp\nTextCloseButton OnPress true\nMedal OnPress true\n" +
 			"TextCloseButton OnPress true\nUpScreenCloseButton OnPress true\n" +
@@ -36,8 +26,19 @@ public class Stage20EndingTests
 		string clear = host.Script("Window OnPress true\nQRInput set_value むしょうのあい\nQROKButton OnPress true\nwait 3");
 		Assert.Contains("[Post] clearstage=20", clear);
 		Assert.Contains("[Scene] Ending", clear);
-		Assert.Contains("[Post] ending=2", clear);
+		Assert.Contains("[Post] ending=1", clear);
 		Assert.Equal(1, PlayerPrefs.GetInt("ステージ20_クリア", 0));
+	}
+
+	/// <summary>Stage 20 past its opening (the six friendships saved or none); each command then runs long enough for a line to be typed.</summary>
+	static Host Stage20(bool befriended)
+	{
+		Host host = new Host();
+		if (befriended) foreach (string name in Characters) PlayerPrefs.SetInt(name + "の親密度", 1);
+		host.Start("Stage20");
+		host.Script("wait 1\nWindow OnPress true\nwait 1\nWindow OnPress true");
+		host.Settle = 2f;
+		return host;
 	}
 
 	/// <summary>From the ending's start to the tap after the end logo (text clicks at each step of the chain).</summary>
@@ -59,14 +60,15 @@ public class Stage20EndingTests
 		Assert.Contains("[Label] TextLabel: ノーマルエンド", normal);
 		Assert.Contains("[Scene] Title", normal);
 
-		host = new Host();
+		// Each befriended character talked to on stage 20.
+		host = Stage20(true);
 		PlayerPrefs.SetString("reviewurl", "https://store.example/review");
-		foreach (string name in Characters)
+		foreach (string talk in new[] { "Makoto", "Ienashi", "Aunt", "ParentAndChild", "Kiyonaga", "Ayaka" })
 		{
-			PlayerPrefs.SetInt(name + "の親密度", 1);
-			Ending.TalkFlags[name + "に話しかける"] = true;
+			Assert.Contains("に話しかける", host.Script(talk + " ButtonUp\nTextCloseButton OnPress true"));
 		}
-		Assert.Contains("[Post] ending=2", host.Start("Ending"));
+		host.Settle = 1f;
+		Assert.Contains("[Post] ending=2", host.Run("load Ending"));
 		string best = PlayEnding(host);
 		Assert.Contains("[Label] FriendLabel: ともだち（ 7 ）", best);
 		Assert.False(host.Find("Approval1"));

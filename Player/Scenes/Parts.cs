@@ -14,6 +14,7 @@ namespace Player
 		///   ActAdConfirmation (starts shown): AdYesButton (OnYes), AdCloseButton (OnClose);
 		///   InfoObject with ShareInfo: InfoButton (ShareInfo.OnMenu: opens / closes SharePanel), in the panel
 		///     ShareShotButton (OnScreenShotShare) and Android (OnShare; shown once the share text has come);
+		///     LogoButton (ShareInfo.LogoAnimation on, then off: blinks, then hides LogoFrame);
 		///   the typing box (TextSend): TypeButton (clears its label, then SetText "ab$c#", typing, kept after),
 		///     TypeSkipButton (SetTextButton: the whole line at once); GUITextWindow: SendButton (SendLabel "次へ");
 		///   CameraObj: CameraShotButton (OnScreenShot: shows CameraPanel), in the panel CameraCloseButton (OnClose)
@@ -57,6 +58,7 @@ namespace Player
 			Kit.Set(info, "infos", new BaseUIInfo[] { share });
 			PartButton("InfoButton", info.gameObject, -1.9f, 2.5f, () => share.OnMenu());
 			PartButton("ShareShotButton", sharepanel, 0f, 2.5f, share.OnScreenShotShare);
+			PartButton("LogoButton", info.gameObject, -1.9f, -2.5f, () => share.LogoAnimation = !share.LogoAnimation);
 			start += info.Init;
 
 			// The typing box: a TextSend and a GUITextWindow as a script holding them would keep them.

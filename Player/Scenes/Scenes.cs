@@ -36,6 +36,8 @@ namespace Player
 			// Each flight ends, as the prefab's animation event does, in CompletedDestroy (the bird is re-placed).
 			Kit.Clip(bird, "右方向アニメーション", 2f, "CompletedDestroy");
 			Kit.Clip(bird, "左方向アニメーション", 2f, "CompletedDestroy");
+			// The idle state CompletedDestroy returns to: a flight cut short by a move ends there, without its event.
+			Kit.Clip(bird, "待機", 1f);
 			ParticleSystem kirakira = Kit.Add<ParticleSystem>("Kirakira", bird);
 			Kit.Set(bird.AddComponent<BlueBird>(), "anima", anima);
 			Kit.Set(bird.GetComponent<BlueBird>(), "kirakira", kirakira);
