@@ -9,10 +9,11 @@ namespace Player
 		/// .OnUncle), he lets the LockerKey take taps (OnLockerKey and its keypad close-up UpLockerKey, keys
 		/// KeyNumber1..4, code 1019), which opens the Locker with the DustCloth (picked up as アイテム(ぞうきん), then
 		/// OnDustCloth); two strokes on DrinkDirt (OnDragDrinkDirt / OnDragedDrinkDirt) with the cloth selected bring
-		/// the Uncle back and clear. In the staff room the Calendar (BaseGameManager.UpCalendar) and the Soil
-		/// (UpSoil and its close-up), which holds Soil Dig (OnSoilDig): it digs only once Makoto's talk set the
-		/// time capsule flag (no Makoto here). Commands: Uncle / LockerKey / DustCloth / Calendar / Soil ButtonUp,
-		/// KeyNumber1..4 `OnPress true`, DrinkDirt ButtonMove then ButtonMoved.
+		/// the Uncle back and clear. In the staff room the Calendar (BaseGameManager.UpCalendar), the PocketTissue
+		/// (UpPocketTissue) and the Soil (UpSoil and its close-up), which holds Soil Dig (OnSoilDig): with the Dog
+		/// selected it digs once Makoto's talk set the time capsule flag; Makoto stands at the drink bar (UpMakoto).
+		/// Commands: Uncle / LockerKey / DustCloth / Calendar / PocketTissue / Soil / Makoto ButtonUp, KeyNumber1..4
+		/// `OnPress true`, Dog OnFellow, DrinkDirt ButtonMove then ButtonMoved.
 		/// </summary>
 		static void Stage07(StageUI ui)
 		{
@@ -50,6 +51,8 @@ namespace Player
 			dirt.movedevent.Add(new EventDelegate(gm.OnDragedDrinkDirt));
 			StageTap("Soil", staff, 1.5f, 2f, "土", gm.UpSoil, () => UpScreenGroup.Instance.OnUpScreenName("Soil"));
 			StageTap("Calendar", staff, -1.5f, 2f, "カレンダー", gm.UpCalendar);
+			StageTap("PocketTissue", staff, 0f, 1f, "ポケットティッシュ", gm.UpPocketTissue);
+			StageTap("Makoto", drinkbar, 1.5f, 1.5f, "まこと", gm.UpMakoto);
 
 			GameObject keypad = ui.UpScreen("LockerKey");
 			EventDelegate.Callback[] keys = { gm.OnKeyNumber1, gm.OnKeyNumber2, gm.OnKeyNumber3, gm.OnKeyNumber4 };

@@ -8,7 +8,9 @@ namespace Player
 		/// Stage 08, the net cafe's drink bar: Ienashi walks off after the opening text; the monitor (PC:
 		/// GameManager08.OnPC) opens UpPC with four file buttons (GhostFile, DiseaseFile, WarFile, GardenFile),
 		/// their images Ghost, Disease, War, Garden and the locked file's Pass image holding the password input
-		/// (PassInput) and its OK button (PassOK). Commands: PC ButtonUp, GhostFile .. GardenFile / PassOK
+		/// (PassInput) and its OK button (PassOK); at the drink bar also Makoto (BaseGameManager.UpMakoto) and the
+		/// SearchMachine (UpSearchMachine); the Turtle (UpTurtle) in the school's hutch, one arrow right of the gate.
+		/// Commands: PC / Makoto / SearchMachine / Turtle ButtonUp, GhostFile .. GardenFile / PassOK
 		/// `OnPress true`, PassInput set_value 4823.
 		/// </summary>
 		static void Stage08(StageUI ui)
@@ -23,6 +25,8 @@ namespace Player
 			fade.to = new Color(1f, 1f, 1f, 0f);
 			fade.enabled = false;
 			StageTap("PC", drinkbar, -1.5f, 1.5f, "モニター", gm.OnPC);
+			StageTap("SearchMachine", drinkbar, 1.5f, 1.5f, "検索機", gm.UpSearchMachine);
+			StageTap("Makoto", drinkbar, 1.5f, -1.5f, "まこと", gm.UpMakoto);
 
 			GameObject pc = ui.UpScreen("PC");
 			string[] files = { "Ghost", "Disease", "War", "Garden" };
@@ -39,6 +43,8 @@ namespace Player
 			// Where the 自宅 and 学校 map icons lead (ネットカフェ leads back here).
 			ui.Location("自宅", "リビング");
 			ui.Location("学校", "校門前");
+			// The hutch, one arrow to the right of the gate.
+			StageTap("Turtle", ui.Location("学校", "飼育小屋内"), 0f, 0f, "カメ", gm.UpTurtle);
 		}
 	}
 }

@@ -8,8 +8,9 @@ namespace Player
 		/// Stage 09, the net cafe's drink bar: Ienashi walks in (the opening text waits for her; tapped:
 		/// GameManager09.OnIenashi); the search machine (SearchMachine: OnSearchMachine) opens UpSearchMachine1
 		/// (SearchStart), then UpSearchMachine2 (InputAnswer, SearchOK); the P shelf (Shelf: OnShelf) gives
-		/// アイテム(本) with UpBook; the park map icon clears. Commands: SearchMachine / Shelf / Ienashi ButtonUp,
-		/// SearchStart / SearchOK `OnPress true`, InputAnswer set_value P341, マップ(公園) OnPress true.
+		/// アイテム(本) with UpBook; the PC (BaseGameManager.UpPC); the park map icon clears.
+		/// Commands: SearchMachine / Shelf / Ienashi / PC ButtonUp, SearchStart / SearchOK `OnPress true`,
+		/// InputAnswer set_value P341, マップ(公園) OnPress true.
 		/// </summary>
 		static void Stage09(StageUI ui)
 		{
@@ -25,6 +26,7 @@ namespace Player
 			fade.enabled = false;
 			StageTap("SearchMachine", drinkbar, -1.5f, 1.5f, "検索機", gm.OnSearchMachine);
 			StageTap("Shelf", drinkbar, 1.5f, 1.5f, "本棚(P)", gm.OnShelf);
+			StageTap("PC", drinkbar, -1.5f, -1.5f, "モニター", gm.UpPC);
 
 			CloseUpButton("SearchStart", ui.UpScreen("SearchMachine1"), 0f, 0f, gm.OnSearchMachineStart);
 			GameObject search = ui.UpScreen("SearchMachine2");

@@ -8,8 +8,11 @@ namespace Player
 		/// Stage 10, the park entrance: the Uncle (GameManager10.OnUncle); the Children (OnChild); the tree (Wood:
 		/// OnWood); the Broom (OnBroom; untappable until the tree is tapped after the children); the Leave with three
 		/// leaves, swept with the broom selected (OnDragBroom / OnDragOutBroom, two strokes a leaf); the Balloon
-		/// (OnBalloon), taken with the Cat selected; ObjBalloon and ChildFace shown at the clear.
-		/// Commands: Children / Wood / Broom / Balloon ButtonUp, Leave ButtonMove then ButtonMoved, Cat OnFellow.
+		/// (OnBalloon), taken with the Cat selected; ObjBalloon and ChildFace shown at the clear; Ienashi (OnIenashi:
+		/// once the Uncle was talked to, the affection talk). At the net cafe's drink bar the Shelf
+		/// (BaseGameManager.UpShelf) and the SearchMachine (UpSearchMachine).
+		/// Commands: Uncle / Ienashi / Children / Wood / Broom / Balloon / Shelf / SearchMachine ButtonUp, Leave
+		/// ButtonMove then ButtonMoved, Cat OnFellow.
 		/// </summary>
 		static void Stage10(StageUI ui)
 		{
@@ -28,13 +31,16 @@ namespace Player
 			Kit.At(Kit.StageObj("Balloon", entrance, "オブジェ(風船)"), 1f, 2f).upevent.Add(new EventDelegate(gm.OnBalloon));
 			Kit.At(Kit.StageObj("ObjBalloon", entrance), -1f, 1f).renderer.enabled = false;
 			Kit.At(Kit.StageObj("ChildFace", entrance), -1f, 0f).renderer.enabled = false;
+			StageTap("Ienashi", entrance, 1f, 0f, "伊江梨", gm.OnIenashi);
 			ui.UpScreen("Broom");
 			ui.UpScreen("Balloon");
 			ui.ItemNames("アイテム(ほうき)", "アイテム(風船)");
 			// Where the 自宅, 学校 and ネットカフェ map icons lead (公園 leads back here).
 			ui.Location("自宅", "リビング");
 			ui.Location("学校", "校門前");
-			ui.Location("ネットカフェ", "ドリンクバー");
+			GameObject drinkbar = ui.Location("ネットカフェ", "ドリンクバー");
+			StageTap("SearchMachine", drinkbar, -1.5f, 1.5f, "検索機", gm.UpSearchMachine);
+			StageTap("Shelf", drinkbar, 1.5f, 1.5f, "本棚", gm.UpShelf);
 		}
 	}
 }
