@@ -10,10 +10,10 @@ namespace Player
 		/// KeyNumber1..4, code 1019), which opens the Locker with the DustCloth (picked up as アイテム(ぞうきん), then
 		/// OnDustCloth); two strokes on DrinkDirt (OnDragDrinkDirt / OnDragedDrinkDirt) with the cloth selected bring
 		/// the Uncle back and clear. In the staff room the Calendar (BaseGameManager.UpCalendar), the PocketTissue
-		/// (UpPocketTissue) and the Soil (UpSoil and its close-up), which holds Soil Dig (OnSoilDig): with the Dog
+		/// (UpPocketTissue) and the Soil (UpSoil and its close-up), which holds SoilDig (OnSoilDig): with the Dog
 		/// selected it digs once Makoto's talk set the time capsule flag; Makoto stands at the drink bar (UpMakoto).
-		/// Commands: Uncle / LockerKey / DustCloth / Calendar / PocketTissue / Soil / Makoto ButtonUp, KeyNumber1..4
-		/// `OnPress true`, Dog OnFellow, DrinkDirt ButtonMove then ButtonMoved.
+		/// Commands: Uncle / LockerKey / DustCloth / Calendar / PocketTissue / Soil / Makoto ButtonUp, KeyNumber1..4 /
+		/// SoilDig `OnPress true`, Dog OnFellow, DrinkDirt ButtonMove then ButtonMoved.
 		/// </summary>
 		static void Stage07(StageUI ui)
 		{
@@ -60,8 +60,7 @@ namespace Player
 			{
 				CloseUpButton("KeyNumber" + (i + 1), keypad, -180f + 120f * i, 0f, keys[i]).gameObject.AddComponent<UILabel>().text = "0";
 			}
-			// Named with a space, as scene objects may be: UpScreenEvent keys it as "SoilDig".
-			Kit.Box(Kit.Trigger("Soil Dig", ui.UpScreen("Soil"), gm.OnSoilDig).gameObject, 300f, 200f);
+			Kit.Box(Kit.Trigger("SoilDig", ui.UpScreen("Soil"), gm.OnSoilDig).gameObject, 300f, 200f);
 			ui.UpScreen("DustCloth");
 			ui.UpScreen("TimeCapsule");
 			ui.ItemNames("アイテム(ぞうきん)");
