@@ -48,8 +48,12 @@ public class Stages06To10Tests
 	[Fact]
 	public void J9_Stage07()
 	{
+		// Makoto's talk sets the time capsule flag; the soil dug with the Dog selected saves his friendship.
 		Host host = Start("Stage07", "Window OnPress true\nWindow OnPress true\nwait 1\nWindow OnPress true\n" +
-			"RightArrow OnPress true\nUncle ButtonUp\nWindow OnPress true\nwait 1\nLeftArrow OnPress true\n" +
+			"RightArrow OnPress true\nMakoto ButtonUp\nWindow OnPress true\nLeftArrow OnPress true\nSoil ButtonUp\nDog OnFellow");
+		Assert.Contains("[SE] 親密", host.Script("SoilDig OnPress true\nWindow OnPress true\nwait 2\nWindow OnPress true\nwait 1\nWindow OnPress true"));
+		Assert.Equal(1, PlayerPrefs.GetInt("まことの親密度", 0));
+		host.Script("wait 1\nTextCloseButton OnPress true\nRightArrow OnPress true\nUncle ButtonUp\nWindow OnPress true\nwait 1\nLeftArrow OnPress true\n" +
 			"LockerKey ButtonUp\nTextCloseButton OnPress true\nKeyNumber1 OnPress true\nKeyNumber3 OnPress true");
 		Assert.False(host.Find("Locker"));
 		for (int i = 0; i < 9; i++) host.Run("KeyNumber4 OnPress true");
@@ -97,6 +101,10 @@ public class Stages06To10Tests
 	{
 		Host host = Start("Stage10", "Window OnPress true\nWindow OnPress true");
 		Assert.Contains("does not take taps", host.Run("Broom ButtonUp"));
+		// Ienashi's talk after the Uncle's saves her friendship.
+		Assert.Contains("[SE] 親密", host.Script("Uncle ButtonUp\nWindow OnPress true\nIenashi ButtonUp\nWindow OnPress true\nwait 4\nWindow OnPress true"));
+		Assert.Equal(1, PlayerPrefs.GetInt("伊江梨の親密度", 0));
+		host.Run("TextCloseButton OnPress true");
 		host.Script("Children ButtonUp\nWindow OnPress true\nWood ButtonUp\nWindow OnPress true\nBroom ButtonUp\n" +
 			"TextCloseButton OnPress true\nUpScreenCloseButton OnPress true\nItemBox1 OnItem");
 		for (int i = 0; i < 6; i++) host.Script("Leave ButtonMove\nLeave ButtonMoved");
@@ -154,7 +162,7 @@ public class Stages06To10Tests
 		Assert.True(host.Find("UpSoil"));
 		Assert.True(host.Find("UpScreenBg"));
 		Assert.False(host.Find("ToolBarBottom"));
-		Assert.Equal("Soil Dig", UpScreenGroup.GetUpObject("SoilDig").name);
+		Assert.Equal("SoilDig", UpScreenGroup.GetUpObject("SoilDig").name);
 		Assert.Contains("[Ad] BannerShow 下段バナー", host.Script("TextCloseButton OnPress true\nUpScreenCloseButton OnPress true"));
 		Assert.False(host.Find("UpSoil"));
 		Assert.False(host.Find("UpScreenBg"));

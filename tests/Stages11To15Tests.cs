@@ -130,14 +130,21 @@ public class Stages11To15Tests
 		Assert.Contains("[Label] TextLabel: テレビ通常", tv);
 		Assert.Contains("[Label] TextLabel: 土St7フラグ回収後", host.Script(map + "マップ(学校) OnPress true\nwait 2\nSoil ButtonUp"));
 
-		// Stage 7's calendar reads its own flag once the locker key has been looked at.
+		// Stage 7's calendar reads its own flag once the locker key has been looked at; Makoto talks there as the
+		// stage's own scene, from stage 8 on in a common line.
 		host = new Host();
 		host.Start("Stage07");
-		host.Script("Window OnPress true\nWindow OnPress true\nwait 1\nWindow OnPress true\nRightArrow OnPress true\nUncle ButtonUp\nWindow OnPress true\nwait 1\nLeftArrow OnPress true");
+		host.Script("Window OnPress true\nWindow OnPress true\nwait 1\nWindow OnPress true\nRightArrow OnPress true\nUncle ButtonUp\nWindow OnPress true\nwait 1");
+		Assert.Contains("[Label] TextLabel: まことに話しかける", host.Run("Makoto ButtonUp"));
+		host.Script("Window OnPress true\nLeftArrow OnPress true");
 		Assert.Contains("カレンダー通常", host.Script("Calendar ButtonUp\nwait 1\nTextCloseButton OnPress true"));
 		host.Script("LockerKey ButtonUp\nwait 1\nTextCloseButton OnPress true\nUpScreenCloseButton OnPress true");
 		Assert.Contains("カレンダーSt7フラグ後", host.Run("Calendar ButtonUp"));
 		Assert.True(Session.GetBoolean("カレンダーSt7フラグ", false));
+
+		host = new Host();
+		host.Start("Stage08");
+		Assert.Contains("[Label] TextLabel: まことSt8～", host.Script("Window OnPress true\nWindow OnPress true\nwait 1\nMakoto ButtonUp"));
 	}
 
 	[Fact]
