@@ -11,8 +11,9 @@ namespace Player
 		/// Stage 14, inside the convenience store: the refrigerator door (tapped: GameManager14.OnStoreRefrigerator),
 		/// the electronic lock (OnElectronicLock, which opens its close-up once the door was tapped) and Terado (hidden
 		/// until the lock opens); the lock's close-up with nine switch buttons (object LockSwitchK calls LockSwitchK+1)
-		/// and the lamp; each switch cycles through four colours (red, yellow, blue, white).
-		/// Commands: StoreRefrigerator / ElectronicLock `ButtonUp`, LockSwitch0..8 `OnPress true`.
+		/// and the lamp; each switch cycles through four colours (red, yellow, blue, white). The free paper inside
+		/// (FreePaper: BaseGameManager.UpFreePaper, which opens its close-up).
+		/// Commands: StoreRefrigerator / ElectronicLock / FreePaper `ButtonUp`, LockSwitch0..8 `OnPress true`.
 		/// </summary>
 		static void Stage14(StageUI ui)
 		{
@@ -21,6 +22,7 @@ namespace Player
 			Kit.At(Kit.StageObj("StoreRefrigerator", inside), -1.5f, 0f).upevent.Add(new EventDelegate(manager.OnStoreRefrigerator));
 			Kit.At(Kit.StageObj("ElectronicLock", inside), 1.5f, 0f).upevent.Add(new EventDelegate(manager.OnElectronicLock));
 			Kit.At(Kit.StageObj("Terado", inside, null, false), 0f, -2f);
+			Kit.At(Kit.StageObj("FreePaper", inside), 0f, 2f).upevent.Add(new EventDelegate(manager.UpFreePaper));
 
 			GameObject lockscreen = ui.UpScreen("ElectronicLock");
 			IList switchcolor = (IList)Kit.Get(manager, "switchcolor");
@@ -36,6 +38,7 @@ namespace Player
 				switchcolor.Add(colours);
 			}
 			Kit.At(Kit.Trigger("LockLamp", lockscreen, null, false), 0f, 300f);
+			ui.UpScreen("FreePaper");
 		}
 	}
 }

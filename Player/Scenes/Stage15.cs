@@ -9,9 +9,11 @@ namespace Player
 		/// the four stacked containers behind it (hidden until placed), the nest (OnBirdNest), Kiyonaga (OnKiyonaga)
 		/// and Terado (OnTerado); one arrow step on, in the parking lot, a container (OnContainerToParking with itself:
 		/// gives three), one more on, in the backyard, one (OnContainerToRest) behind the cardboard, which slides
-		/// aside when tapped (OnCardboard); their close-ups and the key ring's ("UpkeyRing", as the code spells it).
-		/// Commands: Stepladder / BirdNest / Kiyonaga / Terado / ParkingContainer / Cardboard / RestContainer
-		/// `ButtonUp`, ItemBoxN OnItem, Cat OnFellow.
+		/// aside when tapped (OnCardboard), and the backyard's electronic lock (BaseGameManager.UpElectronicLock);
+		/// their close-ups and the key ring's ("UpkeyRing", as the code spells it); the views the other map icons
+		/// lead to are empty.
+		/// Commands: Stepladder / BirdNest / Kiyonaga / Terado / ParkingContainer / Cardboard / RestContainer /
+		/// ElectronicLock `ButtonUp`, ItemBoxN OnItem, Cat OnFellow.
 		/// </summary>
 		static void Stage15(StageUI ui)
 		{
@@ -39,6 +41,13 @@ namespace Player
 			slide.to = slide.from + new Vector3(1.5f, 0f, 0f);
 			slide.duration = 0.5f;
 			slide.enabled = false;
+			// Above the container and the cardboard, and clear of where the cardboard slides to.
+			Kit.At(Kit.StageObj("ElectronicLock", backyard), 0f, 1.5f).upevent.Add(new EventDelegate(manager.UpElectronicLock));
+			// Where the 自宅, 学校, ネットカフェ and 公園 map icons lead.
+			ui.Location("自宅", "リビング");
+			ui.Location("学校", "校門前");
+			ui.Location("ネットカフェ", "ドリンクバー");
+			ui.Location("公園", "入口");
 
 			ui.UpScreen("ParkingContainer");
 			ui.UpScreen("RestContainer");

@@ -7,10 +7,11 @@ namespace Player
 		/// <summary>
 		/// Stage 16: the parking lot (Naokun's mother walks in; Yoshioka: OnYoshioka) and the park: the tree at the
 		/// entrance (Wood: OnWood), the slide (Slide: UpSlide opens its close-up, then OnSlide) and the tire (Tire:
-		/// OnTire) at the play area, the fountain (Fountain: OnFountain), the aunt at the flower beds (Aunt: OnAunt);
+		/// OnTire) at the play area, the fountain (Fountain: OnFountain), the aunt at the flower beds (Aunt: OnAunt)
+		/// with the toilet (Lavatory: BaseGameManager.UpLavatory) and the flowers (ParkFlower: UpParkFlower);
 		/// close-ups of the fountain, memo, hose, tire and the slide with its swipe area and hints.
-		/// Commands: Yoshioka / Wood / Slide / Tire / Fountain / Aunt `ButtonUp`; a swipe is `SwypeColl OnDrag 0,40`
-		/// then `SwypeColl OnDragEnd`.
+		/// Commands: Yoshioka / Wood / Slide / Tire / Fountain / Aunt / Lavatory / ParkFlower `ButtonUp`; a swipe is
+		/// `SwypeColl OnDrag 0,40` then `SwypeColl OnDragEnd`.
 		/// </summary>
 		static void Stage16(StageUI ui)
 		{
@@ -39,6 +40,8 @@ namespace Player
 			Kit.StageObj("Fountain", fountain).upevent.Add(new EventDelegate(manager.OnFountain));
 			GameObject flowerbed = ui.Location("公園", "花壇前");
 			Kit.At(Kit.StageObj("Aunt", flowerbed), 1f, 0f).upevent.Add(new EventDelegate(manager.OnAunt));
+			Kit.At(Kit.StageObj("Lavatory", flowerbed), -1.5f, 1.5f).upevent.Add(new EventDelegate(manager.UpLavatory));
+			Kit.At(Kit.StageObj("ParkFlower", flowerbed), 0f, -2f).upevent.Add(new EventDelegate(manager.UpParkFlower));
 			// The other places the map moves to (神社 stays greyed out on this stage).
 			ui.Location("自宅", "リビング");
 			ui.Location("学校", "校門前");

@@ -7,9 +7,10 @@ namespace Player
 		/// <summary>
 		/// Stage 18: the shrine (Ayaka, who after the first talk stands as Ayaka1, both OnAyaka; Naokun's mother and
 		/// child: OnParentAndChild) and home (the pamphlet in the living room: OnPamphlet with itself, the right
-		/// drawer in the room next to it: OnDrawerRight); close-ups of the drawer with the album in it (Album:
-		/// OnAlbum), the album, the pamphlet and the pressed flower.
-		/// Commands: Ayaka / Ayaka1 / ParentAndChild / Pamphlet / DrawerRight `ButtonUp`, Album `OnPress true`.
+		/// drawer in the room next to it: OnDrawerRight, beside it the left one: BaseGameManager.UpDrawerLeft);
+		/// close-ups of the drawer with the album in it (Album: OnAlbum), the album, the pamphlet and the pressed
+		/// flower. Commands: Ayaka / Ayaka1 / ParentAndChild / Pamphlet / DrawerRight / DrawerLeft `ButtonUp`,
+		/// Album `OnPress true`.
 		/// </summary>
 		static void Stage18(StageUI ui)
 		{
@@ -25,6 +26,7 @@ namespace Player
 			pamphlet.upevent.Add(new EventDelegate(() => manager.OnPamphlet(pamphlet.gameObject)));
 			GameObject room = ui.Location("自宅", "自室");
 			Kit.At(Kit.StageObj("DrawerRight", room), 1f, -1f).upevent.Add(new EventDelegate(manager.OnDrawerRight));
+			Kit.At(Kit.StageObj("DrawerLeft", room), -1f, -1f).upevent.Add(new EventDelegate(manager.UpDrawerLeft));
 			// The other places the map moves to.
 			ui.Location("学校", "校門前");
 			ui.Location("ネットカフェ", "ドリンクバー");

@@ -7,10 +7,12 @@ namespace Player
 	{
 		/// <summary>
 		/// Stage 20: the six characters at the shrine (Makoto, Ienashi, Aunt, ParentAndChild, Kiyonaga, Ayaka, each
-		/// tapped for its GameManager20 handler), the left drawer at home (DrawerLeft; the Medal in its close-up),
+		/// tapped for its GameManager20 handler), the left drawer at home (DrawerLeft; the Medal in its close-up)
+		/// and the right one beside it (DrawerRight: BaseGameManager.UpDrawerRight),
 		/// the staff room's pocket tissue (StaffRoomTissue; then PocketTissue in its close-up) and the store's free
 		/// paper (StoreFreePaper; then FreePaper); the QR input in the Shiru panel with its OK button; the ending
-		/// follows. Commands: the characters / DrawerLeft / StaffRoomTissue / StoreFreePaper `ButtonUp`, Medal /
+		/// follows; the school gate and the park entrance (where the map leads) are empty.
+		/// Commands: the characters / DrawerLeft / DrawerRight / StaffRoomTissue / StoreFreePaper `ButtonUp`, Medal /
 		/// PocketTissue / FreePaper `OnPress true`, `QRInput set_value <text>` then `QROKButton OnPress true`.
 		/// </summary>
 		static void Stage20(StageUI ui)
@@ -28,11 +30,16 @@ namespace Player
 			Kit.At(Kit.StageObj("Pamphlet", shrine), -1.5f, -2f);
 
 			ui.Location("自宅", "リビング");
-			StageTap("DrawerLeft", ui.Location("自宅", "子供部屋"), -1f, 0f, null, manager.OnDrawerLeft);
+			GameObject room = ui.Location("自宅", "子供部屋");
+			StageTap("DrawerLeft", room, -1f, 0f, null, manager.OnDrawerLeft);
+			StageTap("DrawerRight", room, 1f, 0f, null, manager.UpDrawerRight);
 			ui.Location("ネットカフェ", "ドリンクバー");
 			StageTap("StaffRoomTissue", ui.Location("ネットカフェ", "スタッフルーム"), 1f, 0f, null, manager.OnPocketTissue);
 			ui.Location("コンビニ", "駐車場");
 			StageTap("StoreFreePaper", ui.Location("コンビニ", "店内"), 0f, 0f, null, manager.OnFreePaper);
+			// Where the 学校 and 公園 map icons lead.
+			ui.Location("学校", "校門前");
+			ui.Location("公園", "入口");
 
 			// Close-ups: the medal lies in the opened drawer; the pocket tissue's trigger ships with its collider
 			// off (Init turns it on); the free paper's is on.
