@@ -12,8 +12,10 @@ namespace Player
 		/// the electronic lock (OnElectronicLock, which opens its close-up once the door was tapped) and Terado (hidden
 		/// until the lock opens); the lock's close-up with nine switch buttons (object LockSwitchK calls LockSwitchK+1)
 		/// and the lamp; each switch cycles through four colours (red, yellow, blue, white). The free paper inside
-		/// (FreePaper: BaseGameManager.UpFreePaper, which opens its close-up).
-		/// Commands: StoreRefrigerator / ElectronicLock / FreePaper `ButtonUp`, LockSwitch0..8 `OnPress true`.
+		/// (FreePaper: BaseGameManager.UpFreePaper, which opens its close-up); Yoshioka (UpYoshioka) and a container
+		/// (Container: UpContainer) in the parking lot; the views the other map icons lead to are empty.
+		/// Commands: StoreRefrigerator / ElectronicLock / FreePaper / Yoshioka / Container `ButtonUp`,
+		/// LockSwitch0..8 `OnPress true`.
 		/// </summary>
 		static void Stage14(StageUI ui)
 		{
@@ -23,6 +25,14 @@ namespace Player
 			Kit.At(Kit.StageObj("ElectronicLock", inside), 1.5f, 0f).upevent.Add(new EventDelegate(manager.OnElectronicLock));
 			Kit.At(Kit.StageObj("Terado", inside, null, false), 0f, -2f);
 			Kit.At(Kit.StageObj("FreePaper", inside), 0f, 2f).upevent.Add(new EventDelegate(manager.UpFreePaper));
+			GameObject parking = ui.Location("コンビニ", "駐車場");
+			Kit.At(Kit.StageObj("Yoshioka", parking), -1.5f, -1f).upevent.Add(new EventDelegate(manager.UpYoshioka));
+			Kit.At(Kit.StageObj("Container", parking), 1f, -2f).upevent.Add(new EventDelegate(manager.UpContainer));
+			// Where the 自宅, 学校, ネットカフェ and 公園 map icons lead.
+			ui.Location("自宅", "リビング");
+			ui.Location("学校", "校門前");
+			ui.Location("ネットカフェ", "ドリンクバー");
+			ui.Location("公園", "入口");
 
 			GameObject lockscreen = ui.UpScreen("ElectronicLock");
 			IList switchcolor = (IList)Kit.Get(manager, "switchcolor");
