@@ -100,14 +100,20 @@ public class Stages16To19Tests
 		Cleared(host, host.Run("Window OnPress true"), 20);
 	}
 
-	/// <summary>J33 (on stage 14, whose one view the bird is always placed in): placed in a view at Init, hidden until the interval, then flies with sparkle and sound; the flight's end re-places it and it flies again after the interval.</summary>
+	/// <summary>J33: placed in a view at Init, hidden until the interval, then flies with sparkle and sound (only a bird in the view on screen runs); the flight's end re-places it and, in sight, it flies again after the interval.</summary>
 	[Fact]
 	public void J33_BlueBird()
 	{
-		Host host = new Host();
-		PlayerPrefs.SetFloat("birdupdate", 4f);
-		host.Start("Stage14");
-		BlueBird bird = EngineHost.SceneObjects().Select(go => go.GetComponent<BlueBird>()).First(b => b != null);
+		Host host;
+		BlueBird bird;
+		// Stage 14 starts again until the bird is placed in the view on screen (six times in ten).
+		do
+		{
+			host = new Host();
+			PlayerPrefs.SetFloat("birdupdate", 4f);
+			host.Start("Stage14");
+			bird = EngineHost.SceneObjects().Select(go => go.GetComponent<BlueBird>()).First(b => b != null);
+		} while (!bird.gameObject.activeInHierarchy);
 		StageGroup stage = host.Find("StageGroup").GetComponent<StageGroup>();
 		Assert.Equal(stage.GroupList[bird.NowStageID].BackGround, bird.transform.parent);
 		Assert.DoesNotContain("[SE] 鳥", host.Script("wait 1\nWindow OnPress true"));
@@ -121,8 +127,7 @@ public class Stages16To19Tests
 		host.Run("wait 2");
 		Assert.False(bird.renderer.enabled);
 		Assert.Equal(stage.GroupList[bird.NowStageID].BackGround, bird.transform.parent);
-		Assert.Contains("[SE] 鳥", host.Run("wait 4"));
-		Assert.True(bird.renderer.enabled);
+		Assert.Equal(bird.gameObject.activeInHierarchy, host.Run("wait 4").Contains("[SE] 鳥"));
 
 		host = new Host();
 		PlayerPrefs.SetInt("birdrate", 0);
