@@ -130,8 +130,8 @@ public class Stages11To15Tests
 		Assert.Contains("[Label] TextLabel: テレビ通常", tv);
 		Assert.Contains("[Label] TextLabel: 土St7フラグ回収後", host.Script(map + "マップ(学校) OnPress true\nwait 2\nSoil ButtonUp"));
 
-		// Stage 7's calendar reads its own flag once the locker key has been looked at; Makoto talks there as the
-		// stage's own scene, from stage 8 on in a common line.
+		// Stage 7's calendar reads its own flag once the locker key has been looked at; Makoto answers there with
+		// the stage's own talk, from stage 8 on with a common line.
 		host = new Host();
 		host.Start("Stage07");
 		host.Script("Window OnPress true\nWindow OnPress true\nwait 1\nWindow OnPress true\nRightArrow OnPress true\nUncle ButtonUp\nWindow OnPress true\nwait 1");
