@@ -240,8 +240,8 @@ public class BaseGameManager : Singleton<BaseGameManager> {
 	}
 
 	virtual public void OnStageMoveed () {
-		// Assumes bird was created, so this only works from stage 2 onward.
-		if (GetStageGroup.NowStageID () != bird.NowStageID) {
+		// There is no bird on stage 1 (it is created from stage 2 on).
+		if (bird != null && GetStageGroup.NowStageID () != bird.NowStageID) {
 			bird.CompletedDestroy ();
 		}
 	}

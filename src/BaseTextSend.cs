@@ -76,6 +76,7 @@ public class BaseTextSend
 		}
 		
 		cache_text	= textdata;										//データを格納
+		IsSendStop	= false;										// A skip tapped after the last line ended does not stop this one
 		
 		if( !textwindow.activeSelf )
 		{
@@ -122,7 +123,7 @@ public class BaseTextSend
 		}
 		else
 		{
-			text_label.text	= textdata;									//Labelのセリフを直接変更
+			text_label.text	= textdata.Replace( "$", string.Empty ).Replace( "#", string.Empty );	//Labelのセリフを直接変更
 		}
 		
 		

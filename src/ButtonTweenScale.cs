@@ -48,7 +48,7 @@ public class ButtonTweenScale : BaseObject {
 			diff = Time.timeSinceLevelLoad - starttime;
 			// diff/half can go a little above 1 on the last frame; Lerp clamps it, so the scale
 			// stops at the target.
-			Vector2 scale = Vector2.Lerp (initscale, pressed, diff/half);
+			Vector2 scale = Vector2.Lerp (initscale, Vector3.Scale (initscale, pressed), diff/half);
 			LocalScale = scale;
 			yield return null;
 		}
@@ -56,10 +56,21 @@ public class ButtonTweenScale : BaseObject {
 		diff = Time.timeSinceLevelLoad - starttime;
 		while (diff <= half) {
 			diff = Time.timeSinceLevelLoad - starttime;
-			Vector2 scale = Vector2.Lerp (pressed, initscale, diff/half);
+			Vector2 scale = Vector2.Lerp (Vector3.Scale (initscale, pressed), initscale, diff/half);
 			LocalScale = scale;
 			yield return null;
 		}
 		tweenstart = false;
+	}
+
+	/// <summary>
+	/// Disabling the object stops the pulse's coroutine, so the pulse ends here, back at the
+	/// starting scale.
+	/// </summary>
+	void OnDisable()
+	{
+		if (!tweenstart) return;
+		tweenstart = false;
+		LocalScale = initscale;
 	}
 }

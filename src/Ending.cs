@@ -451,12 +451,16 @@ public class Ending : MonoBehaviour
         GetTextWindow.OnTextWindowObjClose();
 
         // The review request is shown only until the player accepts it once; ReviewOK stores the
-        // flag permanently.
+        // flag permanently. Without it the ending goes back to the title as the normal one does.
         if (PlayerPrefs.GetInt("レビューOK", 0) != 1)
         {
             //レビューへのご協力願い
             reviewobj.SetActive(true);
             reviewobj.GetComponent<TweenScale>().Play();
+        }
+        else
+        {
+            yield return StartCoroutine(GetFade.Darkly("Title"));
         }
     }
 

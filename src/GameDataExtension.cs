@@ -36,15 +36,14 @@ public class GameDataExtension
 
         try
         {
-            // Set before the request, so a failed load is never retried. Only XmlException is
-            // caught here.
-            IsLoad = true;
+            // Set only once the parameters have come, so a failed load is tried again.
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.ProhibitDtd = true;
             using (XmlReader reader = XmlReader.Create(path, settings))
             {
                 param.Load(reader);
             }
+            IsLoad = true;
             SetGameData();
 
             StringBuilder strb = new StringBuilder();
@@ -52,7 +51,7 @@ public class GameDataExtension
             strb.Append("------->読み込み成功");
             Debug.Log(strb.ToString());
         }
-        catch (XmlException e)
+        catch (Exception e)
         {
             StringBuilder strb = new StringBuilder();
             strb.AppendLine(e.Message);

@@ -146,7 +146,7 @@ public class GameManager11 : BaseGameManager
 	/// </summary>
 	public void OnWater()
 	{
-		if (Session.GetBoolean("アイテム(じょうろ)", false))
+		if (Session.GetBoolean("アイテム(じょうろ)", false) && Session.GetBoolean ("じょうろ終了", false) == false)
 		{
 			AudioController.Play("タップ");
 			Session.SetBoolean("じょうろ終了", true);

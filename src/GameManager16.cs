@@ -207,9 +207,8 @@ public class GameManager16 : BaseGameManager
 			AudioController.Play ("ひらめき");
 			swypecoll.SetActive (false);
 			Session.SetBoolean ("滑り台をスワイプ", true);
-			// Assumes the 滑り台をタップ entry exists, which holds only when the slide was tapped after
-			// the memo was viewed.
-			StopCoroutine (textsend ["滑り台をタップ"]);
+			// The 滑り台をタップ entry exists only when the slide was tapped after the memo was viewed.
+			StopSendMethod ("滑り台をタップ");
 			StartCoroutine (GetStageTextSend ("滑り台をスワイプ", true, 0.05f));
 		}
 	}

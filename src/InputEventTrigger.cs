@@ -42,9 +42,8 @@ public class InputEventTrigger : MonoBehaviour {
 				var screen2d = Physics2D.Raycast (TapPoint, -Vector2.up, Mathf.Infinity);
 				var layersobj = screen2d.collider.gameObject;
 				var layerBit = 1 << layersobj.layer;
-				// Exact compare with the mask, so it matches only when taplayers holds just this
-				// one layer.
-				if (layerBit == taplayers.value) {
+				// Matches when the object's layer is one of the layers in taplayers.
+				if ((layerBit & taplayers.value) != 0) {
 					if (touch.phase == TouchPhase.Began) {
 						ButtonDown (screen2d.transform);
 					} else if (touch.phase == TouchPhase.Moved) {

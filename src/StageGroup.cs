@@ -175,18 +175,15 @@ public class StageGroup : Singleton<StageGroup> {
 	/// 場所をキャッシュしてしまう.
 	/// </summary>
 	private void InitLocation() {
-		int id = 0;
-		// GroupBy keeps the order in which each location first appears, and IDs keep counting
-		// across groups. For example, locations A,A,B,A give A=[0,1,2] and B=[3]. The IDs follow
-		// group order, not the original grouplist positions.
+		// GroupBy keeps the order in which each location first appears; each ID is the group's
+		// grouplist position, so locations A,A,B,A give A=[0,1,3] and B=[2].
 		var group_list = from g in grouplist
 			group g by g.Location into groups
 			select groups;
 		foreach(var group in group_list) {
 			var idlist = new List<int>();
 			foreach(var tag in group) {
-				idlist.Add(id);
-				id++;
+				idlist.Add(grouplist.IndexOf(tag));
 			}
 			if(!locationlist.ContainsKey(group.Key)) {
 				locationlist.Add(group.Key, idlist);
@@ -325,12 +322,9 @@ public class StageGroup : Singleton<StageGroup> {
 				group.CacheGameObject.SetActive(false);
 			}
 		}
-		// Every group is hidden first. When nowobj was already set, nothing is shown again and id
-		// is ignored.
-		if(nowobj == null) {
-			this.nowobj = this.grouplist[id].CacheGameObject;
-			this.nowobj.SetActive(true);
-		}
+		// Every group is hidden first, then the group at id is shown.
+		this.nowobj = this.grouplist[id].CacheGameObject;
+		this.nowobj.SetActive(true);
 	}
 
 	/// <summary>

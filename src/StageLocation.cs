@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 
 /// <summary>
-/// This is a non-singleton copy of StageGroup's logic. It never calls InitLocation itself, so
-/// locationlist stays empty unless InitLocation runs.
+/// This is a non-singleton copy of StageGroup's logic. Init collects the groups and then indexes
+/// their locations.
 /// </summary>
 public class StageLocation : MonoBehaviour {
 
@@ -58,6 +58,7 @@ public class StageLocation : MonoBehaviour {
 				}
 			}
 		}
+		InitLocation();
 	}
 
 	/// <summary>
@@ -78,17 +79,14 @@ public class StageLocation : MonoBehaviour {
 	/// 場所をキャッシュしてしまう.
 	/// </summary>
 	private void InitLocation() {
-		// IDs run on across location groups in order of first appearance, e.g. A,B,A gives A=[0,1]
-		// and B=[2].
-		int id = 0;
+		// Each ID is the group's grouplist position, e.g. A,B,A gives A=[0,2] and B=[1].
 		var group_list = from g in grouplist
 			group g by g.Location into groups
 			select groups;
 		foreach(var group in group_list) {
 			var idlist = new List<int>();
 			foreach(var tag in group) {
-				idlist.Add(id);
-				id++;
+				idlist.Add(grouplist.IndexOf(tag));
 			}
 			if(!locationlist.ContainsKey(group.Key)) {
 				locationlist.Add(group.Key, idlist);
@@ -139,11 +137,9 @@ public class StageLocation : MonoBehaviour {
 				group.CacheGameObject.SetActive(false);
 			}
 		}
-		// A second call hides all groups but shows none again, because nowobj is already set.
-		if(nowobj == null) {
-			this.nowobj = this.grouplist[id].CacheGameObject;
-			this.nowobj.SetActive(true);
-		}
+		// Every group is hidden first, then the group at id is shown.
+		this.nowobj = this.grouplist[id].CacheGameObject;
+		this.nowobj.SetActive(true);
 	}
 
 	/// <summary>

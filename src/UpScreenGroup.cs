@@ -228,10 +228,8 @@ public class UpScreenGroup : Singleton<UpScreenGroup>
 				{
 					foreach(var obj3 in obj2.upevent)
 					{
-						// Every configured event list is searched, so an objname that also exists
-						// in another view wires that view's trigger too; a later match replaces an
-						// earlier one.
-						if(obj.Key == obj3.objname)
+						// Only this view's own event list wires its triggers.
+						if(obj2 == upobjevent[i] && obj.Key == obj3.objname)
 						{
 							obj.Value.onPress		= obj3.addevent;
 							obj.Value.onDrag		= obj3.drag;

@@ -153,6 +153,10 @@ public class ComponentsTests
 		Assert.Contains("[TextBox] skipped", skipped);
 		Assert.DoesNotContain("[TextBox] typed", skipped);
 		Assert.Equal("abc", host.Find("TypeLabel").GetComponent<UILabel>().text);
+		// A skip tapped once the line has ended does not stop the next one.
+		host.Run("TypeSkipButton OnPress true");
+		Assert.Contains("TypeLabel: ab\n", host.Run("TypeButton OnPress true"));
+		Assert.Contains("[TextBox] typed", host.Run("wait 0.5"));
 
 		Assert.Contains("SendLabel: 次へ", host.Run("SendButton OnPress true"));
 		Assert.True(host.Find("SendWindow").animation.isPlaying);
@@ -162,7 +166,8 @@ public class ComponentsTests
 	public void J39_SmallComponents()
 	{
 		Host host = new Host();
-		host.Start("Parts");
+		// StageLocation.Init indexes its groups' location (both groups stand at 場所).
+		Assert.Contains("場所=1", host.Start("Parts"));
 		Assert.Equal(new[] { -5f, 5f }, new[] { host.Find("HazeLow").transform.position.y, host.Find("HazeHigh").transform.position.y });
 
 		host.Settle = 0f;

@@ -5,6 +5,8 @@ using Xunit;
 public class Stage20EndingTests
 {
 	static readonly string[] Characters = { "まこと", "伊江梨", "おばさん", "なおくんママ", "清呂", "彩花" };
+	/// <summary>The stage 20 objects of the six befriended characters.</summary>
+	static readonly string[] Talks = { "Makoto", "Ienashi", "Aunt", "ParentAndChild", "Kiyonaga", "Ayaka" };
 
 	[Fact]
 	public void J22_Stage20()
@@ -63,7 +65,7 @@ public class Stage20EndingTests
 		// Each befriended character talked to on stage 20.
 		host = Stage20(true);
 		PlayerPrefs.SetString("reviewurl", "https://store.example/review");
-		foreach (string talk in new[] { "Makoto", "Ienashi", "Aunt", "ParentAndChild", "Kiyonaga", "Ayaka" })
+		foreach (string talk in Talks)
 		{
 			Assert.Contains("に話しかける", host.Script(talk + " ButtonUp\nTextCloseButton OnPress true"));
 		}
@@ -79,5 +81,15 @@ public class Stage20EndingTests
 		Assert.Contains("[Scene] Title", review);
 		Assert.Contains("[URL] https://store.example/review", review);
 		Assert.Equal(1, PlayerPrefs.GetInt("レビューOK", 0));
+
+		// The best ending once more after the review was accepted: no request, straight back to the title.
+		host = Stage20(true);
+		PlayerPrefs.SetInt("レビューOK", 1);
+		foreach (string talk in Talks) host.Script(talk + " ButtonUp\nTextCloseButton OnPress true");
+		host.Settle = 1f;
+		host.Run("load Ending");
+		best = PlayEnding(host);
+		Assert.Contains("[Label] TextLabel: ベストエンド", best);
+		Assert.Contains("[Scene] Title", best);
 	}
 }
