@@ -500,7 +500,7 @@ public class Ending : MonoBehaviour
 
     /// <summary> リストで処理する </summary>
     /// <param name="data"> 会話データのリスト </param>
-    protected IEnumerator GetCommonTextSend(List<global::TextData.Data.Content.Line> data, float sendtime = 0.05F
+    protected IEnumerator GetCommonTextSend(List<TextData.Data.Content.Line> data, float sendtime = 0.05F
                                             , Func<IEnumerator> lineend = null)
     {
         var ita = GetTextWindow.EDTextSend(data, sendtime, lineend);
@@ -514,7 +514,7 @@ public class Ending : MonoBehaviour
     {
         // Text is looked up under the ending section by tag, and the lines play in order from the
         // first.
-        List<global::TextData.Data.Content.Line> data = GetCommonText.GetText((int)global::TextData.Data.ORDER.エンディング, texttag);
+        List<TextData.Data.Content.Line> data = GetCommonText.GetText((int)TextData.Data.ORDER.エンディング, texttag);
 
         var ita = GetCommonTextSend(data, sendtime, lineend);
         return ita;

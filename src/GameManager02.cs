@@ -41,7 +41,7 @@ public class GameManager02 : BaseGameManager
     {
         this.GetTextWindow.IsUICollid = true;
         this.GetTextWindow.IsObjCollid = true;
-        List<global::TextData.Data.Content.Line> data = this.GetStageText.GetText("ステージ開始イベント");
+        List<TextData.Data.Content.Line> data = this.GetStageText.GetText("ステージ開始イベント");
         yield return StartCoroutine(this.GetTextWindow.TextSend(data, isNextSkip: true));
 
         this.GetTextWindow.IsUICollid = true;

@@ -203,7 +203,7 @@ public class GameManager07 : BaseGameManager
 		// to the drink bar.
 		EventDelegate.Callback onfinish = new EventDelegate.Callback (() => {
 			GetUI.GetToolBar.IsToolBarActive (ToolBar.Type.Bottom);
-			MyExtention.SetActive (uncle.transform, false);
+			uncle.transform.SetActive (false);
 			uncle.transform.localScale = Vector3.one;
 			uncle.transform.collider2D.enabled = false;
 			GetTextWindow.IsObjCollid = false;
@@ -378,9 +378,9 @@ public class GameManager07 : BaseGameManager
 		// Two finished swipes wipe the spill; the count keeps growing after that, since nothing
 		// resets it.
 		if (2 <= swypecount) {
-			GetItem.ItemUsed (new string[]{"アイテム(ぞうきん)"});
+			GetItem.ItemUsed ("アイテム(ぞうきん)");
 			drinkdirt.SetActive (false);
-			MyExtention.SetActive (uncle.transform, true);
+			uncle.transform.SetActive (true);
 			// Playing the exit tweens in reverse brings the uncle back on screen, and the stage
 			// clear starts when his fade-in ends.
 			uncle.color.PlayReverse ();

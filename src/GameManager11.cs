@@ -223,7 +223,7 @@ public class GameManager11 : BaseGameManager
 		// open. 傾きOK latches, so the device can be held level again afterwards.
 		if (Session.GetBoolean("アイテム(ペットボトル汚れ)終了", false) && GetUpScreen.NowUpScreenName == "UpPetBottle" && Session.GetBoolean("傾きOK", false) == false)
 		{
-			var rotation = (PublicMethod.Acceleration());
+			var rotation = PublicMethod.Acceleration();
 			// The bottle has to be held near 90° on x, within 10°, and near 180° on y, within 5°,
 			// at the same time.
 			if(rotation.x.RotationRange(90.0f, 10.0f) && rotation.y.RotationRange(180.0f, 5.0f))

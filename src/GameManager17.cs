@@ -222,10 +222,7 @@ public class GameManager17 : BaseGameManager {
 		if (!Session.GetBoolean ("全ステージ移動1", false)) {
 			// Builds keys such as 公園の遊具前 + に移動1, so they match the names in locs only if Location
 			// carries the park prefix.
-			string loc = PublicMethod.StringBuild (new object[] {
-				GetStageGroup.Location,
-				"に移動1"
-			});
+			string loc = PublicMethod.StringBuild (GetStageGroup.Location, "に移動1");
 			Session.SetBoolean (loc, true);
 
 			string[] locs = {

@@ -69,7 +69,7 @@ public class StageClear : Singleton<StageClear> {
 		get { return this.obj.activeSelf; }
 		set {
 			this.obj.SetActive(value);
-			if(value != false) {
+			if(value) {
 				this.obj_collbg.SetActive(true);
 			}
 		}
@@ -112,10 +112,10 @@ public class StageClear : Singleton<StageClear> {
 
 		// Goes through the setters so the clear button and joint object stay in opposite states
 		// from the start.
-		if(this.IsActive != false) {
+		if(this.IsActive) {
 			this.IsActive = false;
 		}
-		if(this.IsJointActive != false) {
+		if(this.IsJointActive) {
 			this.IsJointActive = false;
 		}
 
