@@ -44,22 +44,22 @@ public class BlueBird : MonoBehaviour
             stage = Singleton<StageGroup>.Instance;
         }
 
-        int num = 0;
+        int stageid = 0;
         // 60% of the time the bird stays in the current stage. Otherwise it picks any stage,
         // possibly the same one.
         if(Random.Range(0,100) < 60)
         {
-            num = stage.NowStageID();
+            stageid = stage.NowStageID();
         }
         else
         {
-            num = Random.Range(0,stage.GroupList.Count);
+            stageid = Random.Range(0,stage.GroupList.Count);
         }
 
-        NowStageID = num;
+        NowStageID = stageid;
 
         Transform t = transform;
-        t.parent = stage.GroupList[num].BackGround;
+        t.parent = stage.GroupList[stageid].BackGround;
         t.localPosition = Vector3.right * 5f + Vector3.back * 2f;
         t.rotation = Quaternion.identity;
         t.localScale = Vector3.one;

@@ -30,9 +30,9 @@ public class CameraObj : MonoBehaviour {
 			// This scales the screen width down to the 480 size along the longer side. For
 			// example, a 1136x640 screen gives 480/1136*1136 = 480, and a 640x1136 screen gives
 			// 480/1136*640 = 270.
-			int x = (int)(size / (float)Mathf.Max(Screen.width, Screen.height) * Screen.width);
+			int width = (int)(size / (float)Mathf.Max(Screen.width, Screen.height) * Screen.width);
 			// The height is cut to size - 100 = 380 pixels from the bottom-left corner.
-			Sprite sp = Sprite.Create(shot, new Rect(0f, 0f, x, size - 100), Vector2.zero, 100);
+			Sprite sp = Sprite.Create(shot, new Rect(0f, 0f, width, size - 100), Vector2.zero, 100);
 			sp.texture.filterMode = FilterMode.Point;
 			sp.texture.Apply();
 			GetScreenShot.sprite2D = sp;

@@ -137,12 +137,12 @@ public class Ending : MonoBehaviour
             // The PlayerPrefs key is the character name plus a suffix and reads as 1 when that
             // friendship is unlocked; a missing key counts as 0.
             string mu = PublicMethod.StringBuild(characters[i], "の親密度");
-            bool flag = PlayerPrefs.GetInt(mu, 0) == 1;
+            bool unlocked = PlayerPrefs.GetInt(mu, 0) == 1;
 
             string talkmu = PublicMethod.StringBuild(characters[i], "に話しかける");
 
             //会話が1回以上行なわれており、親密度が10になっている場合のみ
-            if (TalkFlags.ContainsKey(talkmu) && TalkFlags[talkmu] && flag)
+            if (TalkFlags.ContainsKey(talkmu) && TalkFlags[talkmu] && unlocked)
             {
                 maxmu++;
                 // A character counts only when it was both talked to this run and unlocked, and

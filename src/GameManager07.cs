@@ -270,22 +270,22 @@ public class GameManager07 : BaseGameManager
 	/// </summary>
 	private int GetKeyNumber (UILabel keynumber)
 	{
-		int num = 0;
-		int.TryParse (keynumber.text, out num);
-		num = (num >= 9) ? 0 : num + 1;
-		keynumber.text = num.ToString ();
-		return num;
+		int number = 0;
+		int.TryParse (keynumber.text, out number);
+		number = (number >= 9) ? 0 : number + 1;
+		keynumber.text = number.ToString ();
+		return number;
 	}
 	private void FlagCheck ()
 	{
-		bool flag = true;
+		bool clear = true;
 		// All four flags must be true; any single mismatch leaves the locker shut.
 		for (int i = 1; i <= 4; ++i) {
 			string sessionKey = PublicMethod.StringBuild ("ロッカー鍵", i);
-			flag &= Session.GetBoolean (sessionKey, false);
+			clear &= Session.GetBoolean (sessionKey, false);
 		}
 
-		if (flag) {
+		if (clear) {
 			GetUI.GetToolBar.IsToolBarInActive (ToolBar.Type.Bottom);
 			// Turning the locker collider off also makes OnLockerKey ignore taps after it opens.
 			lockerkey.collider2D.enabled = false;

@@ -117,10 +117,10 @@ public class Share : MonoBehaviour
 			
 			
 			// The shot is loaded at the size it was taken at, then cropped by screen aspect; with Size
-			// 580 on a 1080x1920 screen, size2 = 580/1920*1080 = 326, so the sprite rect is 326x580.
+			// 580 on a 1080x1920 screen, width = 580/1920*1080 = 326, so the sprite rect is 326x580.
 			Texture2D	t2d = (Texture2D)ScreenShot.LoadScreenShot( screenshot.Size );      // ロード
-			int size2 = (int)( screenshot.Size/(float)Mathf.Max( Screen.width, Screen.height )*Screen.width );
-			Sprite		screenobj = Sprite.Create( t2d, new Rect( 0, 0, size2, screenshot.Size ), Vector2.zero, 100f );
+			int width = (int)( screenshot.Size/(float)Mathf.Max( Screen.width, Screen.height )*Screen.width );
+			Sprite		screenobj = Sprite.Create( t2d, new Rect( 0, 0, width, screenshot.Size ), Vector2.zero, 100f );
 			// Point filtering keeps the scaled-down shot sharp; Apply pushes the change to the
 			// texture.
 			screenobj.texture.filterMode = FilterMode.Point;

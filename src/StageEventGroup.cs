@@ -126,14 +126,14 @@ public class StageEventGroup : MonoBehaviour {
 					BackGround = child;
 				}
 			}
-			var ttsc = child.GetComponent<tk2dCameraAnchor>();
-			if(ttsc != null) {
-				ttsc.AnchorCamera = Camera.main;
+			var anchor = child.GetComponent<tk2dCameraAnchor>();
+			if(anchor != null) {
+				anchor.AnchorCamera = Camera.main;
 				// Pins every anchored child to the middle of the main camera with no offset, so
 				// positions are set from the layout and not kept from the scene.
-				ttsc.AnchorOffsetPixels = Vector2.zero;
-				ttsc.AnchorPoint = tk2dBaseSprite.Anchor.MiddleCenter;
-				ttsc.ForceUpdateTransform();
+				anchor.AnchorOffsetPixels = Vector2.zero;
+				anchor.AnchorPoint = tk2dBaseSprite.Anchor.MiddleCenter;
+				anchor.ForceUpdateTransform();
 			}
 		}
 	}

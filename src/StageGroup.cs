@@ -182,8 +182,8 @@ public class StageGroup : Singleton<StageGroup> {
 			select groups;
 		foreach(var group in group_list) {
 			var idlist = new List<int>();
-			foreach(var tag in group) {
-				idlist.Add(grouplist.IndexOf(tag));
+			foreach(var stage in group) {
+				idlist.Add(grouplist.IndexOf(stage));
 			}
 			if(!locationlist.ContainsKey(group.Key)) {
 				locationlist.Add(group.Key, idlist);

@@ -91,15 +91,15 @@ public class TextPlate : MonoBehaviour
 			iconplate.IsActive = false;
 		}
 		else{
-			bool nameeed = tyep == PlateType.Name;
-			nameplate.IsActive = nameeed;
+			bool isname = tyep == PlateType.Name;
+			nameplate.IsActive = isname;
 			if( nameplate.IsActive ){
 				nameplate.PlateColor( false );
 				// 名前を表示
 				nameplate.NameLabel = _name;
 			}
 			
-			iconplate.IsActive = !nameeed;
+			iconplate.IsActive = !isname;
 			if( iconplate.IsActive ){
 				iconplate.PlateColor( false );
 				// 名前とスプライトを表示

@@ -25,16 +25,16 @@ namespace StageSelect
         /// </param>
         public void OnScene( UILabel title )
         {
-            int num = 0;  /** ステージ番号格納用 */
-            // Strips "Scene" from the label text, e.g. "Scene05" becomes "05" and num 5, which
+            int stagenumber = 0;  /** ステージ番号格納用 */
+            // Strips "Scene" from the label text, e.g. "Scene05" becomes "05" and stagenumber 5, which
             // loads "Stage05".
             string titletext = title.text.Replace( "Scene", string.Empty );
 
-            int.TryParse( titletext, out num );
-            // A failed parse leaves num at 0, so labels without a number do nothing.
-            if( num >= 1 )
+            int.TryParse( titletext, out stagenumber );
+            // A failed parse leaves stagenumber at 0, so labels without a number do nothing.
+            if( stagenumber >= 1 )
             {
-                string label = PublicMethod.StringBuild( "Stage", num.ToString( "d2" ) );
+                string label = PublicMethod.StringBuild( "Stage", stagenumber.ToString( "d2" ) );
 
 				StartCoroutine( Singleton<FadeManager>.Instance.Darkly( label, 0.25f, null ) );
             }

@@ -59,12 +59,12 @@ namespace StageSelect
 			
 			cache_gameobj		= this.gameObject;					//キャッシュに格納
 			
-			int num				= 0;								//ステージ番号の格納用
+			int stagenumber				= 0;								//ステージ番号の格納用
 			string scenename	= cache_gameobj.name.Replace("Scene", string.Empty);  //シーン名作成
 			
 			// A name that fails to parse gives Number 0, which makes OnScene do nothing.
-			int.TryParse( scenename, out num );						//文字列をInt型に変換
-			this.Number			= num;								//ステージ番号を格納
+			int.TryParse( scenename, out stagenumber );						//文字列をInt型に変換
+			this.Number			= stagenumber;								//ステージ番号を格納
 			
 			// Key format, e.g. Number 3 gives "ステージ3_クリア"; the stage writes 1 under this key when
 			// it is cleared.

@@ -25,14 +25,14 @@ namespace StageSelect
 		{
 			// Each icon is initialised before it is added to the list, so the list holds only
 			// ready icons.
-			foreach(var component in transform.GetComponentsInChildren<MapIcon>())
+			foreach(var mapicon in transform.GetComponentsInChildren<MapIcon>())
 			{
-				component.Init();
+				mapicon.Init();
 
 				//リストにコンポーネントを格納
-				if(! mapiconlist.Contains(component))
+				if(! mapiconlist.Contains(mapicon))
 				{
-					mapiconlist.Add(component);
+					mapiconlist.Add(mapicon);
 				}
 			}
 
@@ -66,11 +66,11 @@ namespace StageSelect
 
 			for( int i = 0; i < mapiconlist.Count; i++ )
 			{
-				bool flag = mapiconlist[i] == mapicon;          //フラグ
+				bool selected = mapiconlist[i] == mapicon;          //フラグ
 
 				// Only the chosen icon loses its collider; the others stay tappable so the player
 				// can switch.
-				mapiconlist[i].collider2D.enabled = ! flag;		//コライダーを切り替える
+				mapiconlist[i].collider2D.enabled = ! selected;		//コライダーを切り替える
 			}
 
 			cache_mapicon = mapicon;						//クローズをタップしたとき用
