@@ -255,7 +255,7 @@ public class BaseGameManager : Singleton<BaseGameManager> {
 		GetStageGroup.ActiveStage (stagetag);
 		GetUI.GetToolBar.Init ();
 		GetTextWindow.IsObjCollid = true;
-		var move = AudioController.Play ("移動");
+		AudioController.Play ("移動");
 		StartCoroutine(IMoveStage (1.5f, action));
 	}
 	IEnumerator IMoveStage (float wait, Action action) {

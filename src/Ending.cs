@@ -503,8 +503,7 @@ public class Ending : MonoBehaviour
     protected IEnumerator GetCommonTextSend(List<TextData.Data.Content.Line> data, float sendtime = 0.05F
                                             , Func<IEnumerator> lineend = null)
     {
-        var ita = GetTextWindow.EDTextSend(data, sendtime, lineend);
-        return ita;
+        return GetTextWindow.EDTextSend(data, sendtime, lineend);
     }
 
     /// <summary> 文字列指定して発言させる </summary>
@@ -516,8 +515,7 @@ public class Ending : MonoBehaviour
         // first.
         List<TextData.Data.Content.Line> data = GetCommonText.GetText((int)TextData.Data.ORDER.エンディング, texttag);
 
-        var ita = GetCommonTextSend(data, sendtime, lineend);
-        return ita;
+        return GetCommonTextSend(data, sendtime, lineend);
     }
     #endregion
 }

@@ -156,8 +156,7 @@ public class GameDataExtension
 
     static string StringParse(string tag)
     {
-        string param_str = Replace(param.SelectNodes(tag)[0].InnerText);
-        return param_str;
+        return Replace(param.SelectNodes(tag)[0].InnerText);
     }
 
     /// <summary>
@@ -201,8 +200,7 @@ public class GameDataExtension
 
     static string[] StringParses(string tag)
     {
-        string[] param_str = Replace(param.SelectNodes(tag)[0].InnerText).Split(',');
-        return param_str;
+        return Replace(param.SelectNodes(tag)[0].InnerText).Split(',');
     }
 
     /// <summary>

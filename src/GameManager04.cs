@@ -79,8 +79,7 @@ public class GameManager04 : BaseGameManager {
 	//ドアに付いている鍵をタップしてアップにする処理
 	IEnumerator IDoorKey()
 	{
-		IEnumerator sendmethod = GetStageTextSend("小屋の扉をタップ", true, 0.05f);
-		yield return StartCoroutine (sendmethod);
+		yield return StartCoroutine (GetStageTextSend("小屋の扉をタップ", true, 0.05f));
 	}
 
 	//南京錠1の数字を変更

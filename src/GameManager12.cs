@@ -131,8 +131,7 @@ public class GameManager12 : BaseGameManager
 		var p = Session.GetBoolean ("アイテム(花桃)", false);
 		// Every active flower item is placed on this bed. If more than one is active they all go
 		// to the same spot, but only one bed is counted.
-		var flag = r || y || v || p;
-		if (flag)
+		if (r || y || v || p)
 		{
 			if (r)
 			{

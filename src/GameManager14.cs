@@ -199,8 +199,7 @@ public class GameManager14 : BaseGameManager
 		bool flagcheck = true;
 		for (int i = 0; i < 9; i++)
 		{
-			string msg = PublicMethod.StringBuild ("スイッチ", i);
-			flagcheck &= Session.GetBoolean (msg, false);
+			flagcheck &= Session.GetBoolean (PublicMethod.StringBuild ("スイッチ", i), false);
 		}
 		if (flagcheck)
 		{

@@ -194,8 +194,7 @@ public class GameManager18 : BaseGameManager {
 			StartCoroutine (IGetPamphletEvent (itemobj));
 		} else {
 			GetUpScreen.OnUpScreenName ("Pamphlet");
-			var a = GetCommonTextSend ("パンフレット通常");
-			AddTextSend ("UpPamphlet", a);
+			AddTextSend ("UpPamphlet", GetCommonTextSend ("パンフレット通常"));
 			StartCoroutine (textsend["UpPamphlet"]);
 		}
 	}

@@ -227,8 +227,7 @@ public class StageClear : Singleton<StageClear> {
 		var subject = "青い鳥(仮)" + "：不具合報告";
 			// Only the subject is escaped, and the version text is appended after escaping.
 			subject = subject.MyEscapeURL() + "ver" + "100";
-		var body = "mailto:" + mailaddress + "?subject=" + subject;
-		Application.OpenURL(body);
+		Application.OpenURL("mailto:" + mailaddress + "?subject=" + subject);
 
 		// Set after opening the mail app so the ad manager can tell that leaving the app was
 		// expected.

@@ -307,8 +307,7 @@ public class StageGroup : Singleton<StageGroup> {
 		this.nowobj.SetActive(false);
 		this.nowobj = this.grouplist[id].CacheGameObject;
 		this.nowobj.SetActive(true);
-		string name = grouplist[id].Location + "の" + grouplist[id].Tag;
-		Location = name;
+		Location = grouplist[id].Location + "の" + grouplist[id].Tag;
 	}
 
 	/// <summary>
@@ -371,9 +370,8 @@ public class StageGroup : Singleton<StageGroup> {
 		// A negative id still throws; only ids that are too large get the placeholder tag.
 		if(id < grouplist.Count) {
 			stagetag = grouplist[id].Tag;
-			string name = grouplist[id].Location + "の" + grouplist[id].Tag;
 			// A valid lookup also updates Location as a side effect.
-			Location = name;
+			Location = grouplist[id].Location + "の" + grouplist[id].Tag;
 		} else {
 			stagetag = "バグです";
 		}

@@ -182,8 +182,7 @@ public class TextWindow : Singleton<TextWindow>
 		if( textlist == null ){
 			// On null data, the error text is shown and the window stays open with the close
 			// button hidden.
-			string msg = PublicMethod.StringBuild( "テキストデータがありません " );
-			TextLabel = msg;
+			TextLabel = PublicMethod.StringBuild( "テキストデータがありません " );
 			yield break;
 		}
 		
@@ -438,8 +437,7 @@ public class TextWindow : Singleton<TextWindow>
 
 		// テキストデータがない
 		if( textlist == null ){
-			string msg = PublicMethod.StringBuild( "テキストデータがありません " );
-			TextLabel = msg;
+			TextLabel = PublicMethod.StringBuild( "テキストデータがありません " );
 			yield break;
 		}
 
@@ -544,8 +542,7 @@ public class TextWindow : Singleton<TextWindow>
 
 		// テキストデータがない
 		if( textlist == null ){
-			string msg = PublicMethod.StringBuild( "テキストデータがありません " );
-			TextLabel = msg;
+			TextLabel = PublicMethod.StringBuild( "テキストデータがありません " );
 			yield break;
 		}
 

@@ -342,8 +342,7 @@ public class UpScreenGroup : Singleton<UpScreenGroup>
 			if(dic.ContainsKey(objname))
 				return dic[objname].gameObject;
 		}
-		string str = "アップ画面の中に" + objname + "オブジェクトがないよ！！";
-		Debug.LogWarning(str);
+		Debug.LogWarning("アップ画面の中に" + objname + "オブジェクトがないよ！！");
 		return null;
 	}
 
