@@ -180,7 +180,7 @@ public class BaseGameManager : Singleton<BaseGameManager> {
 	}
 
 	protected IEnumerator GetCommonTextSend(string texttag, float sendtime = 0.05f) {
-		var textdata = GetCommonText.GetText(0, texttag);
+		var textdata = GetCommonText.GetText((int)TextData.Data.ORDER.共通, texttag);
 		return GetCommonTextSend (textdata, sendtime);
 	}
 

@@ -26,7 +26,7 @@ public class CameraObj : MonoBehaviour {
 	public void OnScreenShot(){
 		StartCoroutine(ScreenShot.ITakeScreenShot(() => {
 			IsActive = true;
-			Texture2D shot = (Texture2D)ScreenShot.LoadScreenShot(480);
+			Texture2D shot = (Texture2D)ScreenShot.LoadScreenShot(size);
 			// This scales the screen width down to the 480 size along the longer side. For
 			// example, a 1136x640 screen gives 480/1136*1136 = 480, and a 640x1136 screen gives
 			// 480/1136*640 = 270.

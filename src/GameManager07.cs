@@ -147,7 +147,7 @@ public class GameManager07 : BaseGameManager
 	public override void ItemUpScreen (ItemBox itembox)
 	{
 		if (itembox.ItemName.Contains ("ぞうきん")) {
-			List<TextData.Data.Content.Line> data = GetCommonText.GetText (0, "ぞうきんアップ");
+			List<TextData.Data.Content.Line> data = GetCommonText.GetText ((int)TextData.Data.ORDER.共通, "ぞうきんアップ");
 			StartCoroutine (GetCommonTextSend (data, 0.05f));
 		}
 	}

@@ -55,7 +55,7 @@ public class GameManager20 : BaseGameManager
 		
 		// Assumes the list is empty; if Init ran twice, the indexes would point at the first six
 		// entries.
-		for( int i = 0; i < 6; i++ )
+		for( int i = 0; i < tags.Length; i++ )
 		{
 			string _tag	= PublicMethod.StringBuild( tags[ i ], "の親密度" );			//親密度チェック用の文字列を生成
 			

@@ -356,14 +356,14 @@ public class Menu : MonoBehaviour {
 	private IEnumerator IHitEvent(){
 		// Stage 20 shows only its first hint, with no click through to later steps.
 		if(stage_number == 20){
-			List<TextData.Data.Content.Line> data = GetHintText.GetText(1, "ヒント20-1");
+			List<TextData.Data.Content.Line> data = GetHintText.GetText((int)TextData.Data.ORDER.ヒント, "ヒント20-1");
 			AddTextSend("ヒント1の前", GetCommonTextSend(data, endmethod: () => {
 				Singleton<TextWindow>.Instance.IsCloseButtonActive = true;
 			}));
 			yield return StartCoroutine(textsend["ヒント1の前"]);
 		}
 		else{
-			List<TextData.Data.Content.Line> data = GetHintText.GetText(1, "ヒント1の前");
+			List<TextData.Data.Content.Line> data = GetHintText.GetText((int)TextData.Data.ORDER.ヒント, "ヒント1の前");
 			// Clicking the first line moves to the stage's hint 1, then the middle text, then hint
 			// 2. Each step sets the next one on line 0, so that data must not be empty.
 			data[0].ClickEvent = IHint1;
@@ -384,14 +384,14 @@ public class Menu : MonoBehaviour {
 		Singleton<TextWindow>.Instance.IsCloseButtonActive = false;
 		
 		string hinttag = PublicMethod.StringBuild("ヒント", stage_number, "-1");
-		List<TextData.Data.Content.Line> data = GetHintText.GetText(1, hinttag);
+		List<TextData.Data.Content.Line> data = GetHintText.GetText((int)TextData.Data.ORDER.ヒント, hinttag);
 		data[0].ClickEvent = IHintMiddle;
 		yield return StartCoroutine(GetCommonTextSend(data, endmethod: null));
 	}
 	
 	// ヒント1と2のすぐ間
 	private IEnumerator IHintMiddle(){
-		List<TextData.Data.Content.Line> data = GetHintText.GetText(1, "ヒント1と2の間");
+		List<TextData.Data.Content.Line> data = GetHintText.GetText((int)TextData.Data.ORDER.ヒント, "ヒント1と2の間");
 		data[0].ClickEvent = IHint2;
 		yield return StartCoroutine(GetCommonTextSend(data, endmethod: () => {
 			Singleton<TextWindow>.Instance.IsCloseButtonActive = true;
@@ -403,7 +403,7 @@ public class Menu : MonoBehaviour {
 		Singleton<TextWindow>.Instance.IsCloseButtonActive = false;
 		
 		string hinttag = PublicMethod.StringBuild("ヒント", stage_number, "-2");
-		List<TextData.Data.Content.Line> data = GetHintText.GetText(1, hinttag);
+		List<TextData.Data.Content.Line> data = GetHintText.GetText((int)TextData.Data.ORDER.ヒント, hinttag);
 		yield return StartCoroutine(GetCommonTextSend(data, endmethod: null));
 	}
 	#endregion // Hint
@@ -413,7 +413,7 @@ public class Menu : MonoBehaviour {
 		return Singleton<TextWindow>.Instance.HintSend(data, sendtime, endmethod);
 	}
 	protected IEnumerator GetCommonTextSend(string texttag, float sendtime = 0.05f){
-		List< TextData.Data.Content.Line > data = GameDataExtension.Data.CommonText.GetText(1, texttag);
+		List< TextData.Data.Content.Line > data = GameDataExtension.Data.CommonText.GetText((int)TextData.Data.ORDER.ヒント, texttag);
 		return GetCommonTextSend(data, sendtime);
 	}
 
