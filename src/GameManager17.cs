@@ -134,7 +134,7 @@ public class GameManager17 : BaseGameManager {
 		}
 	}
 
-	bool clake {
+	bool toiletSuspicious {
 		get {
 			return Session.GetBoolean ("トイレがあやしい", false);
 		}
@@ -146,7 +146,7 @@ public class GameManager17 : BaseGameManager {
 	}
 	public void OnBush () {
 		AudioController.Play ("タップ");
-		if (clake && !shoesGet) {
+		if (toiletSuspicious && !shoesGet) {
 			GetUpScreen.OnUpScreenName ("Bush");
 			StartCoroutine(GetStageTextSend ("トイレをタップ", true));
 		} else {
@@ -248,9 +248,9 @@ public class GameManager17 : BaseGameManager {
 			}
 		}
 
-		// Checked on every move, independent of the branch above; !clake keeps the discovery text
-		// from repeating.
-		if (Session.GetBoolean ("においを覚えた", false) && GetStageGroup.Location.Contains("花壇前") && !clake) {
+		// Checked on every move, independent of the branch above; !toiletSuspicious keeps the
+		// discovery text from repeating.
+		if (Session.GetBoolean ("においを覚えた", false) && GetStageGroup.Location.Contains("花壇前") && !toiletSuspicious) {
 			AudioController.Play ("ひらめき");
 			Session.SetBoolean ("トイレがあやしい", true);
 			StartCoroutine(GetStageTextSend("花壇前に移動", true));
